@@ -1,0 +1,88 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause screen list of goals, filled once at start with the same text as the in-game panel.
+/// </summary>
+public class GamePauseInit : MonoBehaviour 
+{
+	public SpriteText missionFont1;
+	public SpriteText missionFont2;
+	public SpriteText missionFont3;
+	
+	void Start () 
+	{
+		if(CoverEvent.modelType == 2)
+		{
+			missionFont1.Text = "无尽模式";
+			missionFont2.Text = "无尽模式";
+			missionFont3.Text = "无尽模式";
+		}
+		else
+		{
+			LevelModel lm = StaticInfo.CurrentLevel;
+			if(lm != null)
+			{
+				missionFont1.Text = MissionShow.GetToFinish(lm.LevelTip);
+				missionFont2.Text = InitFont(lm.Mission1Index, lm.Mission1Value);
+				missionFont3.Text = InitFont(lm.Mission2Index, lm.Mission2Value);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Same index-to-text table as GameMissionInit.InitFont; the two must be kept in step.
+	/// </summary>
+	string InitFont(int index, int value)
+	{
+		if(index == 0)
+		{
+			return MissionShow.FullHpFinish();
+		}
+		
+		if(index == 1)
+		{
+			return MissionShow.CollectMoney(value);
+		}
+		
+		if(index == 2)
+		{
+			return MissionShow.CollectBigMoney(value);
+		}
+		
+		if(index == 3)
+		{
+			return MissionShow.NitrogenSpeed(value);
+		}
+		
+		if(index == 4)
+		{
+			return MissionShow.UseFlyCount(value);
+		}
+		
+		if(index == 5)
+		{
+			return MissionShow.UseRocketCount(value);
+		}
+		
+		if(index == 6)
+		{
+			return MissionShow.DoubleJumpCount(value);
+		}
+		
+		if(index == 7)
+		{
+			return MissionShow.UseEmilyPass();
+		}
+		
+		if(index == 8)
+		{
+			return MissionShow.UseHonorPass();
+		}
+		return string.Empty;
+	}
+	
+	void Update () 
+	{
+		
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class ShaYu : MonoBehaviour {
+	public GameObject Root;
+	
+	public GameObject[] AttackEff;
+	
+	public GameObject AnimObj;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	public void Kill()
+	{
+        // Clears the z part of the player's rotation before the shark grabs the car.
+        StaticInfo.Player.transform.rotation = new Quaternion(StaticInfo.Player.transform.rotation.x, StaticInfo.Player.transform.rotation.y, 0, StaticInfo.Player.transform.rotation.w);
+		if(StaticInfo.ScenesMusic != null)
+		{
+			StaticInfo.ScenesMusic.Play("SE_Gaming_Shark_Attack");
+		}
+		CarControl carC = StaticInfo.Player.GetComponentInChildren<CarControl>();
+		carC.CarState = CarControl.Player_Car.Shark;
+        
+        //停止跟随
+        LongJunFeng LJFf = Root.GetComponent<LongJunFeng>();
+        // Following is stopped before the shark is parented, or Update would keep moving it behind
+        // the player.
+        LJFf.LongJunFeng_follow = false;
+
+		AnimObj.animation.Play("ACT_SC2_DaBaiSha_Attack");
+
+        //鲨鱼的root设定在车上
+        Root.transform.parent = StaticInfo.Player.transform;
+        // The shark sits at the car's origin, so it moves along with the car.
+        Root.transform.localPosition = Vector3.zero;
+
+        //大白鲨攻击的特效
+		if(AttackEff != null)
+		{
+			foreach(GameObject eff in AttackEff)
+			{
+				// Each attack effect must have a ParticleSystem under it, or Play throws.
+				ParticleSystem ps = eff.GetComponentInChildren<ParticleSystem>();
+				ps.Play();
+			}
+		}
+	}
+	
+	void OnTriggerEnter(Collider col)
+	{
+		if(col.gameObject.tag == "CarEvent")
+		{	
+			StaticInfo.Player.GetComponent<CarControl>().Long = true;
+			StaticInfo.HP = 0;
+			return;
+		}
+	}
+}

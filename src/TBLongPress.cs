@@ -1,0 +1,25 @@
+using UnityEngine;
+
+[AddComponentMenu("FingerGestures/Toolbox/LongPress")]
+public class TBLongPress : TBComponent
+{
+	public Message message = new Message("OnLongPress");
+
+	public event EventHandler<TBLongPress> OnLongPress;
+
+	/// <summary>
+	/// Finger data is set first so event handlers and message receivers can read it.
+	/// </summary>
+	public bool RaiseLongPress( int fingerIndex, Vector2 fingerPos )
+	{
+		FingerIndex = fingerIndex;
+		FingerPos = fingerPos;
+	
+		if( OnLongPress != null )
+			OnLongPress( this );
+
+		Send( message );
+
+		return true;
+	}
+}
