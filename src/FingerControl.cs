@@ -110,9 +110,9 @@ public class FingerControl : MonoBehaviour
 	}
 	
 	void  OnFingerSwipe ( int fingerIndex,  Vector2 startPos,  FingerGestures.SwipeDirection direction,  float velocity ){
-        // A boost needs an upward swipe while Normal or Speed, and a bar value of at least 1.
+        // A boost needs an upward swipe while Walk or Speed, and a bar value of at least 1.
         if (direction == FingerGestures.SwipeDirection.Up
-            && (StaticInfo.Player.GetComponent<CarControl>().CarState == CarControl.Player_Car.Normal || StaticInfo.Player.GetComponent<CarControl>().CarState == CarControl.Player_Car.Speed))
+            && (StaticInfo.Player.GetComponent<CarControl>().CarState == CarControl.Player_Car.Walk || StaticInfo.Player.GetComponent<CarControl>().CarState == CarControl.Player_Car.Speed))
         {
                
                 if (uibar.UIBar_Value1.Value >= 1)

@@ -1,0 +1,126 @@
+// Stand-in for the FingerGestures plug-in: static finger events raised by a small recogniser that reads
+// UnityEngine.Input (one finger: touch 0, else mouse button 0) at the start of every frame.
+using UnityEngine;
+
+public static class FingerGestures
+{
+	public enum SwipeDirection { Right, Left, Up, Down }
+	public delegate void FingerDownEventHandler(int fingerIndex, Vector2 fingerPos);
+	public delegate void FingerUpEventHandler(int fingerIndex, Vector2 fingerPos, float timeHeldDown);
+	public delegate void FingerTapEventHandler(int fingerIndex, Vector2 fingerPos, int tapCount);
+	public delegate void FingerDragBeginEventHandler(int fingerIndex, Vector2 fingerPos, Vector2 startPos);
+	public delegate void FingerDragMoveEventHandler(int fingerIndex, Vector2 fingerPos, Vector2 delta);
+	public delegate void FingerDragEndEventHandler(int fingerIndex, Vector2 fingerPos);
+	public delegate void FingerSwipeEventHandler(int fingerIndex, Vector2 startPos, SwipeDirection direction, float velocity);
+
+	public static event FingerDownEventHandler OnFingerDown;
+	public static event FingerUpEventHandler OnFingerUp;
+	public static event FingerTapEventHandler OnFingerTap;
+	public static event FingerDragBeginEventHandler OnFingerDragBegin;
+	public static event FingerDragMoveEventHandler OnFingerDragMove;
+	public static event FingerDragEndEventHandler OnFingerDragEnd;
+	public static event FingerSwipeEventHandler OnFingerSwipe;
+
+	// Pixels a finger moves before a drag begins; longest tap and gap between counted taps (s);
+	// shortest swipe (pixels) and its lowest speed (pixels/s).
+	const float DragThreshold = 5f, TapMaxDuration = 0.5f, TapMaxGap = 0.5f, SwipeMinDistance = 40f, SwipeMinVelocity = 200f;
+
+	static bool down, dragging;
+	static Vector2 startPos, lastPos, lastTapPos;
+	static float downTime, lastTapTime;
+	static int taps;
+
+	static FingerGestures()
+	{
+		Host.FrameStarted += Step;
+	}
+
+	static void Step()
+	{
+		bool pressed;
+		Vector2 pos;
+		if (Input.touchCount > 0)
+		{
+			Touch t = Input.GetTouch(0);
+			pressed = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
+			pos = t.position;
+		}
+		else
+		{
+			pressed = Input.GetMouseButton(0);
+			pos = Input.mousePosition;
+		}
+		if (pressed && !down)
+		{
+			down = true;
+			dragging = false;
+			startPos = lastPos = pos;
+			downTime = Time.time;
+			if (OnFingerDown != null) OnFingerDown(0, pos);
+		}
+		else if (pressed)
+		{
+			if (!dragging && (pos - startPos).magnitude > DragThreshold)
+			{
+				dragging = true;
+				taps = 0;
+				if (OnFingerDragBegin != null) OnFingerDragBegin(0, pos, startPos);
+			}
+			if (dragging && pos != lastPos && OnFingerDragMove != null)
+				OnFingerDragMove(0, pos, pos - lastPos);
+			lastPos = pos;
+		}
+		else if (down)
+		{
+			down = false;
+			float held = Time.time - downTime;
+			if (OnFingerUp != null) OnFingerUp(0, pos, held);
+			if (dragging)
+			{
+				if (OnFingerDragEnd != null) OnFingerDragEnd(0, pos);
+				Vector2 d = pos - startPos;
+				float v = d.magnitude / Mathf.Max(held, 0.0001f);
+				if (d.magnitude >= SwipeMinDistance && v >= SwipeMinVelocity && OnFingerSwipe != null)
+				{
+					SwipeDirection dir = Mathf.Abs(d.x) > Mathf.Abs(d.y) ? (d.x > 0 ? SwipeDirection.Right : SwipeDirection.Left) : (d.y > 0 ? SwipeDirection.Up : SwipeDirection.Down);
+					OnFingerSwipe(0, startPos, dir, v);
+				}
+			}
+			else if (held <= TapMaxDuration)
+			{
+				taps = taps > 0 && Time.time - lastTapTime <= TapMaxGap && (pos - lastTapPos).magnitude <= DragThreshold * 4 ? taps + 1 : 1;
+				lastTapTime = Time.time;
+				lastTapPos = pos;
+				if (OnFingerTap != null) OnFingerTap(0, pos, taps);
+			}
+		}
+	}
+}
+
+// Stand-in for FingerGestures' toolbox handler signature.
+public delegate void EventHandler<T>(T sender) where T : TBComponent;
+
+// Stand-in for FingerGestures' toolbox base: finger data and a message sent to a target (or this object).
+// The host raises a toolbox gesture by calling the script's Raise... method on the object it touched.
+public class TBComponent : MonoBehaviour
+{
+	public class Message
+	{
+		public bool enabled = true;
+		public string methodName = "MethodToCall";
+		public GameObject target;
+		public Message() { }
+		public Message(string methodName) { this.methodName = methodName; }
+	}
+
+	public int FingerIndex { get; protected set; }
+	public Vector2 FingerPos { get; protected set; }
+
+	protected bool Send(Message msg)
+	{
+		if (!enabled || !msg.enabled)
+			return false;
+		(msg.target != null ? msg.target : gameObject).SendMessage(msg.methodName, this, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+}

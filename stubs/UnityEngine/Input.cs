@@ -1,0 +1,66 @@
+// Engine stand-in (not Unity): input as the host sets it (Host.SetMouse, SetTouches, PressKey, ...), read per frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None, A, B, K, L, O, Escape, Space, Return }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public static class Input
+	{
+		internal static bool nextMouse, mouse, mouseBefore;
+		internal static Vector2 mousePos;
+		internal static Vector3 accel;
+		internal static Touch[] nextTouches, touchesNow = new Touch[0];
+		internal static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode> (), keys = new HashSet<KeyCode> ();
+		internal static readonly HashSet<string> nextButtonsUp = new HashSet<string> (), buttonsUp = new HashSet<string> ();
+
+		internal static void NextFrame ()
+		{
+			mouseBefore = mouse;
+			mouse = nextMouse;
+			touchesNow = nextTouches ?? new Touch[0];
+			nextTouches = null;
+			keys.Clear ();
+			keys.UnionWith (nextKeys);
+			nextKeys.Clear ();
+			buttonsUp.Clear ();
+			buttonsUp.UnionWith (nextButtonsUp);
+			nextButtonsUp.Clear ();
+		}
+		internal static void Reset ()
+		{
+			nextMouse = mouse = mouseBefore = false;
+			mousePos = Vector2.zero;
+			accel = Vector3.zero;
+			nextTouches = null;
+			touchesNow = new Touch[0];
+			nextKeys.Clear ();
+			keys.Clear ();
+			nextButtonsUp.Clear ();
+			buttonsUp.Clear ();
+		}
+
+		public static Vector3 mousePosition { get { return mousePos; } }
+		public static bool GetMouseButton (int b) { return b == 0 && mouse; }
+		public static bool GetMouseButtonDown (int b) { return b == 0 && mouse && !mouseBefore; }
+		public static bool GetMouseButtonUp (int b) { return b == 0 && !mouse && mouseBefore; }
+		public static int touchCount { get { return touchesNow.Length; } }
+		public static Touch[] touches { get { return (Touch[])touchesNow.Clone (); } }
+		public static Touch GetTouch (int i) { return touchesNow [i]; }
+		public static bool GetKeyDown (KeyCode k) { return keys.Contains (k); }
+		public static bool GetKey (KeyCode k) { return keys.Contains (k); }
+		public static bool GetButtonUp (string name) { return buttonsUp.Contains (name); }
+		public static Vector3 acceleration { get { return accel; } }
+	}
+}
