@@ -13,10 +13,9 @@ public static class Boot
 		return go;
 	}
 
-	// The Loading scene: LoadingInit with its wheel, tip text and three loading dots.
-	public static LoadingInit BuildLoading ()
+	// The Loading scene (or the UI/Prefabs/LoadingPrefabs prefab): LoadingInit with its wheel, tip text and three dots.
+	public static LoadingInit BuildLoading (GameObject root)
 	{
-		GameObject root = new GameObject ("LoadingPrefabs");
 		LoadingInit init = root.AddComponent<LoadingInit> ();
 		init.loadWheel = Child (root, "Wheel");
 		init.font = Child (root, "Tip").AddComponent<SpriteText> ();
@@ -76,7 +75,7 @@ public static class Boot
 			BuildCover ();
 		};
 		Console.WriteLine ("Scene loaded: Loading (channel build: " + StaticInfo.isChannel + ")");
-		BuildLoading ();
+		BuildLoading (new GameObject ("LoadingPrefabs"));
 		GameObject buttons = null;
 		Host.Until (() => (buttons = GameObject.Find ("CoverBtn")) != null && buttons.animation.IsPlaying ("CoverBtnIn"), 500);
 		Console.WriteLine ("Levels in the config: " + StaticInfo.LevelList.Count);

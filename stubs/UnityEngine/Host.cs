@@ -40,6 +40,7 @@ namespace UnityEngine
 		public static void Reset ()
 		{
 			Scene = new SceneRuntime ();
+			FrameStarted = null;
 			prefabs.Clear ();
 			Scenes.Clear ();
 			Logs.Clear ();
@@ -106,6 +107,7 @@ namespace UnityEngine
 		readonly List<InvokeEntry> invokes = new List<InvokeEntry> ();
 		internal string pendingLoad;
 		internal AsyncOperation pendingOp;
+		internal int loadFrame;
 		float fixedAccum;
 
 		class InvokeEntry { public MonoBehaviour mb; public string method; public float at, rate; }
@@ -169,7 +171,7 @@ namespace UnityEngine
 		void Broadcast (string method)
 		{
 			foreach (MonoBehaviour mb in Live ())
-				if (mb.state.enabledCalled && !mb.destroyed && mb.Has (method)) Send (mb, method);
+				if (mb.state.enabledCalled && mb.state.started && !mb.destroyed && mb.Has (method)) Send (mb, method);
 		}
 		void StartPending ()
 		{
@@ -210,7 +212,7 @@ namespace UnityEngine
 			Broadcast ("OnGUI");
 			GUI.clicks.Clear ();
 			RunDestroys ();
-			if (pendingLoad != null) LoadNow ();
+			if (pendingLoad != null && Time.frameCount >= loadFrame) LoadNow ();
 		}
 
 		void RunInvokes ()
@@ -361,12 +363,14 @@ namespace UnityEngine
 		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		static Application () { System.IO.Directory.CreateDirectory (persistentDataPath); }
 
-		public static void LoadLevel (string name) { Host.Scene.pendingLoad = name; Host.Scene.pendingOp = null; }
+		// Loads at the end of this frame; an async load takes one frame more.
+		public static void LoadLevel (string name) { Host.Scene.pendingLoad = name; Host.Scene.pendingOp = null; Host.Scene.loadFrame = 0; }
 		public static AsyncOperation LoadLevelAsync (string name)
 		{
 			AsyncOperation op = new AsyncOperation ();
 			Host.Scene.pendingLoad = name;
 			Host.Scene.pendingOp = op;
+			Host.Scene.loadFrame = Time.frameCount + 1;
 			return op;
 		}
 		public static void Quit () { Host.Calls.Add ("Application.Quit"); }
