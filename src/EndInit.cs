@@ -190,12 +190,6 @@ public class EndInit : MonoBehaviour
 		/// </summary>
 		
 		if (CoverEvent.modelType==2) {
-			if (StaticInfo.Profile!=null) {
-			// The profile distance is overwritten here before the new-record test further down
-			// compares against it, so that test compares the run with itself and its outcome
-			// depends on this line running first.
-			StaticInfo.Profile.playerDistance=(int)StaticInfo.CurrentDistance;
-			}
 			starCount=0;
 			if (StaticInfo.CurrentRank!=null) {
 				if ((int)StaticInfo.CurrentDistance>StaticInfo.CurrentRank.Journey) {

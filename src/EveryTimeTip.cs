@@ -110,7 +110,7 @@ public class EveryTimeTip : MonoBehaviour {
 
 
 		// When a marketing pop-up is due, a pending challenge request is dropped. A challenge
-		// opens only while a marketing pop-up is on screen, so the two stack.
+		// opens only while no marketing pop-up is on screen.
 		if(marketing != null)
 		{
 			if(marketing.isCreateMarketing)
@@ -123,7 +123,7 @@ public class EveryTimeTip : MonoBehaviour {
 
 			if(isCreateChallengeTip)
 			{
-				if(marketing.GetCurMarketingTip() != null)
+				if(marketing.GetCurMarketingTip() == null)
 				{
 					CreateChallengeTip();
 				}

@@ -23,6 +23,7 @@ public class FingerControl : MonoBehaviour
             FingerGestures.OnFingerDragMove += OnFingerDragMove;
             FingerGestures.OnFingerTap += OnFingerTap;
             FingerGestures.OnFingerDown += OnFingerDown;
+            FingerGestures.OnFingerUp += OnFingerUp;
         }
 	}
 	public void  OnDisable (){
@@ -32,6 +33,7 @@ public class FingerControl : MonoBehaviour
             FingerGestures.OnFingerSwipe -= OnFingerSwipe;
             FingerGestures.OnFingerDragMove -= OnFingerDragMove;
             FingerGestures.OnFingerDown -= OnFingerDown;
+            FingerGestures.OnFingerUp -= OnFingerUp;
         }
 	}
 	// Use this for initialization

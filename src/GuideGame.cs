@@ -186,7 +186,7 @@ public class GuideGame : MonoBehaviour {
 			curContinuationJump = (UnityEngine.GameObject)Instantiate(guideClickJump);
 			curContinuationJump.transform.position = UIParent.transform.position + new Vector3(0,0,-2);
 			curContinuationJump.transform.parent = UIParent.transform;
-			SpriteText text = curContinuationJump.transform.FindChild("FrameFont").GetComponent<SpriteText>();				
+			SpriteText text = curContinuationJump.transform.FindChild("GuideFrame/FrameFont").GetComponent<SpriteText>();				
 			text.Text = "连点5下屏幕 = 解除闪电";
 			UIButton button = curContinuationJump.transform.FindChild("GuideFrame").GetComponent<UIButton>();
 			button.scriptWithMethodToInvoke = this;
@@ -430,6 +430,7 @@ public class GuideGame : MonoBehaviour {
 	
 	private void EZClickShopReturn(){
 		DestoryGuideFrame();
+		StaticInfo.IsGamePause = false;
 	}
 	
 	private void EZClickShopBuy(){

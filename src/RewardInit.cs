@@ -211,9 +211,7 @@ public class RewardInit : MonoBehaviour
 				// triggers a reset on the 1st.
 				StaticInfo.Profile.TomorrowDay = nowTime.Day;
 				StaticInfo.Profile.TomorrowDay ++;
-				// Only curRewardCount is reset here; Profile.EveryDayRewardCount is left as it is.
-				curRewardCount = 0;
-				FileOperation.SaveProfile();
+				EverydayResetRewardCount();
 			}
 		}
 	}

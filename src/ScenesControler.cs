@@ -69,6 +69,7 @@ public class ScenesControler : MonoBehaviour
         // this scene's audio manager.
         StaticInfo.Clear();
 		StaticInfo.ScenesMusic = AC;
+		StaticInfo.Player = GameObject.FindWithTag("Player");
 		
 		if(builder != null){
 			// Subscribed only when a builder is assigned, so without one EndPosEnable never turns

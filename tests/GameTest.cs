@@ -15,6 +15,7 @@ public abstract class GameTest
 	protected GameTest ()
 	{
 		Host.Reset ();
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		File.Delete (Path.Combine (Application.persistentDataPath, "Profile.save"));
 		PlayerPrefs.DeleteAll ();
 		ResetStatics ();

@@ -32,7 +32,7 @@ public static class FingerGestures
 
 	static FingerGestures()
 	{
-		Host.FrameStarted += Step;
+		Host.InputStep += Step;
 	}
 
 	static void Step()

@@ -14,6 +14,8 @@ namespace UnityEngine
 		// Builds a scene's objects when it is loaded, as the scene file would.
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action> ();
 		public static event Action FrameStarted;
+		// Like FrameStarted but kept across Reset: the plug-ins' input readers (FingerGestures) hang here.
+		public static event Action InputStep;
 		public static float FrameTime = 0.02f;
 		public static readonly List<string> Logs = new List<string> ();
 		public static readonly List<Exception> Errors = new List<Exception> ();
@@ -24,6 +26,7 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Input.NextFrame ();
+			if (InputStep != null) InputStep ();
 			if (FrameStarted != null) FrameStarted ();
 			Scene.RunFrame (FrameTime);
 		}
@@ -47,6 +50,7 @@ namespace UnityEngine
 			Errors.Clear ();
 			Calls.Clear ();
 			Time.Reset ();
+			Physics.gravity = new Vector3 (0, -9.81f, 0);
 			Input.Reset ();
 			GUI.clicks.Clear ();
 			Application.platform = RuntimePlatform.WindowsEditor;
