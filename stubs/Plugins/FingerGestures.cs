@@ -32,7 +32,7 @@ public static class FingerGestures
 
 	static FingerGestures()
 	{
-		Host.InputStep += Step;
+		Host.FrameStarted += Step;
 	}
 
 	static void Step()

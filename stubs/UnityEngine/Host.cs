@@ -13,9 +13,8 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object> ();
 		// Builds a scene's objects when it is loaded, as the scene file would.
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action> ();
+		// Raised at the start of each frame, after input is read; kept across Reset (plug-ins' input readers hang here).
 		public static event Action FrameStarted;
-		// Like FrameStarted but kept across Reset: the plug-ins' input readers (FingerGestures) hang here.
-		public static event Action InputStep;
 		public static float FrameTime = 0.02f;
 		public static readonly List<string> Logs = new List<string> ();
 		public static readonly List<Exception> Errors = new List<Exception> ();
@@ -26,7 +25,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Input.NextFrame ();
-			if (InputStep != null) InputStep ();
 			if (FrameStarted != null) FrameStarted ();
 			Scene.RunFrame (FrameTime);
 		}
@@ -43,7 +41,6 @@ namespace UnityEngine
 		public static void Reset ()
 		{
 			Scene = new SceneRuntime ();
-			FrameStarted = null;
 			prefabs.Clear ();
 			Scenes.Clear ();
 			Logs.Clear ();
