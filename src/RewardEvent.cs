@@ -109,8 +109,8 @@ public class RewardEvent : MonoBehaviour {
             }
         }
         
-        // While all three reels are stopped, this block checks every pass whether the player owns
-        // the gems shown. Each matched gem is taken from the count before the next reel is
+        // While all three reels are stopped and no gems fly, this block checks every pass whether the
+        // player owns the gems shown. Each matched gem is taken from the count before the next reel is
         // checked, so a gem shown on two reels needs two owned. For example, with gemsCount[2] at
         // 1 and two reels showing index 2, the first check drops it to 0 and the second check
         // fails.
@@ -128,7 +128,7 @@ public class RewardEvent : MonoBehaviour {
 				}
 			}
             
-            if(slotMachineAni1.isBeginRoll == false && slotMachineAni2.isBeginRoll == false && slotMachineAni3.isBeginRoll == false )
+            if(slotMachineAni1.isBeginRoll == false && slotMachineAni2.isBeginRoll == false && slotMachineAni3.isBeginRoll == false && !isGemMove)
             {
                 // TakeInReward gives -1 for an unknown name, and that value is used as an index
                 // into gemsCount.

@@ -18,7 +18,7 @@ public class CoverMenuTests : GameTest
 		return lp.curPrefabs;
 	}
 	static Transform Find (GameObject root, string path) { return root.transform.Find (path); }
-	static void Tap (GameObject root, string path) { Find (root, path).GetComponent<UIButton> ().Tap (); }
+	static void Tap (GameObject root, string path) { Find (root, path).GetComponent<UIButton> ().Tap (); Host.Frame (); }
 	static float Alpha (GameObject setup, string s) { return Find (setup, s).GetChild (0).renderer.material.color.a; }
 	static void Touch (float x)
 	{

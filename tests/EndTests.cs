@@ -26,7 +26,7 @@ public class EndTests : GameTest
 		b.methodToInvoke = method;
 		return b.gameObject;
 	}
-	static void Tap (string name) { GameObject.Find (name).GetComponent<UIButton> ().Tap (); }
+	static void Tap (string name) { GameObject.Find (name).GetComponent<UIButton> ().Tap (); Host.Frame (); }
 	static string Digits (GameObject parent)
 	{
 		return string.Concat (parent.transform.Cast<Transform> ().Where (t => t.name.EndsWith ("(Clone)")).Select (t => t.name [0]));

@@ -15,6 +15,7 @@ public abstract class GameTest
 	protected GameTest ()
 	{
 		Host.Reset ();
+		UnityEngine.Random.InitState (1);
 		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		File.Delete (Path.Combine (Application.persistentDataPath, "Profile.save"));
 		PlayerPrefs.DeleteAll ();

@@ -69,7 +69,7 @@ public class LevelJobsTests : GameTest
 		Host.Frames (2);
 		Assert.True (Has (m.missionObj1, "star"));
 		int pay = value * new[] { 2, 5, 5, 10, 200, 3 } [id - 1];
-		Host.Seconds (pay * 0.05f + 4);
+		Host.Seconds (pay * 0.06f + 4);
 		Assert.Equal (pay, Coins - before);
 		Assert.False (Has (m.missionObj1, "star"));
 		Assert.NotEqual (text, m.missionFont1.Text);
@@ -84,7 +84,7 @@ public class LevelJobsTests : GameTest
 		Host.Frame ();
 		return s;
 	}
-	static void Tap (LevelScene s, string path) { s.Panels.transform.Find (path).GetComponent<UIButton> ().Tap (); }
+	static void Tap (LevelScene s, string path) { s.Panels.transform.Find (path).GetComponent<UIButton> ().Tap (); Host.Frame (); }
 
 	[Fact]
 	public void PauseStopsTimeListsTheGoalsAndRestartReloadsTheLevel ()
@@ -168,7 +168,7 @@ public class LevelJobsTests : GameTest
 		Assert.Equal ("10", s.Events.rocketText.Text);
 		Transform tip = s.UI.transform.Find ("BuySucceedTip(Clone)");
 		tip.GetComponentInChildren<UIButton> ().Tap ();
-		Host.Frame ();
+		Host.Frames (2);
 		Assert.Null (s.UI.transform.Find ("BuySucceedTip(Clone)"));
 		Tap (s, "ShopPanel/EZGameShopBtn2");
 		Host.Frame ();
@@ -196,7 +196,7 @@ public class LevelJobsTests : GameTest
 		s.Bar.UIBar_Value3.Value = 0.2f;
 		s.Car.transform.position = new Vector3 (s.Car.transform.position.x, -20, 0);
 		s.Data.curRevive.transform.Find ("ReviveYes").GetComponent<UIButton> ().Tap ();
-		Host.Frame ();
+		Host.Frames (2);
 		Assert.Null (s.Data.curRevive);
 		Assert.False (StaticInfo.IsGamePause);
 		Assert.Equal (StaticInfo.MaxHP, StaticInfo.HP);
@@ -208,7 +208,7 @@ public class LevelJobsTests : GameTest
 		StaticInfo.HP = 0;
 		Assert.True (Host.Until (() => s.Data.curRevive != null && StaticInfo.IsGamePause, 100));
 		s.Data.curRevive.transform.Find ("ReviveNo").GetComponent<UIButton> ().Tap ();
-		Host.Frame ();
+		Host.Frames (2);
 		Assert.NotNull (s.Data.curLostTip);
 		Host.Seconds (2.4f);
 		Assert.Equal ("SC1", Application.loadedLevelName);
@@ -284,7 +284,7 @@ public class LevelJobsTests : GameTest
 	}
 
 	static Transform Shown (LevelScene s, string hint) { return s.UI.transform.Find (hint + "(Clone)"); }
-	static void Press (LevelScene s, string hint, string button) { Shown (s, hint).Find (button).GetComponent<UIButton> ().Tap (); Host.Frame (); }
+	static void Press (LevelScene s, string hint, string button) { Shown (s, hint).Find (button).GetComponent<UIButton> ().Tap (); Host.Frames (2); }
 	static PlayerProfile Saved () { PlayerProfile p = StaticInfo.Profile; StaticInfo.Profile = null; FileOperation.LoadProfile (); PlayerProfile d = StaticInfo.Profile; StaticInfo.Profile = p; return d; }
 
 	// A guide level (98) whose fifth road raises the event, in slow motion.

@@ -206,6 +206,7 @@ public class LevelTests : GameTest
 		Assert.True (s.Ctl.FlyBtnCD);
 		Assert.True (Host.Until (() => s.Car.transform.position.y > 6, 200));
 		s.FlyButton.GetComponent<UIButton> ().Tap ();
+		Host.Frame ();
 		Assert.Equal (1, StaticInfo.MissionFly);
 		Assert.InRange (s.Data.flySlider.Value, 0.9f, 0.999f);
 		Assert.True (Host.Until (() => s.Ctl.CarState == CarControl.Player_Car.Walk, 1000));
@@ -213,9 +214,11 @@ public class LevelTests : GameTest
 
 		UIButton rocket = s.RocketButton.GetComponent<UIButton> ();
 		rocket.Tap ();
+		Host.Frame ();
 		Assert.Equal (CarControl.Player_Car.Walk, s.Ctl.CarState);
 		StaticInfo.Profile.RocketEjectorCount = 1;
 		rocket.Tap ();
+		Host.Frame ();
 		Assert.Equal (CarControl.Player_Car.RocketWalk, s.Ctl.CarState);
 		Assert.True (s.Car.rigidbody.isKinematic);
 		Assert.Equal ("0", s.Events.rocketText.Text);

@@ -26,7 +26,7 @@ public class ShopMenuTests : GameTest
 		Assert.True (Host.Until (() => lp != null && Cur != null, 10));
 	}
 	void Send (string method) { Cur.SendMessage (method); Host.Frames (3); }
-	static void Tap (string path) { GameObject.Find (path).GetComponent<UIButton> ().Tap (); Host.Frames (2); }
+	static void Tap (string path) { GameObject.Find (path).GetComponent<UIButton> ().Tap (); Host.Frames (3); }
 	static string Text (string path) { return GameObject.Find (path).GetComponent<SpriteText> ().Text; }
 	static int Gems (PlayerProfile p) { return p.RedStone + p.BlueStone + p.GreenStone + p.BlackStone + p.PurpleStone + p.YellowStone; }
 	static PlayerProfile Saved ()
@@ -224,7 +224,9 @@ public class ShopMenuTests : GameTest
 		Send ("EZRMB");
 		UIButton magnet = Cur.transform.Find ("List").GetChild (9).GetComponent<UIButton> ();
 		magnet.Tap ();
+		Host.Frame ();
 		magnet.Tap ();
+		Host.Frame ();
 		Tap ("RMBPrefabs/BuyTipFrame(Clone)/Window/BuyYes");
 		Assert.Equal (8000, Saved ().Coins);
 		Assert.False (Saved ().isOpenMagnet);
@@ -243,8 +245,10 @@ public class ShopMenuTests : GameTest
 		Assert.Equal (Enumerable.Range (0, 13).Select (i => "RMB_Frame" + i + "(Clone)"), list.Cast<Transform> ().Select (t => t.name));
 		Assert.Equal ("$1500", list.GetChild (0).Find ("Money").GetComponent<SpriteText> ().Text);
 		list.GetChild (0).GetComponent<UIButton> ().Tap ();
+		Host.Frame ();
 		Assert.Null (GameObject.Find ("BuyTipFrame(Clone)"));
 		list.GetChild (0).GetComponent<UIButton> ().Tap ();
+		Host.Frame ();
 		Assert.Equal ("火箭喷射+3", Text ("RMBPrefabs/BuyTipFrame(Clone)/Window/BuyTipLanguage"));
 		Tap ("RMBPrefabs/BuyTipFrame(Clone)/Window/BuyYes");
 		PlayerProfile saved = Saved ();
@@ -413,10 +417,7 @@ public class ShopMenuTests : GameTest
 		ChallengeTip ct = GameObject.Find ("CoverPrefabs/Tips/ChallengeTip(Clone)/Clock").GetComponent<ChallengeTip> ();
 		Assert.False (ct.rankModel.IsPlayer);
 		Assert.Equal (ct.rankModel.Name + "挑战你", ct.vsText.Text);
-		// EZ GUI runs a tap's handler through Invoke, after the frame's updates.
-		UIButton yes = GameObject.Find ("CoverPrefabs/Tips/ChallengeTip(Clone)/Clock/ChallengeYes").GetComponent<UIButton> ();
-		yes.scriptWithMethodToInvoke.Invoke (yes.methodToInvoke, 0);
-		Host.Frames (2);
+		Tap ("CoverPrefabs/Tips/ChallengeTip(Clone)/Clock/ChallengeYes");
 		Assert.Same (ct.rankModel, StaticInfo.CurrentRank);
 		Assert.Equal (100 + SelectMapInit.mapTypeId, StaticInfo.SelectedLevelIndex);
 		Assert.Equal (2, CoverEvent.modelType);
@@ -446,10 +447,10 @@ public class ShopMenuTests : GameTest
 		Host.Seconds (3.1f);
 		Assert.True (shown (4) && shown (1) && !shown (5));
 		s.GetChild (6).GetComponent<UIButton> ().Tap ();
-		Host.Frame ();
+		Host.Frames (2);
 		Assert.True (shown (5) && shown (2));
 		s.GetChild (6).GetComponent<UIButton> ().Tap ();
-		Host.Frame ();
+		Host.Frames (2);
 		Assert.False (s);
 		Assert.False (StaticInfo.IsGamePause || StaticInfo.isGuideStory1);
 		Assert.True (cam.animation.IsPlaying ("ACT_Camera_Move01"));

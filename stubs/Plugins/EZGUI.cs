@@ -31,17 +31,8 @@ public class UIButton : MonoBehaviour
 
 	public virtual void Tap()
 	{
-		if (scriptWithMethodToInvoke == null || string.IsNullOrEmpty(methodToInvoke))
-			return;
-		for (System.Type t = scriptWithMethodToInvoke.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(methodToInvoke, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m != null)
-			{
-				((System.Action)m.CreateDelegate(typeof(System.Action), scriptWithMethodToInvoke))();
-				return;
-			}
-		}
+		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
+			scriptWithMethodToInvoke.Invoke(methodToInvoke, 0);
 	}
 
 	// Takes on the other button's size, look and invocation, as EZ GUI's Copy does.
