@@ -1,6 +1,5 @@
 // Stand-in for the EZ GUI plug-in: the controls the scripts use, with the members they call.
-// A button tap (Tap(), the host's way to tap) calls methodToInvoke on scriptWithMethodToInvoke at once.
-using System.Reflection;
+// A button tap (Tap(), the host's way to tap) invokes methodToInvoke on scriptWithMethodToInvoke, as EZ GUI does.
 using UnityEngine;
 
 // EZ GUI's text label.

@@ -71,11 +71,8 @@ namespace UnityEngine
 		public static void SetInt (string key, int v) { Set (key, v.ToString ()); }
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int def) { string v; return Values.TryGetValue (key, out v) ? int.Parse (v) : def; }
-		public static void SetString (string key, string v) { Set (key, v); }
 		public static string GetString (string key, string def = "") { string v; return Values.TryGetValue (key, out v) ? v : def; }
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
 		public static void DeleteAll () { values = new Dictionary<string, string> (); System.IO.File.Delete (File); }
-		public static void Save () { }
 	}
 
 	public class AssetBundle : Object

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 1; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -52,7 +51,6 @@ namespace UnityEngine
 		}
 		public AnimationState this [string name] { get { return State (name); } }
 		public IEnumerator GetEnumerator () { return states.ToArray ().GetEnumerator (); }
-		public int GetClipCount () { return states.Count; }
 		public void AddClip (AnimationClip c, string name)
 		{
 			AnimationState s = State (name);
@@ -94,8 +92,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time;
-		public bool mute, loop, playOnAwake = true, isPlaying;
+		public float volume = 1, time;
+		public bool mute, loop, isPlaying;
 		public AudioClip lastOneShot;
 		public int oneShots;
 		public void Play () { isPlaying = true; time = 0; }
@@ -113,8 +111,8 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1, drag, angularDrag = 0.05f;
+		public Vector3 velocity, centerOfMass;
+		public float mass = 1, drag;
 		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
 		internal Vector3 pendingDv;
@@ -171,7 +169,6 @@ namespace UnityEngine
 		public Collider collider;
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public struct WheelHit
@@ -181,14 +178,12 @@ namespace UnityEngine
 		public float force;
 	}
 
-	// Ground contact is the host's part: it sets isGrounded (and groundHit) as the physics engine would.
+	// Ground contact is the host's part: it sets isGrounded as the physics engine would.
 	public class WheelCollider : Collider
 	{
 		public Vector3 center;
 		public float radius = 0.5f, suspensionDistance = 0.1f, motorTorque, brakeTorque, steerAngle, rpm, mass = 1;
 		public bool isGrounded;
-		public WheelHit groundHit;
-		public bool GetGroundHit (out WheelHit hit) { hit = groundHit; return isGrounded; }
 	}
 
 	public struct RaycastHit
@@ -262,7 +257,6 @@ namespace UnityEngine
 		Material mat;
 		public Material[] materials = new Material[] { new Material () };
 		public Material material { get { return materials.Length > 0 ? materials [0] : (mat = mat ?? new Material ()); } set { if (materials.Length > 0) materials [0] = value; else mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		internal override Object CopyShallow ()
 		{
 			Renderer r = (Renderer)base.CopyShallow ();
@@ -270,12 +264,11 @@ namespace UnityEngine
 			return r;
 		}
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Camera : Behaviour
 	{
 		public bool orthographic;
-		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+		public float orthographicSize = 5, fieldOfView = 60, farClipPlane = 1000;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public static Camera main {
 			get {
@@ -309,8 +302,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying, isPaused, playOnAwake = true, loop = true, enableEmission = true;
-		public float emissionRate, startSpeed, startSize = 1, startLifetime = 1;
+		public bool isPlaying, isPaused;
+		public float emissionRate;
 		public void Play () { isPlaying = true; isPaused = false; }
 		public void Play (bool withChildren) { Play (); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem> ()) p.Play (); }
 		public void Stop () { isPlaying = false; isPaused = false; }
@@ -329,7 +322,6 @@ namespace UnityEngine
 			Host.Calls.Add (className + "." + field);
 			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject (className + "." + field) : default(T);
 		}
-		public void CallStatic (string method, params object[] args) { Call (method, args); }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{

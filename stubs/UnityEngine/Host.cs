@@ -111,7 +111,7 @@ namespace UnityEngine
 		internal int loadFrame;
 		float fixedAccum;
 
-		class InvokeEntry { public MonoBehaviour mb; public string method; public float at, rate; }
+		class InvokeEntry { public MonoBehaviour mb; public string method; public float at; }
 
 		public void Add (GameObject go) { objects.Add (go); }
 		public GameObject[] Objects () { return objects.ToArray (); }
@@ -143,7 +143,7 @@ namespace UnityEngine
 			} else if (!live && mb.state.enabledCalled) {
 				mb.state.enabledCalled = false;
 				Send (mb, "OnDisable");
-				if (!active) StopCoroutines (mb, null);
+				if (!active) StopCoroutines (mb);
 			}
 		}
 		public void ComponentAdded (Component c) { if (!c.go.asset) Reconcile (c as MonoBehaviour); }
@@ -221,11 +221,11 @@ namespace UnityEngine
 			foreach (InvokeEntry e in invokes.ToArray ()) {
 				if (e.mb.destroyed) { invokes.Remove (e); continue; }
 				if (Time.time + 1e-5f < e.at || !e.mb.state.enabledCalled) continue;
-				if (e.rate < 0) invokes.Remove (e); else e.at += Math.Max (e.rate, 1e-4f);
+				invokes.Remove (e);
 				Send (e.mb, e.method);
 			}
 		}
-		public void AddInvoke (MonoBehaviour mb, string method, float t, float rate) { invokes.Add (new InvokeEntry { mb = mb, method = method, at = Time.time + t, rate = rate }); }
+		public void AddInvoke (MonoBehaviour mb, string method, float t) { invokes.Add (new InvokeEntry { mb = mb, method = method, at = Time.time + t }); }
 		public void CancelInvoke (MonoBehaviour mb, string method) { invokes.RemoveAll (e => e.mb == (object)mb && (method == null || e.method == method)); }
 		public bool IsInvoking (MonoBehaviour mb, string method) { return invokes.Exists (e => e.mb == (object)mb && e.method == method); }
 
@@ -236,10 +236,10 @@ namespace UnityEngine
 			Step (co);
 			return co;
 		}
-		public void StopCoroutines (MonoBehaviour mb, string method)
+		public void StopCoroutines (MonoBehaviour mb)
 		{
 			foreach (Coroutine co in coroutines.ToArray ())
-				if (co.owner == (object)mb && (method == null || co.stack.ToArray () [co.stack.Count - 1].GetType ().Name.Contains ("<" + method + ">"))) {
+				if (co.owner == (object)mb) {
 					co.done = true;
 					coroutines.Remove (co);
 				}
@@ -316,7 +316,7 @@ namespace UnityEngine
 			if (mb != null && !mb.destroyed) {
 				if (mb.state.enabledCalled) { mb.state.enabledCalled = false; Send (mb, "OnDisable"); }
 				if (mb.state.awoken) Send (mb, "OnDestroy");
-				StopCoroutines (mb, null);
+				StopCoroutines (mb);
 				CancelInvoke (mb, null);
 			}
 			c.destroyed = true;
@@ -349,7 +349,6 @@ namespace UnityEngine
 	{
 		public bool isDone;
 		public float progress;
-		public bool allowSceneActivation = true;
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
@@ -361,7 +360,6 @@ namespace UnityEngine
 		public static bool runInBackground;
 		public static string persistentDataPath = System.IO.Path.Combine (AppContext.BaseDirectory, "PersistentData");
 		public static string dataPath = AppContext.BaseDirectory.TrimEnd ('/', '\\');
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		static Application () { System.IO.Directory.CreateDirectory (persistentDataPath); }
 
 		// Loads at the end of this frame; an async load takes one frame more.
@@ -387,7 +385,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Host.Logs.Add (message == null ? "Null" : message.ToString ()); }
-		public static void LogWarning (object message) { Log (message); }
 		public static void LogError (object message) { Log (message); }
 	}
 
@@ -396,6 +393,5 @@ namespace UnityEngine
 		internal static readonly HashSet<string> clicks = new HashSet<string> ();
 		// True in the frame when the host clicked the button with this label.
 		public static bool Button (Rect r, string text) { return clicks.Contains (text); }
-		public static void Label (Rect r, string text) { }
 	}
 }

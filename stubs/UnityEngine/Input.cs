@@ -8,9 +8,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
@@ -53,13 +51,10 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return mousePos; } }
 		public static bool GetMouseButton (int b) { return b == 0 && mouse; }
-		public static bool GetMouseButtonDown (int b) { return b == 0 && mouse && !mouseBefore; }
-		public static bool GetMouseButtonUp (int b) { return b == 0 && !mouse && mouseBefore; }
 		public static int touchCount { get { return touchesNow.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchesNow.Clone (); } }
 		public static Touch GetTouch (int i) { return touchesNow [i]; }
 		public static bool GetKeyDown (KeyCode k) { return keys.Contains (k); }
-		public static bool GetKey (KeyCode k) { return keys.Contains (k); }
 		public static bool GetButtonUp (string name) { return buttonsUp.Contains (name); }
 		public static Vector3 acceleration { get { return accel; } }
 	}

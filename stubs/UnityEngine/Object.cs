@@ -26,18 +26,10 @@ namespace UnityEngine
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone (original, position, rotation); }
 		public static void Destroy (Object obj) { Destroy (obj, 0); }
 		public static void Destroy (Object obj, float t) { if ((object)obj != null) Host.Scene.Destroy (obj, t); }
-		public static void DestroyImmediate (Object obj) { if ((object)obj != null) Host.Scene.DestroyNow (obj); }
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
-		}
-		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof(T)); }
-		public static Object FindObjectOfType (Type t)
-		{
-			foreach (GameObject go in Host.Scene.Objects ())
-				if (go.activeInHierarchy) { Component c = go.GetComponent (t); if (c != null) return c; }
-			return null;
 		}
 		internal virtual Object CopyShallow () { return (Object)MemberwiseClone (); }
 	}
@@ -69,7 +61,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && !asset && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive (value); } }
-		public bool isStatic;
 
 		public void SetActive (bool value)
 		{
@@ -241,7 +232,6 @@ namespace UnityEngine
 				rotation = r;
 			}
 		}
-		public void SetParent (Transform p) { parent = p; }
 		internal void SetParentRaw (Transform value)
 		{
 			if (par != null) par.children.Remove (this);
@@ -267,8 +257,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public void DetachChildren () { foreach (Transform c in children.ToArray ()) c.parent = null; }
-		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.par) if (t == p) return true; return false; }
 
 		public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
 		public Quaternion localRotation { get { return lrot; } set { lrot = value.Normalized (); } }
@@ -289,7 +277,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 s = lossyScale, v = Quaternion.Inverse (rotation) * (p - position);
@@ -337,21 +324,13 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds (float seconds) { this.seconds = seconds; } }
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal ScriptState state = new ScriptState ();
-		public bool useGUILayout = true;
-
-		public static void print (object message) { Debug.Log (message); }
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.Scene.StartCoroutine (this, routine); }
 		public Coroutine StartCoroutine (string method) { return StartCoroutine ((IEnumerator)Call (method, null)); }
-		public void StopCoroutine (string method) { Host.Scene.StopCoroutines (this, method); }
-		public void StopAllCoroutines () { Host.Scene.StopCoroutines (this, null); }
-		public void Invoke (string method, float time) { Host.Scene.AddInvoke (this, method, time, -1); }
-		public void InvokeRepeating (string method, float time, float rate) { Host.Scene.AddInvoke (this, method, time, rate); }
+		public void Invoke (string method, float time) { Host.Scene.AddInvoke (this, method, time); }
 		public void CancelInvoke () { Host.Scene.CancelInvoke (this, null); }
 		public void CancelInvoke (string method) { Host.Scene.CancelInvoke (this, method); }
 		public bool IsInvoking (string method) { return Host.Scene.IsInvoking (this, method); }
@@ -384,7 +363,5 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage (AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu (string menu) { } }
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
 }
