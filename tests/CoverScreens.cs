@@ -12,13 +12,7 @@ public static class CoverScreens
 		if (renderer) go.AddComponent<Renderer> ();
 		return go;
 	}
-	static UIButton Button (GameObject go, MonoBehaviour target, string method)
-	{
-		UIButton b = go.AddComponent<UIButton> ();
-		b.scriptWithMethodToInvoke = target;
-		b.methodToInvoke = method;
-		return b;
-	}
+	static UIButton Button (GameObject go, MonoBehaviour target, string method) { return GameTest.Wire (go, target, method); }
 	// The exit dialog: its text and the Yes / No buttons the screens wire.
 	static GameObject Exit (string name)
 	{

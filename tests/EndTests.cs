@@ -19,13 +19,7 @@ public class EndTests : GameTest
 		foreach (string n in path.Split ('/')) { Transform t = root.transform.Find (n); root = t != null ? t.gameObject : Child (root, n); }
 		return root;
 	}
-	static GameObject Button (GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		UIButton b = Path (parent, name).AddComponent<UIButton> ();
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b.gameObject;
-	}
+	static GameObject Button (GameObject parent, string name, MonoBehaviour script, string method) { return Wire (Path (parent, name), script, method).gameObject; }
 	static void Tap (string name) { GameObject.Find (name).GetComponent<UIButton> ().Tap (); Host.Frame (); }
 	static string Digits (GameObject parent)
 	{

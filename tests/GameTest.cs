@@ -42,6 +42,15 @@ public abstract class GameTest
 
 	protected static GameObject Child (GameObject parent, string name) { return Boot.Child (parent, name); }
 
+	// An EZ GUI button on the object, wired to its handler as the prefab holds it.
+	public static UIButton Wire (GameObject go, MonoBehaviour script, string method)
+	{
+		UIButton b = go.AddComponent<UIButton> ();
+		b.scriptWithMethodToInvoke = script;
+		b.methodToInvoke = method;
+		return b;
+	}
+
 	// A saved profile changed by the test, as a returning player's.
 	protected static void SavedProfile (Action<PlayerProfile> change)
 	{

@@ -38,13 +38,7 @@ public class LevelScene
 		g.AddComponent<ParticleSystem> ();
 		return new List<GameObject> { g };
 	}
-	static UIButton Button (GameObject p, string n, MonoBehaviour script, string method)
-	{
-		UIButton b = Add<UIButton> (p, n);
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
-	}
+	static UIButton Button (GameObject p, string n, MonoBehaviour script, string method) { return GameTest.Wire (Child (p, n), script, method); }
 
 	// Sets the level up as the level select and the loading screen do, then loads its scene (built at the frame's end).
 	public static LevelScene Load (int index)
