@@ -651,6 +651,7 @@ public class GamingEvent : MonoBehaviour {
 
     public void EZExitYes() {
         Time.timeScale = 1;
+        UISkip.curScene = 4; //cover
         Application.LoadLevel("Cover");
         Resources.UnloadUnusedAssets();
         System.GC.Collect();

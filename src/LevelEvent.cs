@@ -339,6 +339,7 @@ public class LevelEvent : MonoBehaviour {
 	public void EZExitYes()
 	{
 		// The shared audio object is destroyed so that it does not carry over to the cover scene.
+		UISkip.curScene = 4; //cover
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 	}

@@ -221,6 +221,7 @@ public class MapEvent : MonoBehaviour {
 	public void EZExitYes(){
 		// LoadLevel takes effect after this frame, so the audio object and this component are
 		// still usable for the rest of this method.
+		UISkip.curScene = 4; //cover
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

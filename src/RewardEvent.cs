@@ -634,6 +634,7 @@ public class RewardEvent : MonoBehaviour {
 	public void EZExitYes()
 	{
 		
+		UISkip.curScene = 4; //cover
 		Application.LoadLevel ("Cover");
 		Destroy (acObj);
 		ac.GetSource ("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

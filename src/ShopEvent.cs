@@ -451,6 +451,7 @@ public class ShopEvent : MonoBehaviour {
 	/// the end of the frame.
 	/// </summary>
 	public void EZExitYes(){
+		UISkip.curScene = 4; //cover
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

@@ -113,6 +113,19 @@ public class CoverMenuTests : GameTest
 		Assert.Equal (2, Host.Logs.Count (l => l == "LoadLevel Cover"));
 		Assert.False (map);
 		Assert.True (Host.Until (() => lp.curPrefabs != null && lp.curPrefabs.name == "CoverPrefabs", 3));
+
+		// After a level: the end screen's Garage opens the garage; its exit dialog's Yes opens the title screen.
+		EndTests.Start ();
+		EndTests.Buy ();
+		Host.Scenes ["Cover"] = () => lp = ShopScreens.Build ();
+		EndTests.Run (3, 5, false, false, 100);
+		GameObject.Find ("End_Garage").GetComponent<UIButton> ().Tap ();
+		lp = null;
+		Assert.True (Host.Until (() => lp != null && lp.curPrefabs != null && lp.curPrefabs.name == "CarGaragePrefabs", 10));
+		lp.curPrefabs.GetComponent<CarGarageEvent> ().CreateExitGame ();
+		lp = null;
+		Tap (GameObject.Find ("GarageExit(Clone)"), "ExitYes");
+		Assert.True (Host.Until (() => lp != null && lp.curPrefabs != null && lp.curPrefabs.name == "CoverPrefabs", 5));
 		NoScriptErrors ();
 	}
 

@@ -14,7 +14,7 @@ public static class CoverScreens
 	}
 	static UIButton Button (GameObject go, MonoBehaviour target, string method) { return GameTest.Wire (go, target, method); }
 	// The exit dialog: its text and the Yes / No buttons the screens wire.
-	static GameObject Exit (string name)
+	internal static GameObject Exit (string name)
 	{
 		GameObject e = Prefab (name);
 		Child (e, "ExitFont").AddComponent<SpriteText> ();

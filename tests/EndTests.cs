@@ -6,7 +6,7 @@ using Xunit;
 // J30–J33: the EndCount scene after a level or an endless run.
 public class EndTests : GameTest
 {
-	EndInit end;
+	static EndInit end;
 
 	static GameObject P (string name, params string[] children)
 	{
@@ -86,7 +86,7 @@ public class EndTests : GameTest
 	}
 
 	// The boot's part (config, profile, level tables), a returning player's saved profile first when given.
-	void Start (Action<PlayerProfile> saved = null)
+	internal static void Start (Action<PlayerProfile> saved = null)
 	{
 		if (saved != null) SavedProfile (saved);
 		StaticInfo.isChannel = false;
@@ -102,7 +102,7 @@ public class EndTests : GameTest
 	}
 
 	// The offer at the end of the guided draw on the Reward screen: the player taps yes (RewardEvent.EZJFDYes).
-	static void Buy ()
+	internal static void Buy ()
 	{
 		GameObject r = new GameObject ("RewardPrefabs");
 		RewardInit ri = r.AddComponent<RewardInit> ();
@@ -132,7 +132,7 @@ public class EndTests : GameTest
 	}
 
 	// The run's results as a level leaves them in StaticInfo, then the level's way out (loading prefab, loadType 1).
-	EndInit Run (int level, int hp, bool m1, bool m2, float distance, int coins = 0, int red = 0)
+	internal static EndInit Run (int level, int hp, bool m1, bool m2, float distance, int coins = 0, int red = 0)
 	{
 		SelectLevelInit.levelId = level;
 		StaticInfo.SelectedLevelIndex = SelectMapInit.mapTypeId * 16 + level;

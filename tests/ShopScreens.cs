@@ -71,6 +71,7 @@ public static class ShopScreens
 		ev.sacleBtn = new[] { With<Animation> (Child (root, "Scale")) };
 		ev.fonts = new[] { With<Renderer> (Child (root, "Font")) };
 		Child (ev.guideTip = Prefab ("GuideArrow"), "Arrow");
+		ev.exitGame = CoverScreens.Exit ("GarageExit");
 		return root;
 	}
 
