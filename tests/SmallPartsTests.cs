@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -159,25 +160,36 @@ public class SmallPartsTests : GameTest
 		fixer.Fixer (later);
 		Assert.Equal (new Vector3 (1.08f, 1, 1), later.transform.localScale);
 
+		// The toolbox's gestures come from the mouse on boxed objects in front of the main camera.
+		Camera cam = MainCamera ().camera;
 		TBTap tap = Part<TBTap> ("Pause");
 		tap.tapCount = 2;
-		tap.message = new TBComponent.Message ("OnClick") { target = Part<BtnStop_script> ("Stop").gameObject };
-		Assert.False (tap.RaiseTap (0, Vector2.zero, 1));
-		Assert.Equal (1f, Time.timeScale);
-		Assert.True (tap.RaiseTap (0, new Vector2 (3, 4), 2));
-		Assert.Equal (0f, Time.timeScale);
-		Assert.Equal (new Vector2 (3, 4), tap.FingerPos);
-		Time.timeScale = 1;
+		tap.message.methodName = "OnClick";
+		tap.gameObject.AddComponent<BtnStop_script> ();
 		TBLongPress press = Part<TBLongPress> ("Out");
 		press.message.methodName = "OnClick";
 		press.gameObject.AddComponent<BtnOutLevel_Script> ();
-		TBLongPress pressed = null;
-		press.OnLongPress += p => pressed = p;
-		press.RaiseLongPress (0, new Vector2 (7, 8));
-		Assert.Same (press, pressed);
-		Assert.Contains ("Application.Quit", Host.Calls);
+		Vector2[] at = new Component[] { tap, press }.Select ((c, i) => {
+			c.transform.position = new Vector3 (i * 6 - 3, 0, 10);
+			c.gameObject.AddComponent<BoxCollider> ();
+			return (Vector2)cam.WorldToScreenPoint (c.transform.position);
+		}).ToArray ();
+		void Click (Vector2 p, float hold = 0) { Host.SetMouse (true, p); Host.Frame (); Host.Seconds (hold); Host.SetMouse (false, p); Host.Frame (); }
+		Click (at [0]);
+		Click (new Vector2 (100, 100));
+		Assert.Equal (1f, Time.timeScale);
+		Click (at [0]);
+		Click (at [0]);
+		Assert.Equal (0f, Time.timeScale);
+		Assert.Equal (at [0], tap.FingerPos);
+		Host.Seconds (1);
+		Click (at [0]);
+		Click (at [0]);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Empty (Host.Calls);
+		Click (at [1], 2);
+		Assert.Equal ("Application.Quit", Host.Calls.Single ());
 
-		MainCamera ();
 		MoveToFinger mover = Part<MoveToFinger> ("Mover");
 		mover.transform.position = new Vector3 (5, 5, 10);
 		Host.SetMouse (true, new Vector2 (960, 540));

@@ -1,5 +1,8 @@
 // Stand-in for the FingerGestures plug-in: static finger events raised by a small recogniser that reads
-// UnityEngine.Input (one finger: touch 0, else mouse button 0) at the start of every frame.
+// UnityEngine.Input (one finger: touch 0, else mouse button 0) at the start of every frame, on real time.
+// Its toolbox input side raises a tap (with its count) and a long press on the TBTap / TBLongPress of the
+// object under the finger (a ray from the main camera).
+using System.Reflection;
 using UnityEngine;
 
 public static class FingerGestures
@@ -22,10 +25,10 @@ public static class FingerGestures
 	public static event FingerSwipeEventHandler OnFingerSwipe;
 
 	// Pixels a finger moves before a drag begins; longest tap and gap between counted taps (s);
-	// shortest swipe (pixels) and its lowest speed (pixels/s).
-	const float DragThreshold = 5f, TapMaxDuration = 0.5f, TapMaxGap = 0.5f, SwipeMinDistance = 40f, SwipeMinVelocity = 200f;
+	// shortest swipe (pixels) and its lowest speed (pixels/s); time a finger is held still for a long press (s).
+	const float DragThreshold = 5f, TapMaxDuration = 0.5f, TapMaxGap = 0.5f, SwipeMinDistance = 40f, SwipeMinVelocity = 200f, LongPressDuration = 1f;
 
-	static bool down, dragging;
+	static bool down, dragging, longPressed;
 	static Vector2 startPos, lastPos, lastTapPos;
 	static float downTime, lastTapTime;
 	static int taps;
@@ -53,9 +56,9 @@ public static class FingerGestures
 		if (pressed && !down)
 		{
 			down = true;
-			dragging = false;
+			dragging = longPressed = false;
 			startPos = lastPos = pos;
-			downTime = Time.time;
+			downTime = Time.realtimeSinceStartup;
 			if (OnFingerDown != null) OnFingerDown(0, pos);
 		}
 		else if (pressed)
@@ -69,11 +72,16 @@ public static class FingerGestures
 			if (dragging && pos != lastPos && OnFingerDragMove != null)
 				OnFingerDragMove(0, pos, pos - lastPos);
 			lastPos = pos;
+			if (!dragging && !longPressed && Time.realtimeSinceStartup - downTime >= LongPressDuration)
+			{
+				longPressed = true;
+				RaiseToolbox("RaiseLongPress", pos, 0, pos);
+			}
 		}
 		else if (down)
 		{
 			down = false;
-			float held = Time.time - downTime;
+			float held = Time.realtimeSinceStartup - downTime;
 			if (OnFingerUp != null) OnFingerUp(0, pos, held);
 			if (dragging)
 			{
@@ -88,11 +96,26 @@ public static class FingerGestures
 			}
 			else if (held <= TapMaxDuration)
 			{
-				taps = taps > 0 && Time.time - lastTapTime <= TapMaxGap && (pos - lastTapPos).magnitude <= DragThreshold * 4 ? taps + 1 : 1;
-				lastTapTime = Time.time;
+				taps = taps > 0 && Time.realtimeSinceStartup - lastTapTime <= TapMaxGap && (pos - lastTapPos).magnitude <= DragThreshold * 4 ? taps + 1 : 1;
+				lastTapTime = Time.realtimeSinceStartup;
 				lastTapPos = pos;
 				if (OnFingerTap != null) OnFingerTap(0, pos, taps);
+				RaiseToolbox("RaiseTap", pos, 0, pos, taps);
 			}
+		}
+	}
+
+	// Calls the toolbox scripts' Raise... method (TBTap.RaiseTap, TBLongPress.RaiseLongPress) on the object under the finger.
+	static void RaiseToolbox(string method, Vector2 pos, params object[] args)
+	{
+		Camera cam = Camera.main;
+		RaycastHit hit;
+		if (cam == null || !Physics.Raycast(cam.ScreenPointToRay(pos), out hit))
+			return;
+		foreach (TBComponent c in hit.collider.gameObject.GetComponents<TBComponent>())
+		{
+			MethodInfo m = c.GetType().GetMethod(method);
+			if (m != null) m.Invoke(c, args);
 		}
 	}
 }
@@ -101,9 +124,11 @@ public static class FingerGestures
 public delegate void EventHandler<T>(T sender) where T : TBComponent;
 
 // Stand-in for FingerGestures' toolbox base: finger data and a message sent to a target (or this object).
-// The host raises a toolbox gesture by calling the script's Raise... method on the object it touched.
+// FingerGestures' recogniser raises the gestures on it; a toolbox script starts that recogniser.
 public class TBComponent : MonoBehaviour
 {
+	static TBComponent() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(FingerGestures).TypeHandle); }
+
 	public class Message
 	{
 		public bool enabled = true;
