@@ -5,7 +5,7 @@ using UnityEngine;
 // EZ GUI's text label.
 public class SpriteText : MonoBehaviour
 {
-	public enum Anchor_Pos { Upper_Left, Upper_Center, Upper_Right, Middle_Left, Middle_Center, Middle_Right, Lower_Left, Lower_Center, Lower_Right }
+	public enum Anchor_Pos { Middle_Center }
 	public string text = "";
 	public Anchor_Pos anchor;
 	public bool removeUnsupportedCharacters = true;

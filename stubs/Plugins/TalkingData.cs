@@ -1,7 +1,7 @@
 // Stand-in for the TalkingData analytics SDK: it records each call in TalkingDataGA.Calls and sends nothing.
 using System.Collections.Generic;
 
-public enum AccountType { ANONYMOUS, REGISTERED }
+public enum AccountType { REGISTERED }
 
 public static class TalkingDataGA
 {
@@ -15,12 +15,11 @@ public static class TalkingDataGA
 
 public class TDGAAccount
 {
-	public string accountId;
 
 	public static TDGAAccount SetAccount(string accountId)
 	{
 		TalkingDataGA.Calls.Add("SetAccount " + accountId);
-		return new TDGAAccount { accountId = accountId };
+		return new TDGAAccount();
 	}
 
 	public void SetAccountType(AccountType type) { TalkingDataGA.Calls.Add("SetAccountType " + type); }

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes;
-		public string text { get { return System.Text.Encoding.UTF8.GetString (bytes); } }
 	}
 
 	public static class Resources
@@ -71,22 +70,18 @@ namespace UnityEngine
 		public static void SetInt (string key, int v) { Set (key, v.ToString ()); }
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int def) { string v; return Values.TryGetValue (key, out v) ? int.Parse (v) : def; }
-		public static string GetString (string key, string def = "") { string v; return Values.TryGetValue (key, out v) ? v : def; }
 		public static void DeleteAll () { values = new Dictionary<string, string> (); System.IO.File.Delete (File); }
 	}
 
 	public class AssetBundle : Object
 	{
-		public bool unloaded;
-		public byte[] data;
-		public void Unload (bool unloadAllLoadedObjects) { unloaded = true; Host.Calls.Add ("AssetBundle.Unload " + unloadAllLoadedObjects); }
+		public void Unload (bool unloadAllLoadedObjects) { Host.Calls.Add ("AssetBundle.Unload " + unloadAllLoadedObjects); }
 	}
 
 	// Reads local files (file://) at once; no network.
 	public class WWW
 	{
 		public readonly string url;
-		public string error;
 		public byte[] bytes;
 		public bool isDone = true;
 		AssetBundle bundle;
@@ -94,21 +89,20 @@ namespace UnityEngine
 		{
 			this.url = url;
 			string file = url.StartsWith ("file://") ? url.Substring (7) : url;
-			if (File.Exists (file)) bytes = File.ReadAllBytes (file); else error = "Couldn't open file " + file;
+			if (File.Exists (file)) bytes = File.ReadAllBytes (file);
 			Host.Calls.Add ("WWW " + url);
 		}
 		public AssetBundle assetBundle {
 			get {
-				if (bundle == null && bytes != null) bundle = new AssetBundle { data = bytes, name = Path.GetFileNameWithoutExtension (url) };
+				if (bundle == null && bytes != null) bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension (url) };
 				return bundle;
 			}
 		}
-		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString (bytes); } }
 	}
 
 	internal static class Cloner
 	{
-		public static Object Clone (Object original, Vector3? pos, Quaternion? rot)
+		public static Object Clone (Object original)
 		{
 			GameObject src = original is Component ? ((Component)original).gameObject : original as GameObject;
 			if (src == null) {
@@ -121,8 +115,8 @@ namespace UnityEngine
 			clone.name = src.name + "(Clone)";
 			Transform t = clone.transform;
 			t.localScale = src.transform.localScale;
-			t.position = pos ?? src.transform.position;
-			t.rotation = rot ?? src.transform.rotation;
+			t.position = src.transform.position;
+			t.rotation = src.transform.rotation;
 			foreach (object c in map.Values) if (c is Component) Remap ((Component)c, map);
 			Host.Scene.Awaken (clone);
 			return original is Component ? (Object)map [original] : clone;

@@ -8,9 +8,9 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+	public enum RigidbodyConstraints { FreezeRotationZ = 64 }
 
 	public class AnimationClip : Object
 	{
@@ -22,7 +22,7 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public float speed = 1, time, weight = 1;
+		public float speed = 1, time;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
@@ -98,9 +98,7 @@ namespace UnityEngine
 		public int oneShots;
 		public void Play () { isPlaying = true; time = 0; }
 		public void Stop () { isPlaying = false; time = 0; }
-		public void Pause () { isPlaying = false; }
 		public void PlayOneShot (AudioClip c) { lastOneShot = c; oneShots++; }
-		public void PlayOneShot (AudioClip c, float volumeScale) { PlayOneShot (c); }
 		internal void Advance (float dt)
 		{
 			if (!isPlaying) return;
@@ -117,19 +115,15 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		internal Vector3 pendingDv;
 
-		public void AddForce (Vector3 f) { AddForce (f, ForceMode.Force); }
 		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z), ForceMode.Force); }
 		public void AddForce (float x, float y, float z, ForceMode mode) { AddForce (new Vector3 (x, y, z), mode); }
 		public void AddForce (Vector3 f, ForceMode mode)
 		{
 			switch (mode) {
 			case ForceMode.Force: pendingDv += f / mass * Time.fixedDeltaTime; break;
-			case ForceMode.Acceleration: pendingDv += f * Time.fixedDeltaTime; break;
-			case ForceMode.Impulse: pendingDv += f / mass; break;
-			default: pendingDv += f; break;
+			default: pendingDv += f / mass; break;
 			}
 		}
-		public void AddRelativeForce (Vector3 f) { AddForce (transform.rotation * f, ForceMode.Force); }
 		public void AddRelativeForce (Vector3 f, ForceMode mode) { AddForce (transform.rotation * f, mode); }
 		public void Sleep () { velocity = Vector3.zero; }
 		public void WakeUp () { }
@@ -142,9 +136,6 @@ namespace UnityEngine
 			velocity += dv;
 			if (useGravity) velocity += Physics.gravity * dt;
 			velocity *= Mathf.Clamp01 (1 - drag * dt);
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
-			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
 			transform.position += velocity * dt;
 		}
 	}
@@ -152,7 +143,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) if (t.rigidbody != null) return t.rigidbody; return null; } }
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual Vector3 Extents { get { return transform.lossyScale * 0.5f; } }
 	}
@@ -167,22 +157,17 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public struct WheelHit
 	{
-		public Vector3 point, normal;
-		public Collider collider;
-		public float force;
 	}
 
 	// Ground contact is the host's part: it sets isGrounded as the physics engine would.
 	public class WheelCollider : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, suspensionDistance = 0.1f, motorTorque, brakeTorque, steerAngle, rpm, mass = 1;
+		public float radius = 0.5f, suspensionDistance = 0.1f, rpm;
 		public bool isGrounded;
 	}
 
@@ -191,8 +176,6 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -206,7 +189,6 @@ namespace UnityEngine
 		}
 
 		public static bool Raycast (Ray ray, out RaycastHit hit) { return Raycast (ray.origin, ray.direction, out hit, float.PositiveInfinity); }
-		public static bool Raycast (Ray ray, out RaycastHit hit, float distance) { return Raycast (ray.origin, ray.direction, out hit, distance); }
 		public static bool Raycast (Vector3 origin, Vector3 dir, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit ();
@@ -253,7 +235,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material mat;
 		public Material[] materials = new Material[] { new Material () };
 		public Material material { get { return materials.Length > 0 ? materials [0] : (mat = mat ?? new Material ()); } set { if (materials.Length > 0) materials [0] = value; else mat = value; } }
@@ -308,7 +289,6 @@ namespace UnityEngine
 		public void Play (bool withChildren) { Play (); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem> ()) p.Play (); }
 		public void Stop () { isPlaying = false; isPaused = false; }
 		public void Pause () { if (isPlaying) { isPlaying = false; isPaused = true; } }
-		public void Clear () { }
 	}
 
 	// Reaches no Java: records each call in Host.Calls; answers from the Java side are the host's part.

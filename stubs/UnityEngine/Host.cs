@@ -67,7 +67,6 @@ namespace UnityEngine
 		public static void Register (string path, Object asset) { prefabs [path] = asset; }
 
 		public static void SetMouse (bool down, Vector2 pos) { Input.nextMouse = down; Input.mousePos = pos; }
-		public static void SetTouches (params Touch[] touches) { Input.nextTouches = touches; }
 		public static void PressKey (KeyCode key) { Input.nextKeys.Add (key); }
 		public static void ReleaseButton (string name) { Input.nextButtonsUp.Add (name); }
 		public static void SetAcceleration (Vector3 a) { Input.accel = a; }
@@ -187,7 +186,6 @@ namespace UnityEngine
 		public void RunFrame (float frameTime)
 		{
 			float dt = frameTime * Time.timeScale;
-			Time.unscaledDeltaTime = frameTime;
 			Time.realtimeSinceStartup += frameTime;
 			fixedAccum += dt;
 			while (fixedAccum >= Time.fixedDeltaTime - 1e-6f) {
@@ -227,7 +225,6 @@ namespace UnityEngine
 		}
 		public void AddInvoke (MonoBehaviour mb, string method, float t) { invokes.Add (new InvokeEntry { mb = mb, method = method, at = Time.time + t }); }
 		public void CancelInvoke (MonoBehaviour mb, string method) { invokes.RemoveAll (e => e.mb == (object)mb && (method == null || e.method == method)); }
-		public bool IsInvoking (MonoBehaviour mb, string method) { return invokes.Exists (e => e.mb == (object)mb && e.method == method); }
 
 		public Coroutine StartCoroutine (MonoBehaviour mb, IEnumerator routine)
 		{
@@ -340,9 +337,9 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeScale = 1, fixedDeltaTime = 0.02f;
+		public static float time, deltaTime, realtimeSinceStartup, timeScale = 1, fixedDeltaTime = 0.02f;
 		public static int frameCount;
-		internal static void Reset () { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void Reset () { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -373,7 +370,6 @@ namespace UnityEngine
 			return op;
 		}
 		public static void Quit () { Host.Calls.Add ("Application.Quit"); }
-		public static void OpenURL (string url) { Host.Calls.Add ("Application.OpenURL " + url); }
 		public static void CaptureScreenshot (string file) { Host.Calls.Add ("Application.CaptureScreenshot " + file); }
 	}
 

@@ -1,16 +1,14 @@
-// Engine stand-in (not Unity): input as the host sets it (Host.SetMouse, SetTouches, PressKey, ...), read per frame.
+// Engine stand-in (not Unity): input as the host sets it (Host.SetMouse, PressKey, ...), read per frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, A, B, K, L, O, Escape, Space, Return }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
+	public enum KeyCode { A, B, K, L, O, Escape }
 
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -19,7 +17,7 @@ namespace UnityEngine
 		internal static bool nextMouse, mouse, mouseBefore;
 		internal static Vector2 mousePos;
 		internal static Vector3 accel;
-		internal static Touch[] nextTouches, touchesNow = new Touch[0];
+		static readonly Touch[] touchesNow = new Touch[0];
 		internal static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode> (), keys = new HashSet<KeyCode> ();
 		internal static readonly HashSet<string> nextButtonsUp = new HashSet<string> (), buttonsUp = new HashSet<string> ();
 
@@ -27,8 +25,6 @@ namespace UnityEngine
 		{
 			mouseBefore = mouse;
 			mouse = nextMouse;
-			touchesNow = nextTouches ?? new Touch[0];
-			nextTouches = null;
 			keys.Clear ();
 			keys.UnionWith (nextKeys);
 			nextKeys.Clear ();
@@ -41,8 +37,6 @@ namespace UnityEngine
 			nextMouse = mouse = mouseBefore = false;
 			mousePos = Vector2.zero;
 			accel = Vector3.zero;
-			nextTouches = null;
-			touchesNow = new Touch[0];
 			nextKeys.Clear ();
 			keys.Clear ();
 			nextButtonsUp.Clear ();

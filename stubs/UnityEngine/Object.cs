@@ -22,8 +22,7 @@ namespace UnityEngine
 		public override int GetHashCode () { return GetInstanceID (); }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 
-		public static Object Instantiate (Object original) { return Cloner.Clone (original, null, null); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone (original, position, rotation); }
+		public static Object Instantiate (Object original) { return Cloner.Clone (original); }
 		public static void Destroy (Object obj) { Destroy (obj, 0); }
 		public static void Destroy (Object obj, float t) { if ((object)obj != null) Host.Scene.Destroy (obj, t); }
 		public static void DontDestroyOnLoad (Object obj)
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name) : this (name, null) { }
 		public GameObject (string name, params Type[] types)
 		{
@@ -56,7 +54,6 @@ namespace UnityEngine
 		internal GameObject (bool bare) { }
 		internal void SetTransform (Transform t) { tr = t; t.go = this; components.Insert (0, t); }
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return tr; } }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && !asset && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
@@ -80,7 +77,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			foreach (Transform c in tr.children) c.go.SetFlagDown (value);
 		}
-		public bool CompareTag (string t) { return tag == t; }
 
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof(T)); }
 		public Component AddComponent (string type) { return AddComponent (Host.FindType (type)); }
@@ -190,26 +186,15 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag (string t) { return go.tag == t; }
 		public T GetComponent<T> () where T : class { return go.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return go.GetComponent (type); }
-		public Component GetComponent (string type) { return go.GetComponent (type); }
 		public T GetComponentInChildren<T> () where T : class { return go.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> () where T : class { return go.GetComponentsInChildren<T> (); }
-		public T[] GetComponentsInChildren<T> (bool inactive) where T : class { return go.GetComponentsInChildren<T> (inactive); }
-		public T[] GetComponents<T> () where T : class { return go.GetComponents<T> (); }
 		public Animation animation { get { return go.animation; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
-		public Camera camera { get { return go.camera; } }
-		public AudioSource audio { get { return go.audio; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
 		public void SendMessage (string method) { go.SendMessage (method); }
 		public void SendMessage (string method, object value) { go.SendMessage (method, value); }
-		public void SendMessage (string method, object value, SendMessageOptions o) { go.SendMessage (method, value, o); }
-		public void BroadcastMessage (string method, object value = null) { go.BroadcastMessage (method, value); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -271,9 +256,7 @@ namespace UnityEngine
 			get { return par == null ? lrot : par.rotation * lrot; }
 			set { lrot = (par == null ? value : Quaternion.Inverse (par.rotation) * value).Normalized (); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
@@ -285,16 +268,12 @@ namespace UnityEngine
 		public void Translate (Vector3 v) { Translate (v, Space.Self); }
 		public void Translate (Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
 		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
-		public void Translate (float x, float y, float z, Space space) { Translate (new Vector3 (x, y, z), space); }
-		public void Translate (Vector3 v, Transform relativeTo) { position += relativeTo == null ? v : relativeTo.rotation * v; }
-		public void Rotate (Vector3 e) { Rotate (e, Space.Self); }
 		public void Rotate (Vector3 e, Space space)
 		{
 			Quaternion q = Quaternion.Euler (e);
 			if (space == Space.Self) localRotation = lrot * q; else rotation = q * rotation;
 		}
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z), Space.Self); }
-		public void Rotate (float x, float y, float z, Space space) { Rotate (new Vector3 (x, y, z), space); }
 		public void LookAt (Transform target) { LookAt (target.position); }
 		public void LookAt (Vector3 p) { if (p != position) rotation = Quaternion.LookRotation (p - position); }
 	}
@@ -329,11 +308,7 @@ namespace UnityEngine
 	{
 		internal ScriptState state = new ScriptState ();
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.Scene.StartCoroutine (this, routine); }
-		public Coroutine StartCoroutine (string method) { return StartCoroutine ((IEnumerator)Call (method, null)); }
 		public void Invoke (string method, float time) { Host.Scene.AddInvoke (this, method, time); }
-		public void CancelInvoke () { Host.Scene.CancelInvoke (this, null); }
-		public void CancelInvoke (string method) { Host.Scene.CancelInvoke (this, method); }
-		public bool IsInvoking (string method) { return Host.Scene.IsInvoking (this, method); }
 
 		// Calls a script message by name, public or private, with or without its one argument.
 		internal object Call (string method, object arg)
