@@ -8,8 +8,4 @@ public class CarBodyCollider_TopDetection : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		turnOn = true;
 	}
-	
-	void OnCollisionEnter(Collision collision){
-		turnOn = true;
-	}
 }

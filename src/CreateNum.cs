@@ -4,20 +4,14 @@ using UnityEngine;
 // spacing apart on x, under parent.
 public class CreateNum {
 	
-	string format;
-	
 	public CreateNum(){
 	}
 	
-	/// <summary>
-	/// format is the .NET number format the value is written with; empty gives the plain digits.
-	/// </summary>
-	public CreateNum(string format){
-		this.format = format;
+	public CreateNum(string name){
 	}
 	
 	public GameObject[] GetNumCreateObj(int value, Vector3 pos, Vector3 scale, float spacing, GameObject parent, GameObject[] digits){
-		string text = value.ToString(format);
+		string text = value.ToString();
 		GameObject[] objs = new GameObject[text.Length];
 		for(int i = 0; i < text.Length; i++){
 			objs[i] = (GameObject)Object.Instantiate(digits[text[i] - '0']);

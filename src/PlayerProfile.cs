@@ -17,7 +17,7 @@ public class PlayerProfile {
 	public int SprayDistance_Lady = 4, SprayDistance_Yellow = 4, SprayDistance_Boss = 4;
 	public int Nitrogen_Lady = 5, Nitrogen_Yellow = 5, Nitrogen_Boss = 5;
 	public bool isBuyGame;
-	// Nothing clears guides 1 and 2 any more, so they start off; guide 3 ends with the purchase.
+	// Nothing in the scripts clears guides 1 and 2, so they start off; guide 3 ends with the purchase.
 	public bool isGudie1, isGudie2, isGudie3 = true;
 	public bool isGuideBuyJump = true, isGuideBuyFly = true, isGuideUpgrade = true, isGuideBuyRocket = true, isGuideBuyMoney = true;
 	public bool isPlayMusic = true, isPlaySound = true, isOpenEffect = true;

@@ -154,11 +154,6 @@ namespace UnityEngine
 		internal override Vector3 Extents { get { Vector3 s = Vector3.Scale (transform.lossyScale, size) * 0.5f; return new Vector3 (Math.Abs (s.x), Math.Abs (s.y), Math.Abs (s.z)); } }
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-	}
-
 	public struct WheelHit
 	{
 	}
