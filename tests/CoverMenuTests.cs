@@ -116,7 +116,7 @@ public class CoverMenuTests : GameTest
 
 		// After a level: the end screen's Garage opens the garage; its exit dialog's Yes opens the title screen.
 		EndTests.Start ();
-		EndTests.Buy ();
+		Buy ();
 		Host.Scenes ["Cover"] = () => lp = ShopScreens.Build ();
 		EndTests.Run (3, 5, false, false, 100);
 		GameObject.Find ("End_Garage").GetComponent<UIButton> ().Tap ();

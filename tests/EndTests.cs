@@ -101,36 +101,6 @@ public class EndTests : GameTest
 		SelectMapInit.OpenMapLock ();
 	}
 
-	// The offer at the end of the guided draw on the Reward screen: the player taps yes (RewardEvent.EZJFDYes).
-	internal static void Buy ()
-	{
-		GameObject r = new GameObject ("RewardPrefabs");
-		RewardInit ri = r.AddComponent<RewardInit> ();
-		RewardEvent re = r.AddComponent<RewardEvent> ();
-		StoryLogic sl = re.storyLogic = r.AddComponent<StoryLogic> ();
-		re.init = ri;
-		ri.parent = sl.UIParent = r;
-		ri.LHJCamera = Child (r, "LHJCamera");
-		ri.rewardTipText = ri.rewardFont = ri.moneyText = Child (r, "Text").AddComponent<SpriteText> ();
-		ri.gemNumsText = new SpriteText[0];
-		ri.guideTip = P ("RewardGuideTip", "Font1", "Font2");
-		foreach (Transform t in ri.guideTip.transform) t.gameObject.AddComponent<SpriteText> ();
-		ri.treasureOpen = P ("TreasureOpen");
-		ri.treasureOpen.AddComponent<UIButton> ();
-		ri.treasureOpen.AddComponent<Animation> ();
-		sl.story3 = P ("Story3", "0", "1", "2", "3", "4", "5", "6", "7", "8");
-		sl.story3.transform.GetChild (8).gameObject.AddComponent<UIButton> ();
-		GameObject tip = Host.Prefab ("UI/SelectPlayer/Select_BuyTip");
-		foreach (string n in new[] { "Select_BuyLanguageGuide", "Select_BuyLanguage" }) Path (tip, "Box/" + n).AddComponent<SpriteText> ();
-		foreach (string n in new[] { "Select_Yes", "Select_No" }) Path (tip, "Box/" + n).AddComponent<UIButton> ();
-		Host.Frame ();
-		ri.CreateOpenTreasure (re);
-		re.CreateJFDTip ();
-		Tap ("Select_Yes");
-		Host.Frame ();
-		Assert.True (Profile.isBuyGame);
-	}
-
 	// The run's results as a level leaves them in StaticInfo, then the level's way out (loading prefab, loadType 1).
 	internal static EndInit Run (int level, int hp, bool m1, bool m2, float distance, int coins = 0, int red = 0)
 	{

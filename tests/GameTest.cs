@@ -60,6 +60,40 @@ public abstract class GameTest
 		StaticInfo.Profile = null;
 	}
 
+	// The game's own unlock: at the end of the guided draw the Reward screen offers the game and the player taps yes
+	// (RewardEvent.EZJFDYes); the screen's objects as its prefab holds them, gone afterwards.
+	protected static void Buy ()
+	{
+		GameObject r = new GameObject ("RewardPrefabs");
+		RewardInit ri = r.AddComponent<RewardInit> ();
+		RewardEvent re = r.AddComponent<RewardEvent> ();
+		StoryLogic sl = re.storyLogic = r.AddComponent<StoryLogic> ();
+		re.init = ri;
+		ri.parent = sl.UIParent = r;
+		ri.LHJCamera = Child (r, "LHJCamera");
+		ri.rewardTipText = ri.rewardFont = ri.moneyText = Child (r, "Text").AddComponent<SpriteText> ();
+		ri.gemNumsText = new SpriteText[0];
+		ri.guideTip = Host.Prefab (null, "RewardGuideTip");
+		foreach (string n in new[] { "Font1", "Font2" }) Child (ri.guideTip, n).AddComponent<SpriteText> ();
+		ri.treasureOpen = Host.Prefab (null, "TreasureOpen");
+		ri.treasureOpen.AddComponent<UIButton> ();
+		ri.treasureOpen.AddComponent<Animation> ();
+		sl.story3 = Host.Prefab (null, "Story3");
+		for (int i = 0; i < 9; i++) Child (sl.story3, i.ToString ());
+		sl.story3.transform.GetChild (8).gameObject.AddComponent<UIButton> ();
+		GameObject tip = Child (Host.Prefab ("UI/SelectPlayer/Select_BuyTip"), "Select_BuyTip");
+		foreach (string n in new[] { "Select_BuyLanguageGuide", "Select_BuyLanguage" }) Child (tip, n).AddComponent<SpriteText> ();
+		foreach (string n in new[] { "Select_Yes", "Select_No" }) Child (tip, n).AddComponent<UIButton> ();
+		Host.Frame ();
+		ri.CreateOpenTreasure (re);
+		re.CreateJFDTip ();
+		GameObject.Find ("Select_BuyTip(Clone)/Select_BuyTip/Select_Yes").GetComponent<UIButton> ().Tap ();
+		Host.Frame ();
+		UnityEngine.Object.Destroy (r);
+		Host.Frame ();
+		Assert.True (StaticInfo.Profile.isBuyGame);
+	}
+
 	protected static void NoScriptErrors ()
 	{
 		Assert.True (Host.Errors.Count == 0, string.Join ("\n", Host.Errors));

@@ -62,15 +62,6 @@ public class ShopMenuTests : GameTest
 		Chest ();
 		foreach (string s in new[] { "Treasure(Clone)", "JFD1(Clone)", "JFD2(Clone)", "TreasureOpen(Clone)" }) Tap (s);
 	}
-	// The offer's Yes buys the game; story 3 then leads back to the title screen.
-	void Bought ()
-	{
-		Guide ();
-		Tap ("Select_BuyTip(Clone)/Select_BuyTip/Select_Yes");
-		Host.Seconds (1);
-		for (int i = 0; i < 6 && Cur.name == "RewardPrefabs"; i++) Tap ("RewardPrefabs/Story3(Clone)/StoryBtn");
-		Assert.Equal ("CoverPrefabs", Cur.name);
-	}
 	void TapAt (string frame)
 	{
 		Vector2 p = Cur.GetComponentInChildren<GlideEvent> ().rayCamera.WorldToScreenPoint (GameObject.Find (frame).transform.position);
@@ -89,7 +80,7 @@ public class ShopMenuTests : GameTest
 		Reload (1);
 		Send ("EZSelectPlayer");
 		Assert.Equal ("SelectLevelPrefabs", Cur.name);
-		Bought ();
+		Buy ();
 		Reload (1);
 		Send ("EZSelectPlayer");
 		Assert.Equal ("SelectPlayerPrefabs", Cur.name);
@@ -126,7 +117,7 @@ public class ShopMenuTests : GameTest
 	{
 		SavedProfile (p => p.Coins = 90000);
 		Refused ();
-		Bought ();
+		Buy ();
 		Send ("EZBtn3");
 		Send ("EZSelectPlayer");
 		Send ("EZUse");
@@ -154,7 +145,7 @@ public class ShopMenuTests : GameTest
 	public void GarageButtonsOpenTheirScreens ()
 	{
 		Refused ();
-		Bought ();
+		Buy ();
 		Send ("EZBtn3");
 		foreach (string s in new[] { "Shop", "RMB", "Reward", "SelectPlayer", "Ranking" }) {
 			Assert.Equal ("CarGaragePrefabs", Cur.name);
@@ -175,7 +166,7 @@ public class ShopMenuTests : GameTest
 	public void ShopSelectsThenBuysOrTellsOfTooFewCoins ()
 	{
 		Refused ();
-		Bought ();
+		Buy ();
 		Send ("EZBtn3");
 		Send ("EZShop");
 		ShopInit shop = Cur.GetComponent<ShopInit> ();
@@ -189,6 +180,13 @@ public class ShopMenuTests : GameTest
 		Assert.Equal ("购买成功", Text ("ShopPrefabs/Shop_BuyingTip(Clone)/Text"));
 		Tap ("ShopPrefabs/Shop_BuyingTip(Clone)/Ok");
 		Assert.Null (GameObject.Find ("Shop_BuyingTip(Clone)"));
+		Send ("EZClick0");
+		Send ("EZClick0");
+		Assert.Null (GameObject.Find ("ShopPrefabs/Select_BuyTip(Clone)"));
+		Send ("EZReturn");
+		Send ("EZShop");
+		Assert.Equal (new Color (0.2f, 0.2f, 0.2f, 1), Cur.transform.Find ("Buy0").renderer.material.color);
+		Assert.Equal (Color.white, Cur.transform.Find ("Buy1").renderer.material.color);
 
 		int gems = Gems (P);
 		Send ("EZClick3");
@@ -202,43 +200,10 @@ public class ShopMenuTests : GameTest
 	}
 
 	[Fact]
-	public void OwnedPerksAreGreyedAndNotSoldTwiceAndTooFewCoinsBuyNoPack ()
-	{
-		Refused ();
-		Bought ();
-		Send ("EZBtn3");
-		Send ("EZShop");
-		Send ("EZClick1");
-		Send ("EZClick1");
-		Tap ("ShopPrefabs/Shop_BuyingTip(Clone)/Ok");
-		Send ("EZClick1");
-		Send ("EZClick1");
-		Assert.Equal (8000, P.Coins);
-		Assert.True (Saved ().isFlyTimeSubCD);
-		Send ("EZReturn");
-		Send ("EZShop");
-		Assert.Equal (new Color (0.2f, 0.2f, 0.2f, 1), Cur.transform.Find ("Buy1").renderer.material.color);
-		Assert.Equal (Color.white, Cur.transform.Find ("Buy0").renderer.material.color);
-
-		Send ("EZReturn");
-		Send ("EZRMB");
-		UIButton magnet = Cur.transform.Find ("List").GetChild (9).GetComponent<UIButton> ();
-		magnet.Tap ();
-		Host.Frame ();
-		magnet.Tap ();
-		Host.Frame ();
-		Tap ("RMBPrefabs/BuyTipFrame(Clone)/Window/BuyYes");
-		Assert.Equal (8000, Saved ().Coins);
-		Assert.False (Saved ().isOpenMagnet);
-		Assert.Null (GameObject.Find ("BuySucceed(Clone)"));
-		NoScriptErrors ();
-	}
-
-	[Fact]
 	public void RMBShopListsThePacksAndBuysOne ()
 	{
 		Refused ();
-		Bought ();
+		Buy ();
 		Send ("EZBtn3");
 		Send ("EZRMB");
 		Transform list = Cur.transform.Find ("List");
@@ -259,6 +224,15 @@ public class ShopMenuTests : GameTest
 		Assert.Equal (2, GameObject.Find ("RMBPrefabs/BuySucceed(Clone)/BuySucceedFrame").transform.Cast<Transform> ().Count (t => t.name == "Star(Clone)"));
 		Tap ("RMBPrefabs/BuySucceed(Clone)/BuySucceedFrame");
 		Assert.Null (GameObject.Find ("BuySucceed(Clone)"));
+		UIButton magnet = list.GetChild (9).GetComponent<UIButton> ();
+		magnet.Tap ();
+		Host.Frame ();
+		magnet.Tap ();
+		Host.Frame ();
+		Tap ("RMBPrefabs/BuyTipFrame(Clone)/Window/BuyYes");
+		Assert.Equal (8500, Saved ().Coins);
+		Assert.False (Saved ().isOpenMagnet);
+		Assert.Null (GameObject.Find ("BuySucceed(Clone)"));
 		NoScriptErrors ();
 	}
 
@@ -266,7 +240,7 @@ public class ShopMenuTests : GameTest
 	public void RewardDrawCostsItsPricePaysAPrizeAndResetsOnANewDay ()
 	{
 		Refused ();
-		Bought ();
+		Buy ();
 		PlayerProfile p = Saved ();
 		Assert.True (p.isBuyGame);
 		Assert.Equal (10000, p.Coins);
@@ -328,7 +302,7 @@ public class ShopMenuTests : GameTest
 	public void RewardAsksForCoinsOrGemsItLacks ()
 	{
 		Refused ();
-		Bought ();
+		Buy ();
 		Send ("EZBtn3");
 		Send ("EZReward");
 		Chest ();
@@ -360,7 +334,7 @@ public class ShopMenuTests : GameTest
 	{
 		SavedProfile (p => p.playerDistance = 5900);
 		Refused ();
-		Bought ();
+		Buy ();
 		Send ("EZBtn3");
 		Send ("EZRanking");
 		Transform list = Cur.transform.Find ("List");
@@ -403,7 +377,7 @@ public class ShopMenuTests : GameTest
 		Refused ();
 		Host.Seconds (7);
 		Assert.Null (GameObject.Find ("MarketingTip(Clone)"));
-		Bought ();
+		Buy ();
 		Assert.True (Host.Until (() => GameObject.Find ("MarketingTip(Clone)") != null, 400));
 		int id = EveryMarketing.everyMarketId;
 		Assert.Equal (new[] { "极速飞行", "甄选白富美", "尊贵礼包" } [id], Text ("CoverPrefabs/Tips/MarketingTip(Clone)/MarketingFrame/MarketingFont"));

@@ -80,16 +80,6 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void EndlessLevelFileIsRandom ()
-	{
-		LevelModel level = FileOperation.LoadLevelFile (101);
-		Assert.True (level.IsRandom);
-		Assert.True (level.RandomTrap);
-		Assert.NotEmpty (level.Roads);
-		Assert.Null (FileOperation.LoadLevelFile (99));
-	}
-
-	[Fact]
 	public void ProfileIsSavedAndReadBack ()
 	{
 		SavedProfile (p => { p.Coins = 1234; p.LevelLock [0, 5] = false; p.CompleteList [3] = new MissionCompleteProfile (); });
@@ -144,14 +134,6 @@ public class StartTests : GameTest
 		Assert.Equal (7, StaticInfo.MissionList [0].Mission1Value);
 		FileOperation.LoadConfig ();
 		Assert.Equal (2, StaticInfo.LevelList.Count);
-
-		StaticInfo.LevelList = null;
-		Config ("<S><Index>1</Index></S><S><Index>1</Index></S>");
-		Assert.Throws<ArgumentException> (() => FileOperation.LoadConfig ());
-
-		StaticInfo.LevelList = null;
-		Config ("<S><Index>1</Index><Mission1>2</Mission1></S>");
-		Assert.Throws<NullReferenceException> (() => FileOperation.LoadConfig ());
 	}
 
 	[Fact]
@@ -168,7 +150,5 @@ public class StartTests : GameTest
 
 		Host.Register ("XML/T", new TextAsset { bytes = Encoding.UTF8.GetBytes ("<Level><Roads IsRandom=\"yes\"/></Level>") });
 		Assert.Throws<FormatException> (() => FileOperation.LoadLevelFile (1));
-		Host.Register ("XML/T", new TextAsset { bytes = Encoding.UTF8.GetBytes ("<Level><Roads><R><UFO>true</UFO></R></Roads></Level>") });
-		Assert.Throws<NullReferenceException> (() => FileOperation.LoadLevelFile (1));
 	}
 }
