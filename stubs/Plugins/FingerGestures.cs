@@ -1,5 +1,5 @@
 // Stand-in for the FingerGestures plug-in: static finger events raised by a small recogniser that reads
-// UnityEngine.Input (one finger: touch 0, else mouse button 0) at the start of every frame, on real time.
+// UnityEngine.Input (one finger: mouse button 0; the host sets no touches) at the start of every frame, on real time.
 // Its toolbox input side raises a tap (with its count) and a long press on the TBTap / TBLongPress of the
 // object under the finger (a ray from the main camera).
 using System.Reflection;
@@ -40,19 +40,8 @@ public static class FingerGestures
 
 	static void Step()
 	{
-		bool pressed;
-		Vector2 pos;
-		if (Input.touchCount > 0)
-		{
-			Touch t = Input.GetTouch(0);
-			pressed = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
-			pos = t.position;
-		}
-		else
-		{
-			pressed = Input.GetMouseButton(0);
-			pos = Input.mousePosition;
-		}
+		bool pressed = Input.GetMouseButton(0);
+		Vector2 pos = Input.mousePosition;
 		if (pressed && !down)
 		{
 			down = true;

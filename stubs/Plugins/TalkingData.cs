@@ -15,7 +15,6 @@ public static class TalkingDataGA
 
 public class TDGAAccount
 {
-
 	public static TDGAAccount SetAccount(string accountId)
 	{
 		TalkingDataGA.Calls.Add("SetAccount " + accountId);

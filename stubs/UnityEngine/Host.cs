@@ -224,7 +224,7 @@ namespace UnityEngine
 			}
 		}
 		public void AddInvoke (MonoBehaviour mb, string method, float t) { invokes.Add (new InvokeEntry { mb = mb, method = method, at = Time.time + t }); }
-		public void CancelInvoke (MonoBehaviour mb, string method) { invokes.RemoveAll (e => e.mb == (object)mb && (method == null || e.method == method)); }
+		public void CancelInvoke (MonoBehaviour mb) { invokes.RemoveAll (e => e.mb == (object)mb); }
 
 		public Coroutine StartCoroutine (MonoBehaviour mb, IEnumerator routine)
 		{
@@ -314,7 +314,7 @@ namespace UnityEngine
 				if (mb.state.enabledCalled) { mb.state.enabledCalled = false; Send (mb, "OnDisable"); }
 				if (mb.state.awoken) Send (mb, "OnDestroy");
 				StopCoroutines (mb);
-				CancelInvoke (mb, null);
+				CancelInvoke (mb);
 			}
 			c.destroyed = true;
 		}
