@@ -24,8 +24,7 @@ public class CameraShake : MonoBehaviour {
 		if(!Camera.mainCamera.animation.IsPlaying("ACT_Camera_UpDown") && !Camera.mainCamera.animation.IsPlaying("ACT_Camera_Move01"))
 			Camera.mainCamera.animation.Play("Camera_ZhenDong_Xiao");
 		
-		// Unlike Start, this does not check whether ScenesMusic is null.
-		if(!string.IsNullOrEmpty(MusicKey))
+		if(!string.IsNullOrEmpty(MusicKey) && StaticInfo.ScenesMusic != null)
 			StaticInfo.ScenesMusic.Play(MusicKey);
 	}
 	
@@ -35,7 +34,7 @@ public class CameraShake : MonoBehaviour {
 		if(!Camera.mainCamera.animation.IsPlaying("ACT_Camera_UpDown") && !Camera.mainCamera.animation.IsPlaying("ACT_Camera_Move01"))
 			Camera.mainCamera.animation.Play("Camera_ZhenDong_Zhong");
 		
-		if(!string.IsNullOrEmpty(MusicKey))
+		if(!string.IsNullOrEmpty(MusicKey) && StaticInfo.ScenesMusic != null)
 			StaticInfo.ScenesMusic.Play(MusicKey);
 	}
 	

@@ -525,8 +525,6 @@ public class CarControl : MonoBehaviour
 				
 				if (God) {
 					GodOff ();
-				} else {
-					return;
 				}
 				
 				rigidbody.isKinematic = true;
@@ -1339,7 +1337,7 @@ public class CarControl : MonoBehaviour
 		
 		
 		float distance = 0;
-		float nearest = 0;
+		float nearest = float.MaxValue;
 		flyStartPoints = transform.position.x;
 		RoadPoin = InitObj.GetComponent<RoadBuilder> ();
 		// Looks for the road piece nearest the takeoff x; the landing target is one or two pieces
@@ -1646,7 +1644,7 @@ public class CarControl : MonoBehaviour
 	}
 	/// <summary>
 	/// Ends invincibility: shows the car at full scale, then puts the perk-based layer back. With
-	/// the building perk the layer is left as it is.
+	/// both perks the layer is left at 9, the invincible layer.
 	/// </summary>
 	public void GodOff ()
 	{
@@ -1658,10 +1656,14 @@ public class CarControl : MonoBehaviour
 		CarWheel_RightRear.transform.localScale = new Vector3 (1, 1, 1);
 		God_Time = 0;
 		if(SelectPlayerInit.curPlayerCar != 2){
-			if (IgnoreBuilding) {
+			if (IgnoreBuilding && IgnoreUFO) {
 				return;
 			}
-			if (IgnoreUFO) {
+			if (IgnoreBuilding) {
+				foreach (GameObject go in CarAllColliders) {
+					go.layer = 12;
+				}
+			} else if (IgnoreUFO) {
 				foreach (GameObject go in CarAllColliders) {
 					go.layer = 11;
 					

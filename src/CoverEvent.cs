@@ -281,6 +281,7 @@ public class CoverEvent : MonoBehaviour {
 			isPlayBtnOut = true;
 			modelType = 3;
 			ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
+			return;
 		}
 		
 		if(StaticInfo.Profile != null)

@@ -257,9 +257,8 @@ public class EndInit : MonoBehaviour
 		/// </summary>
 		if (CoverEvent.modelType==2) {
 			CreateDistanceNum();
-			// In endless mode this reads StaticInfo.Profile without a null check, unlike the code
-			// around it.
-			if (StaticInfo.CurrentDistance>StaticInfo.Profile.playerDistance) {
+			// Without a profile there is no record to beat.
+			if (StaticInfo.Profile!=null && StaticInfo.CurrentDistance>StaticInfo.Profile.playerDistance) {
 				isNewRecord=true;
 				weiBoBtn.SetActiveRecursively(true);
 				StaticInfo.Profile.playerDistance=(int)StaticInfo.CurrentDistance;

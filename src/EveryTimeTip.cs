@@ -189,8 +189,8 @@ public class EveryTimeTip : MonoBehaviour {
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 
 		//查看暂时解锁的地图数量
-		int openCount = 0;
-		// openCount becomes the index of the first locked map. If none are locked, it stays 0.
+		int openCount = SelectMapInit.isLock.Length;
+		// openCount becomes the index of the first locked map. If none are locked, it stays the map count.
 		for (int i = 0; i < SelectMapInit.isLock.Length; i++) {
 			if(SelectMapInit.isLock[i])
 			{

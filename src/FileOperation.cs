@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Reads level data from XML TextAssets under Resources into StaticInfo, and saves or loads the
@@ -183,20 +184,20 @@ public static class FileOperation {
                     break;
                 case "RandomTraps":
                     level.RandomTrap = Convert.ToBoolean(xn.Attributes["Enable"].Value);
-                    // float.Parse follows the current culture's decimal separator.
-                    level.RandomTrapProbability = float.Parse(xn.Attributes["Probability"].Value);
-                    level.RandomTrapDistance = float.Parse(xn.Attributes["Distance"].Value);
+                    // Decimals in the level files use a point, whatever the device's culture.
+                    level.RandomTrapProbability = float.Parse(xn.Attributes["Probability"].Value, CultureInfo.InvariantCulture);
+                    level.RandomTrapDistance = float.Parse(xn.Attributes["Distance"].Value, CultureInfo.InvariantCulture);
                     level.RandomTrapFile = LoadTrapFiles(xn);
                     break;
                 case "LongJuanFeng":
                     // The switch comes from the element text, and its tuning comes from five
                     // required attributes.
                     level.LongJuanFeng = Convert.ToBoolean(xn.InnerText.Trim());
-                    level.FengMax = float.Parse(xn.Attributes["Max"].Value);
-                    level.FengOffset = float.Parse(xn.Attributes["Offset"].Value);
-                    level.Close1 = float.Parse(xn.Attributes["Close1"].Value);
-                    level.Close2 = float.Parse(xn.Attributes["Close2"].Value);
-                    level.CloseDown = float.Parse(xn.Attributes["CloseDown"].Value);
+                    level.FengMax = float.Parse(xn.Attributes["Max"].Value, CultureInfo.InvariantCulture);
+                    level.FengOffset = float.Parse(xn.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
+                    level.Close1 = float.Parse(xn.Attributes["Close1"].Value, CultureInfo.InvariantCulture);
+                    level.Close2 = float.Parse(xn.Attributes["Close2"].Value, CultureInfo.InvariantCulture);
+                    level.CloseDown = float.Parse(xn.Attributes["CloseDown"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "IsBird":
                     level.IsBird = Convert.ToBoolean(xn.InnerText.Trim());
@@ -233,10 +234,10 @@ public static class FileOperation {
                     lv.LevelLength = int.Parse(node.InnerText.Trim());
                     break;
                 case "TrapUp":
-                    lv.TrapUp = float.Parse(node.InnerText.Trim());
+                    lv.TrapUp = float.Parse(node.InnerText.Trim(), CultureInfo.InvariantCulture);
                     break;
                 case "DanUp":
-                    lv.DanUp = float.Parse(node.InnerText.Trim());
+                    lv.DanUp = float.Parse(node.InnerText.Trim(), CultureInfo.InvariantCulture);
                     break;
                 case "GoldRoad":
                     lv.GoldRoad = int.Parse(node.InnerText.Trim());
@@ -331,16 +332,16 @@ public static class FileOperation {
                         road.IsEndPos = Convert.ToBoolean(n.InnerText.Trim());
                         break;
                     case "TDistance":
-                        road.TrapDistance = float.Parse(n.InnerText.Trim());
+                        road.TrapDistance = float.Parse(n.InnerText.Trim(), CultureInfo.InvariantCulture);
                         break;
                     case "RDistance":
-                        road.RTrapDistance = float.Parse(n.InnerText.Trim());
+                        road.RTrapDistance = float.Parse(n.InnerText.Trim(), CultureInfo.InvariantCulture);
                         break;
                     case "UFO":
                         road.UFO = Convert.ToBoolean(n.InnerText.Trim());
                         // UFO and BirdEvent need their attributes (Distance; Yard, NoText,
                         // BirdSlow), and a missing one throws.
-                        road.UFODistance = float.Parse(n.Attributes["Distance"].Value);
+                        road.UFODistance = float.Parse(n.Attributes["Distance"].Value, CultureInfo.InvariantCulture);
                         break;
                     case "Fly":
                         road.Fly = Convert.ToBoolean(n.InnerText.Trim());
@@ -379,35 +380,35 @@ public static class FileOperation {
             {
                 case "P1":
                     rm.P1 = node.InnerText.Trim();
-                    rm.Offset1 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset1 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P2":
                     rm.P2 = node.InnerText.Trim();
-                    rm.Offset2 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset2 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P3":
                     rm.P3 = node.InnerText.Trim();
-                    rm.Offset3 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset3 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P4":
                     rm.P4 = node.InnerText.Trim();
-                    rm.Offset4 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset4 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P5":
                     rm.P5 = node.InnerText.Trim();
-                    rm.Offset5 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset5 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P6":
                     rm.P6 = node.InnerText.Trim();
-                    rm.Offset6 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset6 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P7":
                     rm.P7 = node.InnerText.Trim();
-                    rm.Offset7 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset7 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
                 case "P8":
                     rm.P8 = node.InnerText.Trim();
-                    rm.Offset8 = float.Parse(node.Attributes["Offset"].Value);
+                    rm.Offset8 = float.Parse(node.Attributes["Offset"].Value, CultureInfo.InvariantCulture);
                     break;
             }
         }

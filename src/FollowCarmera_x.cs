@@ -35,7 +35,7 @@ public class FollowCarmera_x : MonoBehaviour
 				// behind in the world.
 				ufo.transform.parent = transform;
 				ufo.transform.localPosition = new Vector3(0,0,0);
-				ufo.transform.localRotation = new Quaternion(0, 0, 0, 0);
+				ufo.transform.localRotation = Quaternion.identity;
 				ufo.animation.Play("ACT_Item_UFO");
 				Thunder t=ufo.GetComponent<Thunder>();
 				t.distance=d;

@@ -245,7 +245,7 @@ public class GlideEvent : MonoBehaviour {
 		if(isGlide){
 			Vector3 moveWorldPos = rayCamera.ScreenToWorldPoint(fingerPos);
 			float tempFramePosX = moveWorldPos.x - frameOffsetX;
-			if(tempFramePosX > 12f){
+			if(transform.position.x > 12f){
 				// Past either bound, the drag is damped by 12/18 of the overshoot, giving
 				// rubber-band resistance, and x is hard-capped at 30.
 				tempFramePosX -= ((transform.position.x - 12f) / 18f * 12f);

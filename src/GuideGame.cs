@@ -94,7 +94,7 @@ public class GuideGame : MonoBehaviour {
 			guide2CreateRocketTime += Time.deltaTime;
 			// Past 2.5 seconds the game is paused and the frame animation is held, so the hint
 			// stays still until the rocket button is pressed; this keeps running every frame until
-			// EZClickRocket resets the flag's effect by destroying the frame.
+			// EZClickRocket clears the flag and destroys the frame.
 			if(guide2CreateRocketTime >= 2.5){
 				StaticInfo.IsGamePause = true;
 				UnityEngine.GameObject guideFrame = curGuideFrame.transform.FindChild("GuideFrame").gameObject;
@@ -109,9 +109,9 @@ public class GuideGame : MonoBehaviour {
 			if(clickdown>=5){
 				if(StaticInfo.Player.GetComponent<CarControl>().CarState==CarControl.Player_Car.Slow){
 					StaticInfo.Player.GetComponent<CarControl>().CarVReturn(); 
-					clickdown = 0;
 					StaticInfo.Player.GetComponent<CarControl>().CarState = CarControl.Player_Car.Walk;
 				}
+				clickdown = 0;
 				Destroy(curContinuationJump);
 				curContinuationJump = null;
 				Time.timeScale = 1;
@@ -405,10 +405,11 @@ public class GuideGame : MonoBehaviour {
 		gEvent.ChangePropText();
 		Time.timeScale = 1;
 		
-		// The held animation is played again before the frame is destroyed, so the timer in Update
-		// stops pausing the game once curGuideFrame is null.
+		// The held animation is played again before the frame is destroyed, and the timer in Update
+		// stops, so later frames are not paused.
 		UnityEngine.GameObject guideFrame = curGuideFrame.transform.FindChild("GuideFrame").gameObject;
 		guideFrame.animation.Play("GuideFrame");
+		isGuide2CreateRocket = false;
 		StaticInfo.IsGamePause = false;
 		DestoryGuideFrame();
 	}

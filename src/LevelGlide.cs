@@ -140,7 +140,7 @@ public class LevelGlide : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A tap that hits no card leaves curFrameId unchanged.
+	/// A tap that hits no card clears curFrameId.
 	/// </summary>
 	private void ClickDown(Vector3 fingerPos)
 	{
@@ -148,6 +148,7 @@ public class LevelGlide : MonoBehaviour {
 		{
 			return;
 		}
+		curFrameId = -1;
 		Ray ray = rayCamera.ScreenPointToRay(fingerPos);
 		RaycastHit hit;
 		if(Physics.Raycast(ray, out hit))

@@ -52,8 +52,7 @@ public class LoadingInit : MonoBehaviour
 		dian3 = loading.transform.GetChild (2).gameObject;
 		StartCoroutine (LoadFile ());
 		if (loadType == 0) {
-						// The level file is read one frame later by LoadFile, while this load is
-						// already in progress.
+						// LoadFile has already read the level file before this load starts.
 						async = Application.LoadLevelAsync (StaticInfo.SelectSC);
 		} else if (loadType == 1) {
 						async = Application.LoadLevelAsync ("EndCount");
@@ -157,8 +156,8 @@ public class LoadingInit : MonoBehaviour
 
 	IEnumerator LoadFile ()
 	{
-		yield return 0;
 		StaticInfo.CurrentLevel = FileOperation.LoadLevelFile (StaticInfo.SelectedLevelIndex);
+		yield return 0;
 	}
 	
 

@@ -253,9 +253,9 @@ public class RankInit : MonoBehaviour
         {
             System.DateTime currentTime = System.DateTime.Now;
             // Day-of-month values go from 1 to 31, so after the last day TomorrowDay would be 32
-            // and Day would never reach it. The TomorrowDay == 8 test catches only one such wrap,
-            // where the 7th rolls over to the 1st.
-            if (currentTime.Day >= StaticInfo.Profile.TomorrowDay || (StaticInfo.Profile.TomorrowDay == 8 && currentTime.Day == 1))
+            // and Day would never reach it. A day more than one below TomorrowDay means the month
+            // has changed since.
+            if (currentTime.Day >= StaticInfo.Profile.TomorrowDay || currentTime.Day < StaticInfo.Profile.TomorrowDay - 1)
             {
                 StaticInfo.Profile.TomorrowDay = currentTime.Day;
                 StaticInfo.Profile.TomorrowDay++;

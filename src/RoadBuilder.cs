@@ -252,8 +252,8 @@ public class RoadBuilder : MonoBehaviour
         if (RoadList.Count > 2)
         {
             // Index Count - (Count - 3) comes to RoadList.Count - 3, the third segment from the
-            // end. With Count <= 3 it moves to the last entry or past it and throws.
-            GameObject GO = RoadList[RoadList.Count - (Count - 3)];
+            // end. With Count 4 or less it is the last entry.
+            GameObject GO = RoadList[RoadList.Count - Mathf.Max(Count - 3, 1)];
             if (player != null)
             {
                 foreach (GameObject gm in RoadList)
@@ -291,10 +291,10 @@ public class RoadBuilder : MonoBehaviour
                             BuildRoad(lv.Roads[RoadCount]);
                         }
                         // Preloads the road after the one just built; RoadCount has already moved
-                        // past it inside BuildRoad.
-                        if (RoadCount < lv.Roads.Count - 1)
+                        // on to it inside BuildRoad.
+                        if (RoadCount < lv.Roads.Count)
                         {
-                            PreloadObj(lv.Roads[RoadCount + 1].FileName);
+                            PreloadObj(lv.Roads[RoadCount].FileName);
                         }
                     }
                     GC_GameObj();

@@ -500,7 +500,7 @@ public class ScenesControler : MonoBehaviour
             // The car is put back over the second to last road piece in the list, so RoadList
             // needs at least two entries.
             StaticInfo.Player.transform.position = new Vector3(builder.RoadList[builder.RoadList.Count-2].transform.position.x, 2f, 0f);
-            StaticInfo.Player.transform.rotation = new Quaternion(0f, 0f, 0f, 0f); 
+            StaticInfo.Player.transform.rotation = Quaternion.identity; 
 
             //收回龙卷风或将其后移
             if (builder.feng != null)

@@ -26,8 +26,8 @@ public class SelectPlayerInit : MonoBehaviour {
 	public GameObject playerFrame1;
 	SelectPlayerFrame[] selectPlayerFrame;
 	/// <summary>
-	/// Index of the character selected by default; Start places the carousel so this index sits at
-	/// the centre.
+	/// Index of the character selected to race. Start centres the carousel on curSelectStrengthenCar,
+	/// the character last shown there.
 	/// </summary>
 	public static int curPlayerCar = 1;
 	public static int curSelectStrengthenCar = 1;

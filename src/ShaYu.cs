@@ -18,8 +18,8 @@ public class ShaYu : MonoBehaviour {
 	
 	public void Kill()
 	{
-        // Clears the z part of the player's rotation before the shark grabs the car.
-        StaticInfo.Player.transform.rotation = new Quaternion(StaticInfo.Player.transform.rotation.x, StaticInfo.Player.transform.rotation.y, 0, StaticInfo.Player.transform.rotation.w);
+        // Clears the z angle of the player's rotation before the shark grabs the car.
+        StaticInfo.Player.transform.rotation = Quaternion.Euler(new Vector3(StaticInfo.Player.transform.rotation.eulerAngles.x, StaticInfo.Player.transform.rotation.eulerAngles.y, 0));
 		if(StaticInfo.ScenesMusic != null)
 		{
 			StaticInfo.ScenesMusic.Play("SE_Gaming_Shark_Attack");

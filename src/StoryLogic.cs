@@ -142,8 +142,8 @@ public class StoryLogic : MonoBehaviour
 										orderID++;
 								}
 								curOrderTime += Time.deltaTime;
-						} else if (orderID == 3) {
-								// This branch runs every frame while orderID stays at 3. Clearing
+						} else if (orderID >= 3) {
+								// This branch runs every frame while orderID stays at 3 or more. Clearing
 								// isGuideStory1 is what stops the repeats, so it must stay in this
 								// branch.
 								DestoryStory ();
@@ -182,7 +182,7 @@ public class StoryLogic : MonoBehaviour
 										orderID++;
 								}
 								curOrderTime += Time.deltaTime;
-						} else if (orderID == 3) {
+						} else if (orderID >= 3) {
 								DestoryStory ();
 								StaticInfo.isGuideStory2 = false;
 								StaticInfo.IsGamePause = false;
@@ -231,7 +231,7 @@ public class StoryLogic : MonoBehaviour
 										orderID++;
 								}
 								curOrderTime += Time.deltaTime;
-						} else if (orderID == 4) {
+						} else if (orderID >= 4) {
 								// Story 3 ends by swapping the current LeavePrefabs screen for a
 								// fresh cover instance and stopping all audio, instead of resuming
 								// the game.
@@ -268,8 +268,8 @@ public class StoryLogic : MonoBehaviour
 
 	void EZClick ()
 	{
-		// Clicks past the last step push orderID beyond the handled values. For story 1 or 2,
-		// clicking during the frame at step 3 gives 4, which no branch handles.
+		// Clicks past the last step push orderID beyond it; the last step's branch takes any
+		// higher value too.
 		orderID++;
 	}
 
