@@ -332,6 +332,13 @@ public class LevelJobsTests : GameTest
 			Assert.Equal ("连点5下屏幕 = 解除闪电", Shown (s, hint).GetComponentInChildren<SpriteText> ().Text);
 			for (int i = 0; i < 5; i++) Press (s, hint, "GuideFrame");
 			Assert.Equal (CarControl.Player_Car.Walk, car.CarState);
+			StaticInfo.Profile.isOpenEffect = false;
+			for (int n = 0; n < 2; n++) {
+				s.Builder.GG.CreateContinuationJump ();
+				Host.Frame ();
+				Assert.NotNull (Shown (s, hint));
+				for (int i = 0; i < 5; i++) Press (s, hint, "GuideFrame");
+			}
 			break;
 		case "Fly":
 			Assert.Equal (1, StaticInfo.Profile.FlyEjectorCount);
@@ -347,6 +354,9 @@ public class LevelJobsTests : GameTest
 			Assert.True (s.RocketButton.activeSelf);
 			Assert.Equal (CarControl.Player_Car.RocketWalk, car.CarState);
 			Assert.Equal (0, Saved ().RocketEjectorCount);
+			s.Builder.GG.CreateClickDangerous ("!");
+			Host.Frame ();
+			Assert.False (StaticInfo.IsGamePause);
 			break;
 		case "Shop":
 			Press (s, hint, "Btn_Shop");

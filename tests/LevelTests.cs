@@ -123,6 +123,14 @@ public class LevelTests : GameTest
 		Assert.True (Host.Until (() => GameObject.Find ("WinTip(Clone)") != null, 30));
 		Assert.True (s.Car.transform.position.x >= 386);
 		NoScriptErrors ();
+
+		string road = "<R><Name>Roads/Road1</Name></R>";
+		Host.Register ("XML/Level", new TextAsset { bytes = System.Text.Encoding.UTF8.GetBytes ("<Level><StartType>1</StartType><Roads IsRandom=\"false\">" + road + road + road + "</Roads></Level>") });
+		s = LevelScene.Load (2);
+		s.Go ();
+		Assert.Equal (3, s.Builder.RoadList.Count);
+		Assert.True (Host.Until (() => s.Car.transform.position.x > 50, 300));
+		NoScriptErrors ();
 	}
 
 	[Fact]
@@ -201,6 +209,8 @@ public class LevelTests : GameTest
 		LevelScene s = LevelScene.Load (100);
 		s.Go ();
 		Host.Seconds (1);
+		List<float> roads = s.Builder.RoadList.ConvertAll (r => r.transform.position.x);
+		int near = roads.FindIndex (x => Mathf.Abs (x - s.Car.transform.position.x) <= 20);
 		s.FlyButton.SendMessage ("OnClick");
 		Assert.Equal (CarControl.Player_Car.Fly, s.Ctl.CarState);
 		Assert.True (s.Ctl.FlyBtnCD);
@@ -211,6 +221,7 @@ public class LevelTests : GameTest
 		Assert.InRange (s.Data.flySlider.Value, 0.9f, 0.999f);
 		Assert.True (Host.Until (() => s.Ctl.CarState == CarControl.Player_Car.Walk, 1000));
 		Assert.True (s.Ctl.FlyBtnCD);
+		Assert.True (s.Car.transform.position.x > roads [near + 2] + s.Ctl.Screen * 50);
 
 		UIButton rocket = s.RocketButton.GetComponent<UIButton> ();
 		rocket.Tap ();
@@ -266,6 +277,11 @@ public class LevelTests : GameTest
 		Assert.True (Host.Until (() => !s.Ctl.God, 400));
 		Assert.Equal (1f, s.Ctl.carBody.transform.localScale.x);
 		Assert.Equal (0, Layer (s));
+		s.Ctl.IgnoreBuilding = true;
+		s.Ctl.CarState = CarControl.Player_Car.Hurt;
+		Assert.True (Host.Until (() => s.Ctl.God, 100));
+		Assert.True (Host.Until (() => !s.Ctl.God, 400));
+		Assert.Equal (12, Layer (s));
 		NoScriptErrors ();
 	}
 

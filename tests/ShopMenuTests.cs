@@ -353,7 +353,7 @@ public class ShopMenuTests : GameTest
 		Assert.Null (GameObject.Find ("RewardTip(Clone)"));
 		Assert.Equal (13000, P.Coins);
 
-		P.TomorrowDay = System.DateTime.Now.Day;
+		P.TomorrowDay = System.DateTime.Now.Day + 2;
 		Host.Frame ();
 		Assert.Equal (6300, Saved ().RankList [0].Journey);
 		int worth = P.Coins + Gems (P);
@@ -391,8 +391,10 @@ public class ShopMenuTests : GameTest
 		ChallengeTip ct = GameObject.Find ("CoverPrefabs/Tips/ChallengeTip(Clone)/Clock").GetComponent<ChallengeTip> ();
 		Assert.False (ct.rankModel.IsPlayer);
 		Assert.Equal (ct.rankModel.Name + "挑战你", ct.vsText.Text);
+		System.Array.Clear (SelectMapInit.isLock, 0, 8);
 		Tap ("CoverPrefabs/Tips/ChallengeTip(Clone)/Clock/ChallengeYes");
 		Assert.Same (ct.rankModel, StaticInfo.CurrentRank);
+		Assert.NotEqual (0, SelectMapInit.mapTypeId);
 		Assert.Equal (100 + SelectMapInit.mapTypeId, StaticInfo.SelectedLevelIndex);
 		Assert.Equal (2, CoverEvent.modelType);
 		Assert.Equal ("SelectPlayerPrefabs", Cur.name);
@@ -423,6 +425,7 @@ public class ShopMenuTests : GameTest
 		s.GetChild (6).GetComponent<UIButton> ().Tap ();
 		Host.Frames (2);
 		Assert.True (shown (5) && shown (2));
+		s.GetChild (6).GetComponent<UIButton> ().Tap ();
 		s.GetChild (6).GetComponent<UIButton> ().Tap ();
 		Host.Frames (2);
 		Assert.False (s);

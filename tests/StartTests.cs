@@ -139,6 +139,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void LevelParserRules ()
 	{
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
 		Config ("<S><Index>1</Index><FileName>T</FileName></S>");
 		Host.Register ("XML/T", new TextAsset { bytes = Encoding.UTF8.GetBytes (
 			"<Level><StartType>1</StartType><StartType>2</StartType><Unknown/><Roads IsRandom=\"FALSE\"><R><Name>Roads/Road1</Name><Items><P2 Offset=\"1.5\">Items/Coin</P2></Items></R></Roads></Level>") });
