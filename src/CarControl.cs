@@ -1366,13 +1366,13 @@ public class CarControl : MonoBehaviour
 			}
 			
 		}
-		// Needs one or two pieces after the chosen index, or the lookup runs past the list.
+		// Near the end of the list the last piece is the target.
 		if (RoadPoin.RoadList [index_RoadList].transform.position.x == 0) {
 			
-			PointRoad = RoadPoin.RoadList [index_RoadList + 1].transform.position.x;
+			PointRoad = RoadPoin.RoadList [Mathf.Min (index_RoadList + 1, RoadPoin.RoadList.Count - 1)].transform.position.x;
 		} else {
 			
-			PointRoad = RoadPoin.RoadList [index_RoadList + 2].transform.position.x;
+			PointRoad = RoadPoin.RoadList [Mathf.Min (index_RoadList + 2, RoadPoin.RoadList.Count - 1)].transform.position.x;
 		}
 		
 		// Rises at 8 and moves forward at 60 units per second until above height 6.

@@ -130,6 +130,8 @@ public class LevelTests : GameTest
 		s.Go ();
 		Assert.Equal (3, s.Builder.RoadList.Count);
 		Assert.True (Host.Until (() => s.Car.transform.position.x > 50, 300));
+		s.FlyButton.SendMessage ("OnClick");
+		Assert.True (Host.Until (() => s.Car.transform.position.y > 6, 200));
 		NoScriptErrors ();
 	}
 
