@@ -15,13 +15,6 @@ public static class FileOperation {
 
     private const string dir = "XML/";
 
-    private static Dictionary<string, int> ba;
-    private static Dictionary<string, int> bb;
-    private static Dictionary<string, int> bc;
-    private static Dictionary<string, int> bd;
-    private static Dictionary<string, int> be;
-    private static Dictionary<string, int> bf;
-
     /// <summary>
     /// Lives under persistentDataPath, the per-app folder that can be written on the device.
     /// </summary>
@@ -50,7 +43,7 @@ public static class FileOperation {
         {   
             // The Config asset must exist, because a null buffer makes the MemoryStream
             // constructor throw.
-            byte[] buffer = GetDataString("XML/Config");
+            byte[] buffer = GetDataBytes("XML/Config");
             XmlDocument doc = new XmlDocument();
             MemoryStream ms = new MemoryStream(buffer);
             doc.Load(XmlReader.Create(ms));
@@ -151,7 +144,7 @@ public static class FileOperation {
         if (string.IsNullOrEmpty(path))
             return null;
 
-        byte[] buffer = GetDataString(path);
+        byte[] buffer = GetDataBytes(path);
         XmlDocument doc = new XmlDocument();
         MemoryStream ms = new MemoryStream(buffer);
         doc.Load(XmlReader.Create(ms));
@@ -178,8 +171,7 @@ public static class FileOperation {
                 case "Roads":
                     // Convert.ToBoolean accepts only "true" or "false" in any case; anything else
                     // throws FormatException.
-                    string temp = xn.Attributes["IsRandom"].Value.Trim();
-                    level.IsRandom = Convert.ToBoolean(temp);
+                    level.IsRandom = Convert.ToBoolean(xn.Attributes["IsRandom"].Value.Trim());
                     level.Roads = LoadRoadXml(xn);
                     break;
                 case "RandomTraps":
@@ -414,7 +406,7 @@ public static class FileOperation {
         }
     }
     #endregion
-    private static byte[] GetDataString(string path)
+    private static byte[] GetDataBytes(string path)
     {
         // The path is relative to a Resources folder and has no extension; a missing asset or a
         // non-text asset yields null.

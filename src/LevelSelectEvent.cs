@@ -6,7 +6,6 @@ public class LevelSelectEvent : MonoBehaviour {
 	private const int SC1 = 1;
 	private const int SC2 = 2;
 	public ScenesControler Controler;
-	static private Dictionary<string,int> bg;
 	
 	/// <summary>
 	/// Every case leaves without acting; a null Controler returns early, so nothing in this handler

@@ -86,7 +86,7 @@ public class RoadBuilder : MonoBehaviour
     /// A frame counter, not time: a random-trap roll happens every 100 unpaused frames, so its real
     /// rate depends on frame rate.
     /// </summary>
-    int t = 0;
+    int trapFrameCount = 0;
     public int RoadCount;
     bool HasInit = false;
     public GameObject PreEndBuilding;
@@ -132,7 +132,6 @@ public class RoadBuilder : MonoBehaviour
     private string[] ItemPreList = new string[8] { "Items/MDL_Items_01", "Items/MDL_Items_02", "Items/MDL_Items_03", "Items/MDL_Items_04", "Items/MDL_Items_05", "Items/MDL_Items_06", "Items/MDL_Items_08", "Items/MDL_Items_07" };
     //一次生成路段数量
     private int Count = 6;
-    static Dictionary<string, int> bh;
     public delegate void NewMissionEventHandler();//定义新任务的事件委托
     public event NewMissionEventHandler NewMission;//新任务创建以后发生的事件
     public delegate void ArriveEventHandler(float posX);//定义通关的委托
@@ -156,8 +155,8 @@ public class RoadBuilder : MonoBehaviour
         player = StaticInfo.Player;
 
         car = player.GetComponentInChildren<CarControl>();
-        // Each hit clears the next pending rating prompt (see c_CarHurt).
-        car.CarHurt += new CarControl.CarHurtEventHandler(c_CarHurt);
+        // Each hit clears the next pending rating prompt (see OnCarHurt).
+        car.CarHurt += new CarControl.CarHurtEventHandler(OnCarHurt);
 
         //龙卷风
         if (lv.LongJuanFeng)
@@ -199,8 +198,7 @@ public class RoadBuilder : MonoBehaviour
             // is ready when the player advances.
             for (int i = 0; i < Count; i++)
             {
-                string key = RandomKey();
-                BuildRandomRoad(key);
+                BuildRandomRoad(RandomKey());
             }
             NextRoadName = RandomKey();
             PreloadObj(NextRoadName);
@@ -223,7 +221,7 @@ public class RoadBuilder : MonoBehaviour
     /// Marks the first untriggered rating as triggered without showing it, so getting hurt costs
     /// the player one upcoming rating prompt.
     /// </summary>
-    void c_CarHurt()
+    void OnCarHurt()
     {
         foreach (EvaluateModel em in EvaluateList)
         {
@@ -304,9 +302,9 @@ public class RoadBuilder : MonoBehaviour
                 {
                     if (lv.RandomTrap)
                     {
-                        t++;
-                        // CreateYunshi_R sets t back to 0 whatever the roll gives.
-                        if (t >= 100)
+                        trapFrameCount++;
+                        // CreateYunshi_R sets trapFrameCount back to 0 whatever the roll gives.
+                        if (trapFrameCount >= 100)
                         {
                             CreateYunshi_R();
                         }
@@ -587,7 +585,7 @@ public class RoadBuilder : MonoBehaviour
     /// </summary>
     private void CreateYunshi_R()
     {
-        t = 0;
+        trapFrameCount = 0;
         if (StaticInfo.IsGamePause)
             return;
         if (IsGold)
@@ -632,7 +630,7 @@ public class RoadBuilder : MonoBehaviour
     {
         #region 将路段按照对应的坐标实例化对象
         GameObject pre = GetPreObj(r.FileName);//通过路径加载Prefab
-        Vector3 key = Vector3.zero;
+        Vector3 startPos = Vector3.zero;
         GameObject GO = null;
         // The first fixed road stays at its prefab position; each later one starts at the EndPos
         // of the previous segment.
@@ -640,26 +638,26 @@ public class RoadBuilder : MonoBehaviour
         {
             GO = Instantiate(pre) as GameObject;
             RoadList.Add(GO);
-            key = GO.transform.position;
+            startPos = GO.transform.position;
 
         }
         else
         {
             //获取上一个路段
-            GameObject O = RoadList[RoadList.Count - 1];
-            RoadStatus gameObjInfo = O.GetComponent<RoadStatus>();
+            GameObject lastRoad = RoadList[RoadList.Count - 1];
+            RoadStatus lastStatus = lastRoad.GetComponent<RoadStatus>();
             // If the previous segment has no RoadStatus on its root, nothing is built but
             // RoadCount still moves on.
-            if (gameObjInfo != null)
+            if (lastStatus != null)
             {
                 GO = Instantiate(pre) as GameObject;
-                key = gameObjInfo.EndPos.transform.position;
-                RoadStatus gogm = GO.GetComponentInChildren<RoadStatus>();
-                if (gogm.HasTrap)
+                startPos = lastStatus.EndPos.transform.position;
+                RoadStatus newStatus = GO.GetComponentInChildren<RoadStatus>();
+                if (newStatus.HasTrap)
                 {
-                    gogm.Distance = r.RTrapDistance;
+                    newStatus.Distance = r.RTrapDistance;
                 }
-                GO.transform.position = key; //获取障碍位置，并赋值给新对象
+                GO.transform.position = startPos; //获取障碍位置，并赋值给新对象
                 RoadList.Add(GO);
             }
         }
@@ -669,8 +667,7 @@ public class RoadBuilder : MonoBehaviour
         #region 创建障碍物品
         if (GO != null)
         {
-            RoadStatus RS = GO.GetComponentInChildren<RoadStatus>();
-            CreateItem(RS, r);
+            CreateItem(GO.GetComponentInChildren<RoadStatus>(), r);
         }
         #endregion
 
@@ -681,7 +678,7 @@ public class RoadBuilder : MonoBehaviour
         //移动速度评价
         if (r.Evaluate > 0)
         {
-            EvaluateList.Add(new EvaluateModel() { Evaluate = r.Evaluate, HasTriggered = false, PosX = key.x });
+            EvaluateList.Add(new EvaluateModel() { Evaluate = r.Evaluate, HasTriggered = false, PosX = startPos.x });
         }
 
         if (r.UFO)
@@ -691,12 +688,12 @@ public class RoadBuilder : MonoBehaviour
 
         if (r.Fly)
         {
-            EvaluateList.Add(new EvaluateModel() { Evaluate = 100, HasTriggered = false, PosX = key.x });
+            EvaluateList.Add(new EvaluateModel() { Evaluate = 100, HasTriggered = false, PosX = startPos.x });
         }
         if (!string.IsNullOrEmpty(r.BirdEvent))
         {
 
-            BirdEventList.Add(new BirdEventModel() { EventName = r.BirdEvent, IsSlow = r.BirdSlow, HasTriggered = false, NoText = r.NoText, PosX = key.x + r.BirdYard });
+            BirdEventList.Add(new BirdEventModel() { EventName = r.BirdEvent, IsSlow = r.BirdSlow, HasTriggered = false, NoText = r.NoText, PosX = startPos.x + r.BirdYard });
 
         }
 
@@ -707,10 +704,10 @@ public class RoadBuilder : MonoBehaviour
         {
             //初始化角色坐标
             StaticInfo.Player.transform.position = new
-                Vector3(key.x, key.y + 1, key.z);
+                Vector3(startPos.x, startPos.y + 1, startPos.z);
             if (StaticInfo.GhostCar != null)
             {
-                StaticInfo.GhostCar.transform.position = new Vector3(key.x - 2, 1.7f, 4);
+                StaticInfo.GhostCar.transform.position = new Vector3(startPos.x - 2, 1.7f, 4);
             }
 
 
@@ -733,9 +730,9 @@ public class RoadBuilder : MonoBehaviour
             // Raised while the segment is built, ahead of the player reaching it, and carries the
             // finish x.
             if (OnArrive != null)
-                OnArrive(key.x);//发布到达终点的事件
+                OnArrive(startPos.x);//发布到达终点的事件
             GameObject tEnd = Instantiate(PreEndBuilding) as GameObject;
-            tEnd.transform.position = key;
+            tEnd.transform.position = startPos;
 
         }
 
@@ -753,43 +750,35 @@ public class RoadBuilder : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(rm.P1))
         {
-            GameObject ItemPre = GetPreObj(rm.P1);
-            SetItemPos(rs.GetPoint(1), ItemPre, rm.Offset1);
+            SetItemPos(rs.GetPoint(1), GetPreObj(rm.P1), rm.Offset1);
         }
         if (!string.IsNullOrEmpty(rm.P2))
         {
-            GameObject ItemPre = GetPreObj(rm.P2);
-            SetItemPos(rs.GetPoint(2), ItemPre, rm.Offset2);
+            SetItemPos(rs.GetPoint(2), GetPreObj(rm.P2), rm.Offset2);
         }
         if (!string.IsNullOrEmpty(rm.P3))
         {
-            GameObject ItemPre = GetPreObj(rm.P3);
-            SetItemPos(rs.GetPoint(3), ItemPre, rm.Offset3);
+            SetItemPos(rs.GetPoint(3), GetPreObj(rm.P3), rm.Offset3);
         }
         if (!string.IsNullOrEmpty(rm.P4))
         {
-            GameObject ItemPre = GetPreObj(rm.P4);
-            SetItemPos(rs.GetPoint(4), ItemPre, rm.Offset4);
+            SetItemPos(rs.GetPoint(4), GetPreObj(rm.P4), rm.Offset4);
         }
         if (!string.IsNullOrEmpty(rm.P5))
         {
-            GameObject ItemPre = GetPreObj(rm.P5);
-            SetItemPos(rs.GetPoint(5), ItemPre, rm.Offset5);
+            SetItemPos(rs.GetPoint(5), GetPreObj(rm.P5), rm.Offset5);
         }
         if (!string.IsNullOrEmpty(rm.P6))
         {
-            GameObject ItemPre = GetPreObj(rm.P6);
-            SetItemPos(rs.GetPoint(6), ItemPre, rm.Offset6);
+            SetItemPos(rs.GetPoint(6), GetPreObj(rm.P6), rm.Offset6);
         }
         if (!string.IsNullOrEmpty(rm.P7))
         {
-            GameObject ItemPre = GetPreObj(rm.P7);
-            SetItemPos(rs.GetPoint(7), ItemPre, rm.Offset7);
+            SetItemPos(rs.GetPoint(7), GetPreObj(rm.P7), rm.Offset7);
         }
         if (!string.IsNullOrEmpty(rm.P8))
         {
-            GameObject ItemPre = GetPreObj(rm.P8);
-            SetItemPos(rs.GetPoint(8), ItemPre, rm.Offset8);
+            SetItemPos(rs.GetPoint(8), GetPreObj(rm.P8), rm.Offset8);
         }
     }
     /// <summary>
@@ -800,43 +789,35 @@ public class RoadBuilder : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(P1))
         {
-            GameObject ItemPre = GetPreObj(P1);
-            SetItemPos(rs.GetPoint(1), ItemPre, 0);
+            SetItemPos(rs.GetPoint(1), GetPreObj(P1), 0);
         }
         if (!string.IsNullOrEmpty(P2))
         {
-            GameObject ItemPre = GetPreObj(P2);
-            SetItemPos(rs.GetPoint(2), ItemPre, 0);
+            SetItemPos(rs.GetPoint(2), GetPreObj(P2), 0);
         }
         if (!string.IsNullOrEmpty(P3))
         {
-            GameObject ItemPre = GetPreObj(P3);
-            SetItemPos(rs.GetPoint(3), ItemPre, 0);
+            SetItemPos(rs.GetPoint(3), GetPreObj(P3), 0);
         }
         if (!string.IsNullOrEmpty(P4))
         {
-            GameObject ItemPre = GetPreObj(P4);
-            SetItemPos(rs.GetPoint(4), ItemPre, 0);
+            SetItemPos(rs.GetPoint(4), GetPreObj(P4), 0);
         }
         if (!string.IsNullOrEmpty(P5))
         {
-            GameObject ItemPre = GetPreObj(P5);
-            SetItemPos(rs.GetPoint(5), ItemPre, 0);
+            SetItemPos(rs.GetPoint(5), GetPreObj(P5), 0);
         }
         if (!string.IsNullOrEmpty(P6))
         {
-            GameObject ItemPre = GetPreObj(P6);
-            SetItemPos(rs.GetPoint(6), ItemPre, 0);
+            SetItemPos(rs.GetPoint(6), GetPreObj(P6), 0);
         }
         if (!string.IsNullOrEmpty(P7))
         {
-            GameObject ItemPre = GetPreObj(P7);
-            SetItemPos(rs.GetPoint(7), ItemPre, 0);
+            SetItemPos(rs.GetPoint(7), GetPreObj(P7), 0);
         }
         if (!string.IsNullOrEmpty(P8))
         {
-            GameObject ItemPre = GetPreObj(P8);
-            SetItemPos(rs.GetPoint(8), ItemPre, 0);
+            SetItemPos(rs.GetPoint(8), GetPreObj(P8), 0);
         }
     }
     void SetItemPos(Vector3 pos, GameObject pre, float offset)
@@ -906,24 +887,20 @@ public class RoadBuilder : MonoBehaviour
                 // that branch is chosen.
                 res = r.Next(0, DanRoad.Count);
 
-                RoadModel road = DanRoad[res];
-
-                return CheckStraight(road);
+                return CheckStraight(DanRoad[res]);
             }
             else
             {
                 res = r.Next(0, SafeRoad.Count);
 
-                RoadModel road = SafeRoad[res];
-                return CheckStraight(road);
+                return CheckStraight(SafeRoad[res]);
             }
         }
         else
         {
             res = r.Next(0, SafeRoad.Count);
 
-            RoadModel road = SafeRoad[res];
-            return CheckStraight(road);
+            return CheckStraight(SafeRoad[res]);
         }
 
     }
@@ -988,27 +965,27 @@ public class RoadBuilder : MonoBehaviour
 
         #region 将路段按照对应的坐标实例化对象
         GameObject pre = GetPreObj(key);//通过路径加载Prefab
-        Vector3 k = Vector3.zero;
+        Vector3 startPos = Vector3.zero;
         GameObject GO = null;
         if (RoadList.Count == 0)
         {
             GO = Instantiate(pre) as GameObject;
             RoadList.Add(GO);
-            k = GO.transform.position;
+            startPos = GO.transform.position;
 
         }
         else
         {
             //获取上一个路段
-            GameObject O = RoadList[RoadList.Count - 1];
-            RoadStatus gameObjInfo = O.GetComponent<RoadStatus>();
-            if (gameObjInfo != null)
+            GameObject lastRoad = RoadList[RoadList.Count - 1];
+            RoadStatus lastStatus = lastRoad.GetComponent<RoadStatus>();
+            if (lastStatus != null)
             {
                 GO = Instantiate(pre) as GameObject;
-                k = gameObjInfo.EndPos.transform.position;
+                startPos = lastStatus.EndPos.transform.position;
 
 
-                GO.transform.position = k; //获取障碍位置，并赋值给新对象
+                GO.transform.position = startPos; //获取障碍位置，并赋值给新对象
 
                 RoadList.Add(GO);
             }
@@ -1020,15 +997,15 @@ public class RoadBuilder : MonoBehaviour
         //生成随机物品
         RoadStatus rs = GO.GetComponentInChildren<RoadStatus>();
 
-        List<string> ItemList = new List<string>();
+        List<string> itemNames = new List<string>();
         if (IsGold)
         {
             // Gold stretch: each of 8 points rolls 1..100. A roll of 1..6 picks that item index,
             // except 6 on points 0..3, which gives the common item. A roll of 7 picks the rare
             // item with 1 in (overflow - 1) odds, and always picks it once overflow reaches 0.
             // Anything else gives the common item.
-            int zi = 101;
-            int robj = 7;
+            int rollLimit = 101;
+            int rareHit = 7;
 
 
             // Falls 20 per finished stretch: 100, 80, 60 and so on, so the rare item grows more
@@ -1037,7 +1014,7 @@ public class RoadBuilder : MonoBehaviour
             System.Random r = new System.Random(Guid.NewGuid().GetHashCode());
             for (int i = 0; i < 8; i++)
             {
-                int res = r.Next(1, zi);
+                int res = r.Next(1, rollLimit);
 
 
                 if (res < 7)
@@ -1045,12 +1022,12 @@ public class RoadBuilder : MonoBehaviour
 
                     if (res == 6 && i <= 3)
                     {
-                        ItemList.Add(ItemPreList[0]);
+                        itemNames.Add(ItemPreList[0]);
 
                     }
                     else
                     {
-                        ItemList.Add(ItemPreList[res]);
+                        itemNames.Add(ItemPreList[res]);
                     }
 
                 }
@@ -1059,72 +1036,72 @@ public class RoadBuilder : MonoBehaviour
                     if (overflow > 0)
                     {
                         // When overflow is 1, Next(1, 1) returns 1 and never matches 7.
-                        int overrobj = r.Next(1, overflow);
+                        int rareRoll = r.Next(1, overflow);
 
-                        if (overrobj == robj)
+                        if (rareRoll == rareHit)
                         {
-                            ItemList.Add(ItemPreList[7]);
+                            itemNames.Add(ItemPreList[7]);
                         }
                         else
                         {
-                            ItemList.Add(ItemPreList[0]);
+                            itemNames.Add(ItemPreList[0]);
                         }
                     }
                     else
                     {
-                        ItemList.Add(ItemPreList[7]);
+                        itemNames.Add(ItemPreList[7]);
                     }
                 }
                 else
                 {
-                    ItemList.Add(ItemPreList[0]);
+                    itemNames.Add(ItemPreList[0]);
                 }
             }
         }
         else
         {
 
-            int zi = 101;
+            int rollLimit = 101;
 
 
             // Gold-item chance on each point is 10% plus 10% per finished stretch, reaching every
             // point from stretch 9 on.
-            int txb = 10 + infiniteLevel * 10;
+            int goldChance = 10 + infiniteLevel * 10;
             System.Random r = new System.Random(Guid.NewGuid().GetHashCode());
             for (int i = 0; i < 8; i++)
             {
-                int res = r.Next(1, zi);
+                int res = r.Next(1, rollLimit);
 
                 if (i <= 3)
                 {
-                    if (res <= txb)
+                    if (res <= goldChance)
                     {
 
-                        ItemList.Add(ItemPreList[0]);
+                        itemNames.Add(ItemPreList[0]);
                     }
                     else
                     {
-                        ItemList.Add(string.Empty);
+                        itemNames.Add(string.Empty);
                     }
                 }
                 else
                 {
-                    if (res <= txb)
+                    if (res <= goldChance)
                     {
                         // On points 4..7, rolls that are multiples of 10 and within the chance
                         // pick item 6.
                         if (res % 10 == 0)
                         {
-                            ItemList.Add(ItemPreList[6]);
+                            itemNames.Add(ItemPreList[6]);
                         }
                         else
                         {
-                            ItemList.Add(ItemPreList[0]);
+                            itemNames.Add(ItemPreList[0]);
                         }
                     }
                     else
                     {
-                        ItemList.Add(string.Empty);
+                        itemNames.Add(string.Empty);
                     }
 
                 }
@@ -1137,7 +1114,7 @@ public class RoadBuilder : MonoBehaviour
 
 
 
-            CreateItem(rs, ItemList[0], ItemList[1], ItemList[2], ItemList[3], ItemList[4], ItemList[5], ItemList[6], ItemList[7]);
+            CreateItem(rs, itemNames[0], itemNames[1], itemNames[2], itemNames[3], itemNames[4], itemNames[5], itemNames[6], itemNames[7]);
         }
         else
         {
@@ -1145,17 +1122,17 @@ public class RoadBuilder : MonoBehaviour
 
 
             // Slope segments leave points 2..4 empty.
-            CreateItem(rs, ItemList[0], null, null, null, ItemList[4], ItemList[5], ItemList[6], ItemList[7]);
+            CreateItem(rs, itemNames[0], null, null, null, itemNames[4], itemNames[5], itemNames[6], itemNames[7]);
         }
         // The player starts on the third random segment, which leaves two segments behind it.
         if (RoadCount == 2)
         {
             //初始化角色坐标
             StaticInfo.Player.transform.position = new
-                Vector3(k.x, k.y + 1, k.z);
+                Vector3(startPos.x, startPos.y + 1, startPos.z);
             if (StaticInfo.GhostCar != null)
             {
-                StaticInfo.GhostCar.transform.position = new Vector3(k.x - 2, 1.7f, 4);
+                StaticInfo.GhostCar.transform.position = new Vector3(startPos.x - 2, 1.7f, 4);
             }
 
 
