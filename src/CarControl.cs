@@ -99,7 +99,7 @@ public class CarControl : MonoBehaviour
 	public List<GameObject> speedLevel_3_Line;
 	//氮气状态
 	private float time_s;
-	private float length;
+	private float lastPosX;
 	public float Car_v;
 
 	//飞行状态
@@ -128,7 +128,6 @@ public class CarControl : MonoBehaviour
 	public float mx_v;
 	public float Point_Y;
 	//进度条脚本
-	private GameObject uibar;
 	private UIBar uib;
 	//消除卡顿  防止刚击中第一个粒子特效
 	public List<GameObject> pySystem_BigBoom;
@@ -179,7 +178,7 @@ public class CarControl : MonoBehaviour
 	private bool loughting = false;
 
 	private GameObject GoldPre;
-	private bool slownmotionTime2;
+	private bool slowmotionFromHurt;
 	private string Item01 = "Items/MDL_Items_01";
 	/// <summary>
 	/// Caches the camera follower, picks the scene's wheel-smoke pair, loads the selected car's top
@@ -201,7 +200,7 @@ public class CarControl : MonoBehaviour
 		
 		// Seeds the last-frame x position, so the first speed sample in car_Walk measures one step
 		// of travel rather than the distance from the origin.
-		length = transform.position.x;
+		lastPosX = transform.position.x;
 		
 		//火箭飞行特效设置
 		foreach (GameObject go in Fly_Jets) {
@@ -304,9 +303,8 @@ public class CarControl : MonoBehaviour
 		}
 		// mx_v keeps the base top speed; every boost, crash or fly end restores Max_CarV from it.
 		mx_v = Max_CarV;
-		uibar = GameObject.Find ("UIBarScrpit");
 		//获取进度条的脚本
-		uib = uibar.GetComponent<UIBar> ();
+		uib = GameObject.Find ("UIBarScrpit").GetComponent<UIBar> ();
 		IgnoreBuilding = StaticInfo.Profile.isOpenThroughwall;
 		IgnoreUFO = StaticInfo.Profile.isOpenImmuneSubSpeep;
 		// Layer follows the two perks: 12 for building only, 11 for UFO only, 9 for both, 0 for
@@ -650,28 +648,28 @@ public class CarControl : MonoBehaviour
 			psystem.Stop ();
 		}
 
-		slownmotionTime2 = true;
+		slowmotionFromHurt = true;
 		slowmotion = true;
 		
 		uib.uibarNum = 0;
 		speed_Num = 0;
 		
 		if (StaticInfo.CurrentLevel.IsBird) {
-			BirdEventModel hasTBM = null;
+			BirdEventModel passedBirdEvent = null;
 			// On bird levels the car goes back 84 units before the latest bird event it has
 			// already triggered and passed. That event is re-armed so it can fire again.
 			for (int i = RoadPoin.BirdEventList.Count - 1; i >= 0; i--) {
 				if (RoadPoin.BirdEventList [i].PosX <= transform.position.x && RoadPoin.BirdEventList [i].HasTriggered) {
-					hasTBM = RoadPoin.BirdEventList [i];
+					passedBirdEvent = RoadPoin.BirdEventList [i];
 					break;
 				}
 			}
 
 				
-            if (hasTBM != null)
+            if (passedBirdEvent != null)
             {
-                transform.position = new Vector3(hasTBM.PosX - 84, 1, transform.position.z);
-                hasTBM.HasTriggered = false;
+                transform.position = new Vector3(passedBirdEvent.PosX - 84, 1, transform.position.z);
+                passedBirdEvent.HasTriggered = false;
             }
 			//重置路面刺
 			for (int i = RoadPoin.RoadList.Count - 1; i >= 0; i--) {
@@ -818,9 +816,9 @@ public class CarControl : MonoBehaviour
 		
 		// Speed is distance per second from the x change this step. For example, moving 0.6 in a
 		// 0.02 step gives 30. A zero deltaTime would divide by zero.
-		Car_v = (transform.position.x - length) / Time.deltaTime;
+		Car_v = (transform.position.x - lastPosX) / Time.deltaTime;
 		
-		length = transform.position.x;
+		lastPosX = transform.position.x;
 		
 		
 		if (wfl.isGrounded && wfr.isGrounded && wbr.isGrounded && wbl.isGrounded && !flyrotation_up && CarState == Player_Car.Walk) {
@@ -1073,9 +1071,9 @@ public class CarControl : MonoBehaviour
 				// Slow is entered only when effects are on, because the state switch sits inside
 				// the effects check.
 				if (!(Thunder_HitCars [0].GetComponent ("ParticleSystem") as ParticleSystem).isPlaying && StaticInfo.Profile.isOpenEffect) {
-					foreach (GameObject items in Thunder_HitCars) {
-						ParticleSystem item = items.GetComponent ("ParticleSystem") as ParticleSystem;
-						item.Play ();            
+					foreach (GameObject go in Thunder_HitCars) {
+						ParticleSystem psystem = go.GetComponent ("ParticleSystem") as ParticleSystem;
+						psystem.Play ();            
 					}
 				
 		
@@ -1184,17 +1182,17 @@ public class CarControl : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.02f);
 		if (StaticInfo.Profile.isOpenEffect) {
-			foreach (GameObject items in g) {
-				ParticleSystem item = items.GetComponent ("ParticleSystem") as ParticleSystem;
-				item.Play (true);            
+			foreach (GameObject go in g) {
+				ParticleSystem psystem = go.GetComponent ("ParticleSystem") as ParticleSystem;
+				psystem.Play (true);            
 			}
 			
 			foreach (GameObject item in g1) {
 				item.active = true;
 			}
-			foreach (GameObject items in level) {
-				ParticleSystem item = items.GetComponent ("ParticleSystem") as ParticleSystem;
-				item.Play (true);            
+			foreach (GameObject go in level) {
+				ParticleSystem psystem = go.GetComponent ("ParticleSystem") as ParticleSystem;
+				psystem.Play (true);            
 			}
 		}
 	}
@@ -1203,9 +1201,9 @@ public class CarControl : MonoBehaviour
 	{
 
 		if (StaticInfo.Profile.isOpenEffect) {
-			foreach (GameObject items in g) {
-				ParticleSystem item = items.GetComponent ("ParticleSystem") as ParticleSystem;
-				item.Stop ();            
+			foreach (GameObject go in g) {
+				ParticleSystem psystem = go.GetComponent ("ParticleSystem") as ParticleSystem;
+				psystem.Stop ();            
 			}			
 			foreach (GameObject item in g1) {
 				item.active = false;
@@ -1777,14 +1775,14 @@ public class CarControl : MonoBehaviour
 			if (sf.Z_p<=1&&sf.Height_y>=5.48f) {
 				slowmotion = false;
 				slownmotionTime =0 ;
-				slownmotionTime2 =false;
+				slowmotionFromHurt =false;
 			}
 		} else {
 			// The fast pull-in is skipped when the slow motion came from a crash respawn.
-			if (sf.Z_p<8 && !slownmotionTime2) {
+			if (sf.Z_p<8 && !slowmotionFromHurt) {
 				sf.Z_p +=0.8f;
 			}
-			if (sf.Height_y>2  && !slownmotionTime2) {
+			if (sf.Height_y>2  && !slowmotionFromHurt) {
 				sf.Height_y -=0.8f;
 			}
 		}

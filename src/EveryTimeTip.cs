@@ -199,9 +199,7 @@ public class EveryTimeTip : MonoBehaviour {
 			}
 		}
 		
-		ChallengeTip ct = curChallengeTip.transform.GetChild(0).GetComponent<ChallengeTip>();
-		
-		StaticInfo.CurrentRank = ct.rankModel;
+		StaticInfo.CurrentRank = curChallengeTip.transform.GetChild(0).GetComponent<ChallengeTip>().rankModel;
 		
 		//从解锁的地图中随机一个场景
 		SelectMapInit.mapTypeId = Random.Range(0,openCount);
@@ -214,12 +212,12 @@ public class EveryTimeTip : MonoBehaviour {
 		
 		//直接跳到选择车辆界面
 		UISkip.lastScene = "Cover";
-		LeavePrefabs curScene = GameObject.Find ("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(curScene.curPrefabs);
-		GameObject newScene = (GameObject)GameObject.Instantiate(curScene.selectPlayerPrefabs);
-		newScene.name = "SelectPlayerPrefabs";
-		curScene.curPrefabs = newScene;
-		curScene.UIFixer(newScene);
+		LeavePrefabs lp = GameObject.Find ("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
+		GameObject obj = (GameObject)GameObject.Instantiate(lp.selectPlayerPrefabs);
+		obj.name = "SelectPlayerPrefabs";
+		lp.curPrefabs = obj;
+		lp.UIFixer(obj);
 		
 
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

@@ -7,16 +7,16 @@ using UnityEngine;
 
 public class FollowCarmera_x : MonoBehaviour
 {
-    GameObject Objectu; //player
+    GameObject player;
 
     void Update()
     {
 		if (StaticInfo.Player!= null) 
 		{
-			Objectu=StaticInfo.Player;
+			player=StaticInfo.Player;
 			// Keeps the camera 6 units behind the player on x while its height and depth stay
 			// fixed, so a car at x=100 puts the camera at x=94.
-			transform.position = new Vector3(Objectu.transform.position.x-6, transform.position.y, transform.position.z);
+			transform.position = new Vector3(player.transform.position.x-6, transform.position.y, transform.position.z);
 		}
 		}
 		public GameObject ufopre;
@@ -37,8 +37,7 @@ public class FollowCarmera_x : MonoBehaviour
 				ufo.transform.localPosition = new Vector3(0,0,0);
 				ufo.transform.localRotation = Quaternion.identity;
 				ufo.animation.Play("ACT_Item_UFO");
-				Thunder t=ufo.GetComponent<Thunder>();
-				t.distance=d;
+				ufo.GetComponent<Thunder>().distance=d;
 				
 				if(StaticInfo.ScenesMusic!=null)
 				{

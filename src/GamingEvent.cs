@@ -36,7 +36,7 @@ public class GamingEvent : MonoBehaviour {
 	
 	private string curScene = string.Empty;
 
-    private bool isTemp = true;
+    private bool buttonsNeedSetup = true;
     public GameObject exitGame;
     private GameObject curExitGame;
 
@@ -45,9 +45,7 @@ public class GamingEvent : MonoBehaviour {
         // The scene name is cached here so a reload restarts the same level.
         curScene = Application.loadedLevelName;
 
-        GameObject uiCam = GameObject.Find("UICamera");
-
-        uiCamera = uiCam.camera;
+        uiCamera = GameObject.Find("UICamera").camera;
 
         ChangePropText();
     }
@@ -75,7 +73,7 @@ public class GamingEvent : MonoBehaviour {
 
             // This runs once. While any guide flag is set, both buttons get an empty panel name so
             // they open nothing during the tutorial.
-            if (isTemp) {
+            if (buttonsNeedSetup) {
                 UIBtnChangePanel btCP = GameObject.Find("Btn_Stop").GetComponent<UIBtnChangePanel>();
                 btCP.panel = "PausePanel";
 
@@ -90,7 +88,7 @@ public class GamingEvent : MonoBehaviour {
                     }
                 }
 
-                isTemp = false;
+                buttonsNeedSetup = false;
             }
 
         }
@@ -560,7 +558,7 @@ public class GamingEvent : MonoBehaviour {
     private void ClickDragEnd(Vector3 t) {
 		if(true == isGlide){
             if (isThruster == true) {
-				if((int)StaticInfo.Player.GetComponent<CarControl>().CarState==(int)CarControl.Player_Car.Walk || StaticInfo.Player.GetComponent<CarControl>().CarState==CarControl.Player_Car.Speed){
+				if(StaticInfo.Player.GetComponent<CarControl>().CarState==CarControl.Player_Car.Walk || StaticInfo.Player.GetComponent<CarControl>().CarState==CarControl.Player_Car.Speed){
                     // The boost needs the first bar value to be at least 1. It also clears N2oAdd,
                     // which the bar reads.
                     if (uibar.UIBar_Value1.Value >= 1) {

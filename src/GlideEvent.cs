@@ -153,8 +153,7 @@ public class GlideEvent : MonoBehaviour {
 			return;
 		}
 		if(Application.platform == RuntimePlatform.Android){
-			Touch[] touch = Input.touches;
-			foreach (Touch t in touch) {
+			foreach (Touch t in Input.touches) {
 				// Only single-finger touches count, and a move must exceed 30 pixels from the
 				// touch start to count as a drag.
 				if(Input.touchCount == 1){
@@ -259,8 +258,7 @@ public class GlideEvent : MonoBehaviour {
 			transform.position = new Vector3(tempFramePosX,transform.position.y,transform.position.z);
 			
 			// The direction of the last move decides which way the carousel snaps on release.
-			float tempDetlaPosX = fingerPos.x - lastFingerPos.x;
-			if(tempDetlaPosX >= 0f){
+			if(fingerPos.x - lastFingerPos.x >= 0f){
 				glideRight = true;
 				glideLeft = false;
 			}else{

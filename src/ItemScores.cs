@@ -116,7 +116,7 @@ public class ItemScores : MonoBehaviour {
             if (this.Running)
             {
                 this.transform.LookAt(StaticInfo.Player.transform);
-                this.transform.Translate((Vector3)((Vector3.forward * Time.deltaTime) * 70f));
+                this.transform.Translate(Vector3.forward * Time.deltaTime * 70f);
             }
 		}
 	}

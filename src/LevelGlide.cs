@@ -207,8 +207,7 @@ public class LevelGlide : MonoBehaviour {
 	{
 		if(isGlide)
 		{
-			Vector3 temp = rayCamera.ScreenToWorldPoint(fingerPos);
-			float moveX = temp.x - frameOffsetX;
+			float moveX = rayCamera.ScreenToWorldPoint(fingerPos).x - frameOffsetX;
 			// The strip is clamped to the range from -26 to -242. That range is 216 units, or 12
 			// steps of 18, which gives 13 snap positions.
 			if(moveX >= -26)
@@ -221,8 +220,7 @@ public class LevelGlide : MonoBehaviour {
 			}
 			transform.position = new Vector3(moveX, transform.position.y, transform.position.z);
 			// The direction of the last movement decides which way the strip snaps on release.
-			float dis = transform.position.x - lastMovePos.x;
-			if(dis >= 0)
+			if(transform.position.x - lastMovePos.x >= 0)
 			{
 				isGlideRight = true;
 				isGlideLeft = false;

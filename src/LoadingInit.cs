@@ -39,7 +39,7 @@ public class LoadingInit : MonoBehaviour
 						//talkingdata
 						if (Application.platform == RuntimePlatform.Android) {
 								TalkingDataGA.OnStart ("YOUR_TALKINGDATA_APP_ID", string.Empty);
-								TDGAAccount account = TDGAAccount.SetAccount (TalkingDataGA.GetDeviceId ());
+								TDGAAccount.SetAccount (TalkingDataGA.GetDeviceId ());
 						}
 			
 						//jump to cover

@@ -169,8 +169,7 @@ public class LongJunFeng : MonoBehaviour {
             SY.AnimObj.animation.Play("ACT_SC2_DaBaiSha_Run");
         }
         LongJunFeng_follow = true;
-        CarControl carC = player.GetComponentInChildren<CarControl>();
-        carC.Long = false;
+        player.GetComponentInChildren<CarControl>().Long = false;
         // Puts the chaser 56 units behind the car and starts it from zero closing distance.
         this.gameObject.transform.position = new Vector3(player.transform.position.x - 56, transform.position.y, transform.position.z);
 		p = 0;
@@ -188,8 +187,7 @@ public class LongJunFeng : MonoBehaviour {
 		else
 		{
             //变量赋值--------相机动画
-            SmoothFollow SF = Camera.mainCamera.GetComponent<SmoothFollow>();
-			SF.target = null;
+            Camera.mainCamera.GetComponent<SmoothFollow>().target = null;
 
             //变量赋值--------车辆状态
             CarControl carC = player.GetComponentInChildren<CarControl>();

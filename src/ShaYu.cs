@@ -24,14 +24,12 @@ public class ShaYu : MonoBehaviour {
 		{
 			StaticInfo.ScenesMusic.Play("SE_Gaming_Shark_Attack");
 		}
-		CarControl carC = StaticInfo.Player.GetComponentInChildren<CarControl>();
-		carC.CarState = CarControl.Player_Car.Shark;
+		StaticInfo.Player.GetComponentInChildren<CarControl>().CarState = CarControl.Player_Car.Shark;
         
         //停止跟随
-        LongJunFeng LJFf = Root.GetComponent<LongJunFeng>();
         // Following is stopped before the shark is parented, or Update would keep moving it behind
         // the player.
-        LJFf.LongJunFeng_follow = false;
+        Root.GetComponent<LongJunFeng>().LongJunFeng_follow = false;
 
 		AnimObj.animation.Play("ACT_SC2_DaBaiSha_Attack");
 
@@ -46,8 +44,7 @@ public class ShaYu : MonoBehaviour {
 			foreach(GameObject eff in AttackEff)
 			{
 				// Each attack effect must have a ParticleSystem under it, or Play throws.
-				ParticleSystem ps = eff.GetComponentInChildren<ParticleSystem>();
-				ps.Play();
+				eff.GetComponentInChildren<ParticleSystem>().Play();
 			}
 		}
 	}

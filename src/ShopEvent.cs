@@ -386,8 +386,7 @@ public class ShopEvent : MonoBehaviour {
 			curGuideJumpTip = (GameObject)Instantiate(Resources.Load("UI/EndCount/EndGuideTip"));
 			curGuideJumpTip.transform.position = new Vector3(0,0,0); 
 			curGuideJumpTip.transform.parent = init.parent.transform;
-			GameObject guideObj = curGuideJumpTip.transform.GetChild(0).gameObject;
-			UIButton btn = guideObj.transform.FindChild("EndGuideBtn").GetComponent<UIButton>();
+			UIButton btn = curGuideJumpTip.transform.GetChild(0).gameObject.transform.FindChild("EndGuideBtn").GetComponent<UIButton>();
 			btn.scriptWithMethodToInvoke = this;
 			btn.methodToInvoke = "EZGuideBuyJump";
 			

@@ -3,26 +3,24 @@ using UnityEngine;
 public class UFOParticleSystem : MonoBehaviour
 {
     public GameObject EFF;
-    bool effTurn;
+    bool wasPaused;
 
     void Update()
     {
 
         if (StaticInfo.IsGamePause == true)
         {
-            ParticleSystem P = EFF.GetComponent("ParticleSystem") as ParticleSystem;
-            P.Pause();
+            (EFF.GetComponent("ParticleSystem") as ParticleSystem).Pause();
             // Remembers that the effect was paused so Play is only called once on resume, not
             // every frame.
-            effTurn = true;
+            wasPaused = true;
         }
         else
         {
-            if (effTurn == true)
+            if (wasPaused == true)
             {
-                ParticleSystem P = EFF.GetComponent("ParticleSystem") as ParticleSystem;
-                P.Play();
-                effTurn = false;
+                (EFF.GetComponent("ParticleSystem") as ParticleSystem).Play();
+                wasPaused = false;
 
             }
         }

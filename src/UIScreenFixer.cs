@@ -50,7 +50,7 @@ public class UIScreenFixer : MonoBehaviour {
     {
 		float ratio = (float)Screen.width / (float)Screen.height;
 		if (ratio > 800f / 480f ) {
-			ratio = (float)Screen.width / BaseWidth;
+			ratio = Screen.width / BaseWidth;
 	
 			if(ratio > 1.08f ) ratio = 1.08f;
 			UIItem.transform.localScale = new Vector3(ratio, 1f, 1f);
