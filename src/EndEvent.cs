@@ -375,12 +375,12 @@ public class EndEvent : MonoBehaviour {
 			curExitGame = (GameObject)Instantiate(exitGame);
 			// The dialog buttons are wired at runtime because the prefab has no reference to this
 			// component.
-			UIButton tempButton1 = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
-			tempButton1.scriptWithMethodToInvoke = this;
-			tempButton1.methodToInvoke = "EZExitYes";
-			UIButton tempButton2 = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
-			tempButton2.scriptWithMethodToInvoke = this;
-			tempButton2.methodToInvoke = "EZExitNo";
+			UIButton yesButton = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
+			yesButton.scriptWithMethodToInvoke = this;
+			yesButton.methodToInvoke = "EZExitYes";
+			UIButton noButton = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
+			noButton.scriptWithMethodToInvoke = this;
+			noButton.methodToInvoke = "EZExitNo";
 		}
 	}
 	

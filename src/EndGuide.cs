@@ -24,9 +24,9 @@ public class EndGuide : MonoBehaviour {
 	
 	public void CreateFinger() {
 		int mapType = SelectMapInit.mapTypeId;
-		int levelType = SelectLevelInit.levelId;
+		int levelId = SelectLevelInit.levelId;
 		// The finger appears only on map 0, level 2, after a win.
-		if(mapType == 0 && levelType == 2 && init.isWin) {
+		if(mapType == 0 && levelId == 2 && init.isWin) {
 			curFinger = (GameObject)Instantiate(finger);
 			curFinger.transform.position = new Vector3(-8, 3.5f, -22.5f);
 		}

@@ -45,7 +45,7 @@ public class EndInit : MonoBehaviour
 	public GameObject endPanel;
 	
 	public GameObject endTime;
-	private int endTimeNum=55666;
+	private int endDistanceNum=55666;
 	private float timeNum=268;
 	
 	private int minuteTime;
@@ -118,7 +118,7 @@ public class EndInit : MonoBehaviour
 	private bool isOpenUpdate;
 	
 	
-	private float cTTime;
+	private float challengeTipTime;
 	
 	
 	public bool isTempLockNextTip;
@@ -452,10 +452,10 @@ public class EndInit : MonoBehaviour
 	}
 	private void CreateDistanceNum(){
 		// The distance is truncated to an int for display.
-		endTimeNum=(int)StaticInfo.CurrentDistance;
+		endDistanceNum=(int)StaticInfo.CurrentDistance;
 		endTime.transform.FindChild("End_Time").gameObject.SetActiveRecursively(false);
 		CreateNum createNum=new CreateNum(string.Empty);
-		createNum.GetNumCreateObj(endTimeNum,endTime.transform.position+new Vector3(5f,-0.5f,-1),new Vector3(1,1,1),1.6f,endTime,nums);
+		createNum.GetNumCreateObj(endDistanceNum,endTime.transform.position+new Vector3(5f,-0.5f,-1),new Vector3(1,1,1),1.6f,endTime,nums);
 	}
 	private GameObject CreateEvaluate(GameObject obj){
 		GameObject tempObj=(GameObject)Instantiate(obj);
@@ -479,8 +479,7 @@ public class EndInit : MonoBehaviour
 	}
 	public void UpdateMoneyFont(){
 		if (StaticInfo.Profile!=null) {
-		SpriteText moneyText=moneyFont.GetComponent<SpriteText>();
-		moneyText.Text=StaticInfo.Profile.Coins.ToString();
+		moneyFont.GetComponent<SpriteText>().Text=StaticInfo.Profile.Coins.ToString();
 		}
 	}
 	
@@ -756,10 +755,10 @@ public class EndInit : MonoBehaviour
 	}
 	private void DestroyChallengeTipFrame(){
 		if (curChallengeTipFrame!=null) {
-			cTTime+=Time.deltaTime;
-			// The challenge frame is removed 3 seconds after it appears. cTTime is never reset, so
+			challengeTipTime+=Time.deltaTime;
+			// The challenge frame is removed 3 seconds after it appears. challengeTipTime is never reset, so
 			// only the first frame gets the full 3 seconds.
-			if (cTTime>=3) {
+			if (challengeTipTime>=3) {
 				Destroy(curChallengeTipFrame);
 				curChallengeTipFrame=null;
 			}
@@ -861,7 +860,7 @@ public class EndInit : MonoBehaviour
 	/// scene (index 98) instead of its normal slot.
 	/// </summary>
 	public void NextLevelValuo(){
-		int mapTypeIdTemp=3;
+		int mapCount=3;
 		int levelIdTemp=SelectLevelInit.levelId+1;
 		int mapTypeId=SelectMapInit.mapTypeId;
 		if (mapTypeId==0) {
@@ -894,7 +893,7 @@ public class EndInit : MonoBehaviour
 		// wraps back to map 0.
 		if (levelIdTemp%16==0) {
 			mapTypeId+=1;
-			if (mapTypeId>=mapTypeIdTemp) {
+			if (mapTypeId>=mapCount) {
 				mapTypeId=0;
 			}
 		}
@@ -995,7 +994,7 @@ public class EndInit : MonoBehaviour
 		/// <summary>
 		/// guidelanguage 引导关卡后奖励卡文字
 		/// </summary>
-		GameObject tempObjTe=null;
+		GameObject iconObj=null;
 		if (id==1) {
 			endGuideFont.Text="哇！你已经掌握了末日生存的车技！亲，赶快来升级您的爱车！";
 			endGuideBtn.methodToInvoke="EZGuideTip1";
@@ -1007,22 +1006,22 @@ public class EndInit : MonoBehaviour
 			endGuideBtn.methodToInvoke="EZGuideTip4";
 		}else if (id==5) {
 			endGuideFont.Text="氮气回复太慢？ 来升级吧！下一关将会陨石满天！！";
-			tempObjTe=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconYunShi"));
-			tempObjTe.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
-			tempObjTe.transform.parent=tempObj.transform;
+			iconObj=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconYunShi"));
+			iconObj.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
+			iconObj.transform.parent=tempObj.transform;
 			endGuideBtn.methodToInvoke="EZGuideTip5";
 		}else if (id==6) {
 			endGuideFont.Text="下一关龙卷风将要来袭！减少飞天冷却时间，无视龙卷风追尾，体验飞翔的感觉！！";
-			tempObjTe=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconLJF"));
-			tempObjTe.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
-			tempObjTe.transform.parent=tempObj.transform;
+			iconObj=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconLJF"));
+			iconObj.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
+			iconObj.transform.parent=tempObj.transform;
 			endGuideBtn.methodToInvoke="EZGuideTip6";
 		}else if (id==7) {
 			endGuideFont.Text="下一关地面发生剧烈变化补充火箭道具！化身神州X10号！ 再多的灾难也是浮云!";
 			endGuideBtn.methodToInvoke="EZGuideTip7";
-			tempObjTe=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDiXian"));
-			tempObjTe.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
-			tempObjTe.transform.parent=tempObj.transform;
+			iconObj=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDiXian"));
+			iconObj.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
+			iconObj.transform.parent=tempObj.transform;
 		}else if (id==8) {
 			endGuideFont.Text="还在为金币不足而烦恼？来马上变身高富帅！";
 			endGuideBtn.methodToInvoke="EZGuideTip8";
@@ -1032,9 +1031,9 @@ public class EndInit : MonoBehaviour
 			endGuideBtn.gameObject.SetActiveRecursively(false);
 			gameObj.transform.position+=new Vector3(10,0,0);
 			
-			tempObjTe=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDaoTa"));
-			tempObjTe.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
-			tempObjTe.transform.parent=tempObj.transform;
+			iconObj=(GameObject)Instantiate(Resources.Load("UI/EndCount/End_IconDaoTa"));
+			iconObj.transform.position=tempObj.transform.position+new Vector3(0,7.3f,-1);
+			iconObj.transform.parent=tempObj.transform;
 			
 			isShowFinger=true;
 			
@@ -1125,10 +1124,10 @@ public class EndInit : MonoBehaviour
 	public void CreateGuideLevel(){
 		// Guide tips appear only on the first map, for level indices 2, 4, 5, 7 and 9, and only
 		// when the matching profile flag is still set.
-		int l=SelectMapInit.mapTypeId;
-		int df=SelectLevelInit.levelId;
-			if (l==0) {
-				switch (df) {
+		int mapTypeId=SelectMapInit.mapTypeId;
+		int levelId=SelectLevelInit.levelId;
+			if (mapTypeId==0) {
+				switch (levelId) {
 				case 2:
 					if (StaticInfo.Profile.isGuideBuyJump) {
 						CreateGuideTip(9);
@@ -1253,10 +1252,10 @@ public class EndInit : MonoBehaviour
 
 	/// <summary>
 	/// The reward is added to the profile here, at the moment the card is built, not when the
-	/// player dismisses it. type 0 adds coins, type 1 adds gems chosen by gemCount, type 2 adds
+	/// player dismisses it. type 0 adds coins, type 1 adds gems chosen by gemType, type 2 adds
 	/// rocket ejectors. With no profile the card shows its default text and grants nothing.
 	/// </summary>
-	private GameObject CreateRewardTipOne(GameObject curERT,Vector3 pos,int type,int count,int gemCount){
+	private GameObject CreateRewardTipOne(GameObject curERT,Vector3 pos,int type,int count,int gemType){
 		curERT=(GameObject)Instantiate(endRewardTip);
 		curERT.transform.position=pos;
 		SpriteText spriteText=curERT.transform.FindChild("EndFont").GetComponent<SpriteText>();
@@ -1267,25 +1266,25 @@ public class EndInit : MonoBehaviour
 				curERT.transform.FindChild("End_Gem").gameObject.SetActiveRecursively(false);
 				curERT.transform.FindChild("End_Fly").gameObject.SetActiveRecursively(false);
 			}else if (type==1) {
-				if (gemCount==0) {
+				if (gemType==0) {
 					StaticInfo.Profile.GreenStone+=count;
 					spriteText.Text="绿宝石x"+count;
-				}else if (gemCount==1) {
+				}else if (gemType==1) {
 					StaticInfo.Profile.RedStone+=count;
 					spriteText.Text="红宝石x"+count;
-				}else if (gemCount==2) {
+				}else if (gemType==2) {
 					StaticInfo.Profile.BlueStone+=count;
 					spriteText.Text="蓝宝石x"+count;
-				}else if (gemCount==3) {
+				}else if (gemType==3) {
 					StaticInfo.Profile.BlackStone+=count;
 					spriteText.Text="黑宝石x"+count;
-				}else if (gemCount==4) {
+				}else if (gemType==4) {
 					StaticInfo.Profile.PurpleStone+=count;
 					spriteText.Text="紫宝石x"+count;
-				}else if (gemCount==5) {
+				}else if (gemType==5) {
 					StaticInfo.Profile.YellowStone+=count;
 					spriteText.Text="黄宝石x"+count;
-				}else if (gemCount==6) {
+				}else if (gemType==6) {
 					StaticInfo.Profile.GreenStone+=count;
 					StaticInfo.Profile.RedStone+=count;
 					StaticInfo.Profile.BlueStone+=count;

@@ -11,9 +11,9 @@ public class GameBigMission : MonoBehaviour
 	float curPlaintScale = 1;
 	bool isPlaintScale = false;
 	int countPlaintScale = 0;
-	Vector3 tempVectorVeluo;
+	Vector3 hangOffset;
 	float inSpeed = 0.3f;
-	float isUpCountTime;
+	float upElapsedTime;
 	bool isUp = false;
 	bool isIn = true;
 	float scale = 1.5f;
@@ -21,8 +21,7 @@ public class GameBigMission : MonoBehaviour
 	 
 	void Start () 
 	{
-		GameObject ui = GameObject.Find("UI");
-		transform.position = ui.transform.position + new Vector3(-45, -3, 0);
+		transform.position = GameObject.Find("UI").transform.position + new Vector3(-45, -3, 0);
 		plaint = transform.FindChild("Plaint").gameObject;
 		font = transform.FindChild("Font").GetComponent<SpriteText>();
 		// Endless mode (modelType 2) shows one fixed title; otherwise the title depends on map and
@@ -147,15 +146,15 @@ public class GameBigMission : MonoBehaviour
 				isUp = true;
 				// The offset to bigHang is captured once at arrival, so later moves follow a fixed
 				// direction even if bigHang moves.
-				tempVectorVeluo = transform.position - bigHang.transform.position;
+				hangOffset = transform.position - bigHang.transform.position;
 			}
 		}
 		if(isUp)
 		{
-			isUpCountTime += Time.deltaTime;
+			upElapsedTime += Time.deltaTime;
 			// Set on every frame while isUp, so the pulse keeps restarting until the move ends.
 			isPlaintScale = true;
-			if(isUpCountTime >= 2.5f)
+			if(upElapsedTime >= 2.5f)
 			{
 				// After 2.5 s the scale drops 0.2 per tick: 1.5, 1.3, 1.1, then clamps at 1.
 				scale -= 0.2f;
@@ -164,8 +163,7 @@ public class GameBigMission : MonoBehaviour
 					scale = 1;
 				}
 				transform.localScale = new Vector3(scale, scale, 1);
-				Vector3 vNormlizedLeft = tempVectorVeluo.normalized;
-				transform.Translate(vNormlizedLeft * -3);
+				transform.Translate(hangOffset.normalized * -3);
 				// Moves 3 units per tick, so the 5-unit snap radius keeps it from stepping past
 				// bigHang.
 				if(Vector3.Distance(transform.position, bigHang.transform.position) < 5)

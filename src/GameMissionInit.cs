@@ -30,8 +30,8 @@ public class GameMissionInit : MonoBehaviour
 	bool isMission1Ani = true;
 	bool isMission2Ani = true;
 	bool isMission3Ani = true;
-	bool isFinishMision2 = true;
-	bool isFinishMision3 = true;
+	bool canFinishMission2 = true;
+	bool canFinishMission3 = true;
 	bool isOnlyFinish = true;
 	int missionID;
 	int missionValue;
@@ -43,8 +43,7 @@ public class GameMissionInit : MonoBehaviour
 		if(CoverEvent.modelType == 2)
 		{
 			// Endless mode hides rows 2 and 3 and keeps only the first frame.
-			GameObject missionFrame = missionObj1.transform.FindChild("MissionFrame1").gameObject;
-			curMissionFrame1 = missionFrame;
+			curMissionFrame1 = missionObj1.transform.FindChild("MissionFrame1").gameObject;
 			missionHang2.SetActiveRecursively(false);
 			missionHang3.SetActiveRecursively(false);
 		}
@@ -162,18 +161,18 @@ public class GameMissionInit : MonoBehaviour
 		{
 			// Stars wait until all three rows have settled, and each mission finishes at most
 			// once.
-			if(StaticInfo.Mission1Complete && isMission1Ani == false && isMission2Ani == false && isMission3Ani == false && isFinishMision2)
+			if(StaticInfo.Mission1Complete && isMission1Ani == false && isMission2Ani == false && isMission3Ani == false && canFinishMission2)
 			{
 				//complete
 				FinishMission(missionObj2, missionHang2, starHang2);
-				isFinishMision2 = false;
+				canFinishMission2 = false;
 			}
 			
-			if(StaticInfo.Mission2Complete && isMission1Ani == false && isMission2Ani == false && isMission3Ani == false && isFinishMision3)
+			if(StaticInfo.Mission2Complete && isMission1Ani == false && isMission2Ani == false && isMission3Ani == false && canFinishMission3)
 			{
 				//complete
 				FinishMission(missionObj3, missionHang3, starHang3);
-				isFinishMision3 = false;
+				canFinishMission3 = false;
 			}
 			// Once every row has settled nothing else needs to run.
 			if(isMission1Ani == false && isMission2Ani == false && isMission3Ani == false)

@@ -15,14 +15,14 @@ public class GameSmallMission : MonoBehaviour
 	bool isIn = false;
 	float upTimeCount;
 	bool isUp = false;
-	float rightTimeCount;
-	bool isRight = false;
+	float leaveTimeCount;
+	bool isLeaving = false;
 	bool isPlaintScale = false;
 	int countPlaintScale = 0;
 	float finishConditionTime = 0;
 	bool isResetMission = false;
 	float tempMoveX = 0;
-	float tempMoveY = 0;
+	float targetY = 0;
 	bool isGouActive = false;
 	bool isPlaintActive = false;
 	
@@ -62,7 +62,7 @@ public class GameSmallMission : MonoBehaviour
 		// before making it visible.
 		if(isSavePosX)
 		{
-			tempMoveY = transform.position.y + 4.4f;
+			targetY = transform.position.y + 4.4f;
 			tempMoveX = transform.position.x;
 			transform.position = new Vector3(-45, transform.position.y, transform.position.z);
 			renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1);
@@ -86,26 +86,26 @@ public class GameSmallMission : MonoBehaviour
 			if(upTimeCount >= 1)
 			{
 				transform.Translate(Vector3.up * 0.6f);
-				if(transform.position.y >= tempMoveY)
+				if(transform.position.y >= targetY)
 				{
-					transform.position = new Vector3(transform.position.x, tempMoveY, transform.position.z);
+					transform.position = new Vector3(transform.position.x, targetY, transform.position.z);
 					isUp = false;
 					PlayPlaintScale();
 				}
 			}
 		}
 		
-		if(isRight)
+		if(isLeaving)
 		{
-			rightTimeCount += Time.deltaTime;
+			leaveTimeCount += Time.deltaTime;
 			// Leaves 1.5 s after finish or fail and is destroyed past x = -45.
-			if(rightTimeCount >= 1.5f)
+			if(leaveTimeCount >= 1.5f)
 			{
 				transform.Translate(Vector3.right * -1.6f);
 				if(transform.position.x < -45)
 				{
 					transform.position = new Vector3(-45, transform.position.y, transform.position.z);
-					isRight = false;
+					isLeaving = false;
 					Destroy(gameObject);
 				}
 			}
@@ -140,7 +140,7 @@ public class GameSmallMission : MonoBehaviour
 	
 	public void FinishCondition()
 	{
-		isRight = true;
+		isLeaving = true;
 		isGouActive = true;
 		gou.SetActiveRecursively(isGouActive);
 		isPlaintActive = false;
@@ -148,7 +148,7 @@ public class GameSmallMission : MonoBehaviour
 	
 	public void FailCondition()
 	{
-		isRight = true;
+		isLeaving = true;
 	}
 	
 	public void PlayPlaintScale()

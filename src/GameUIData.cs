@@ -180,8 +180,7 @@ public class GameUIData : MonoBehaviour{
 				FileOperation.SaveProfile();
 				curNewShowTip = (GameObject)Instantiate(Resources.Load("UI/Guide/GuideClickTip"));
 				curNewShowTip.transform.parent = UIParent.transform;
-				SpriteText mySprText = curNewShowTip.transform.GetChild(0).GetComponent<SpriteText>();
-				mySprText.Text = "新功能";
+				curNewShowTip.transform.GetChild(0).GetComponent<SpriteText>().Text = "新功能";
 				curNewShowTip.AddComponent<Animation>();
 				curNewShowTip.animation.AddClip(newShowFlyClip, "Clip");
 				curNewShowTip.animation.Play("Clip");
@@ -191,8 +190,7 @@ public class GameUIData : MonoBehaviour{
 				FileOperation.SaveProfile();
 				curNewShowTip = (GameObject)Instantiate(Resources.Load("UI/Guide/GuideClickTip"));
 				curNewShowTip.transform.parent = UIParent.transform;
-				SpriteText mySprText = curNewShowTip.transform.GetChild(0).GetComponent<SpriteText>();
-				mySprText.Text = "新功能";
+				curNewShowTip.transform.GetChild(0).GetComponent<SpriteText>().Text = "新功能";
 				curNewShowTip.AddComponent<Animation>();
 				curNewShowTip.animation.AddClip(newShowRocketClip, "Clip");
 				curNewShowTip.animation.Play("Clip");
@@ -760,8 +758,7 @@ public class GameUIData : MonoBehaviour{
 	
 	public void CreateLightningImmune(){
 		if(curLightningImmune == null){
-			Camera mc = GameObject.Find("Main Camera").camera;
-			Vector3 p = mc.WorldToScreenPoint(StaticInfo.Player.transform.position);//世界坐标转换屏幕坐标，让道具进度条随主角移动
+			Vector3 p = GameObject.Find("Main Camera").camera.WorldToScreenPoint(StaticInfo.Player.transform.position);//世界坐标转换屏幕坐标，让道具进度条随主角移动
 			// Centres the player's screen x and scales it down by 12 so the bar sits roughly above
 			// the car. On a 1280-wide screen, a player at x = 1000 gives (1000 - 640) / 12 = 30.
 			float pos = (p.x-Screen.width/2)/12;

@@ -39,14 +39,14 @@ public class GuideGame : MonoBehaviour {
 	//磁力强化引导计时
 	private float magnetTipTime;
 	//点击屏幕进行跳跃说明的序号
-	private int j;
+	private int jumpTipCount;
 	//向前划屏幕进行加速说明的序号
-	private int t;
+	private int speedUpTipCount;
 	private UnityEngine.GameObject curNitrogenFinger;
 
 	private string[] tipLanguage = {"痰气加速","跳跃","跳跃","2断跳跃","疯狂点击","痰气加速","2断痰气加速"};
 
-	private int createMagnetTip = 1;
+	private int magnetTipState = 1;
 	void Start () {
 		if (StaticInfo.Profile != null) {
             if (CoverEvent.modelType == 2)
@@ -75,18 +75,18 @@ public class GuideGame : MonoBehaviour {
 		if(StaticInfo.Profile != null){
 			if(!StaticInfo.Profile.isGudie1 && !StaticInfo.Profile.isGudie2
 			   && StaticInfo.Profile.isGudie3 
-			   && StaticInfo.CurrentTime>20 && createMagnetTip==1
+			   && StaticInfo.CurrentTime>20 && magnetTipState==1
 			   ){
 				// The magnet tip is raised through a three-step state (1 waiting, 2 due, 3 shown)
 				// so it appears at most once per scene, after more than 20 seconds of race time
 				// once guides 1 and 2 are off and guide 3 is on.
-				createMagnetTip = 2;
+				magnetTipState = 2;
 			}
 		}
 			
-		if(createMagnetTip == 2){
+		if(magnetTipState == 2){
 			CreateMagnetTip();
-			createMagnetTip=3;
+			magnetTipState=3;
 		}
 		
 		//火箭引导UI停顿计时
@@ -142,24 +142,24 @@ public class GuideGame : MonoBehaviour {
 				curGuideClickJump.transform.parent = UIParent.transform;
 				// The jump hint counter rises only for text hints and picks the line shown; from
 				// the ninth text hint on, the prefab's own text is kept.
-				j++;
+				jumpTipCount++;
 				UnityEngine.GameObject guideFrame = curGuideClickJump.transform.FindChild("GuideFrame").gameObject;
 				SpriteText text = guideFrame.transform.FindChild("FrameFont").GetComponent<SpriteText>();				
-				if(j==1){
+				if(jumpTipCount==1){
 					text.Text = "点击屏幕 = 跳跃";
-				}else if(j==2){
+				}else if(jumpTipCount==2){
 					text.Text = "点击屏幕 = 跳跃";
-				}else if(j==3){
+				}else if(jumpTipCount==3){
 					text.Text = "点击屏幕 = 跳跃";
-				}else if(j==4){
+				}else if(jumpTipCount==4){
 					text.Text = "点击屏幕 = 跳跃";
-				}else if(j==5){
+				}else if(jumpTipCount==5){
 					text.Text = "空中 + 跳跃 = 二段跳跃";
-				}else if(j==6){
+				}else if(jumpTipCount==6){
 					text.Text = "点击屏幕 = 跳跃";
-				}else if(j==7){
+				}else if(jumpTipCount==7){
 					text.Text = "点击屏幕 = 跳跃";
-				}else if(j==8){
+				}else if(jumpTipCount==8){
 					text.Text = "点击屏幕 = 跳跃";
 				}
 				UIButton button = curGuideClickJump.transform.FindChild("GuideFrame").GetComponent<UIButton>();
@@ -200,29 +200,29 @@ public class GuideGame : MonoBehaviour {
 			if(!NoText){
 				// The speed-up counter works the same way as the jump counter; past nine the
 				// prefab text is kept.
-				t++;
+				speedUpTipCount++;
 				curGuideSpeedUp = (UnityEngine.GameObject)Instantiate(guideSpeedUp);
 				curGuideSpeedUp.transform.position = UIParent.transform.position + new Vector3(0,0,-2);
 				curGuideSpeedUp.transform.parent = UIParent.transform;
 				UnityEngine.GameObject guideFrame = curGuideSpeedUp.transform.FindChild("GuideFrame").gameObject;
 				SpriteText text = guideFrame.transform.FindChild("FrameFont").GetComponent<SpriteText>();
-				if(t==1){
+				if(speedUpTipCount==1){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==2){
+				}else if(speedUpTipCount==2){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==3){
+				}else if(speedUpTipCount==3){
 					text.Text = "向前划 x N = 连续加速";
-				}else if(t==4){
+				}else if(speedUpTipCount==4){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==5){
+				}else if(speedUpTipCount==5){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==6){
+				}else if(speedUpTipCount==6){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==7){
+				}else if(speedUpTipCount==7){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==8){
+				}else if(speedUpTipCount==8){
 					text.Text = "向前划 = 氮气加速";
-				}else if(t==9){
+				}else if(speedUpTipCount==9){
 					text.Text = "向前划 = 氮气加速";
 				}
 			}else{
@@ -291,8 +291,7 @@ public class GuideGame : MonoBehaviour {
 		UIBtnChangePanel button = curGuideFrame.transform.FindChild("Btn_Shop").GetComponent<UIBtnChangePanel>();
 		// The shop buttons switch EZ GUI panels themselves; they need the scene's "UIPanelManager"
 		// object, and the panel names must match the panels it manages.
-		UIPanelManager panelManager =  GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>();
-		button.panelManager = panelManager;
+		button.panelManager = GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>();
 		button.panel = "ShopPanel";
 		button.scriptWithMethodToInvoke = this;
 		button.methodToInvoke = "EZClickShop";
@@ -305,8 +304,7 @@ public class GuideGame : MonoBehaviour {
 		curGuideFrame.transform.position = UIParent.transform.position + new Vector3(0,0,-2);
 		curGuideFrame.transform.parent = UIParent.transform;
 		UIBtnChangePanel button = curGuideFrame.transform.FindChild("ShopReturn").GetComponent<UIBtnChangePanel>();
-		UIPanelManager panelManager =  GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>();
-		button.panelManager = panelManager;
+		button.panelManager = GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>();
 		button.panel = "GamingPanel";
 		button.scriptWithMethodToInvoke = this;
 		button.methodToInvoke = "EZClickShopReturn";
@@ -397,8 +395,7 @@ public class GuideGame : MonoBehaviour {
 		if (StaticInfo.Profile!=null && !StaticInfo.Profile.isBuyGame
 		    && SelectMapInit.mapTypeId == 0
 		    && SelectLevelInit.levelId == 1) {
-			GameUIData gameUIData = GameObject.Find("GameUIData").GetComponent<GameUIData>();
-			gameUIData.OpenRocket();
+			GameObject.Find("GameUIData").GetComponent<GameUIData>().OpenRocket();
 		}
 
 		StaticInfo.Player.GetComponent<CarControl>().Rocket_Car();

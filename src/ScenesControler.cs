@@ -261,43 +261,43 @@ public class ScenesControler : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// i is the slot, 1 or 2. A slot that is already complete is not checked again.
+	/// slot is the mission slot, 1 or 2. A slot that is already complete is not checked again.
 	/// </summary>
-	private void CheckMissionComplete(int missionID, int i)
+	private void CheckMissionComplete(int missionID, int slot)
     {
-        if ((i != 1) || !StaticInfo.Mission1Complete)
+        if ((slot != 1) || !StaticInfo.Mission1Complete)
         {
-            if ((i != 2) || !StaticInfo.Mission2Complete)
+            if ((slot != 2) || !StaticInfo.Mission2Complete)
             {
-                bool flag = false;
+                bool complete = false;
                 if (!StaticInfo.CurrentLevel.IsRandom)
                 {
-                    int num = 0;
-                    // Missions 7 and 8 ignore num. A mission id that matches neither slot compares
+                    int target = 0;
+                    // Missions 7 and 8 ignore target. A mission id that matches neither slot compares
                     // against 0.
                     if (missionID == StaticInfo.CurrentLevel.Mission1Index)
                     {
-                        num = StaticInfo.CurrentLevel.Mission1Value;
+                        target = StaticInfo.CurrentLevel.Mission1Value;
                     }
                     else if (missionID == StaticInfo.CurrentLevel.Mission2Index)
                     {
-                        num = StaticInfo.CurrentLevel.Mission2Value;
+                        target = StaticInfo.CurrentLevel.Mission2Value;
                     }
                     switch (missionID)
                     {
                         case 1:
                             // Unlike the other counted missions, this uses the level's running
                             // coin total and does not reset it.
-                            if (StaticInfo.CurrentCoins >= num)
+                            if (StaticInfo.CurrentCoins >= target)
                             {
-                                flag = true;
+                                complete = true;
                             }
                             break;
 
                         case 2:
-                            if (StaticInfo.MissionBigCoins >= num)
+                            if (StaticInfo.MissionBigCoins >= target)
                             {
-                                flag = true;
+                                complete = true;
                                 StaticInfo.MissionBigCoins = 0;
                             }
                             break;
@@ -305,32 +305,32 @@ public class ScenesControler : MonoBehaviour
                         case 3:
                             // Mission 3 on a fixed level needs an exact match, whereas the random
                             // version below passes with any value at or above the target.
-                            if (this.car.speed_Num == num)
+                            if (this.car.speed_Num == target)
                             {
-                                flag = true;
+                                complete = true;
                             }
                             break;
 
                         case 4:
-                            if (StaticInfo.MissionFly >= num)
+                            if (StaticInfo.MissionFly >= target)
                             {
-                                flag = true;
+                                complete = true;
                                 StaticInfo.MissionFly = 0;
                             }
                             break;
 
                         case 5:
-                            if (StaticInfo.MissionRush >= num)
+                            if (StaticInfo.MissionRush >= target)
                             {
-                                flag = true;
+                                complete = true;
                                 StaticInfo.MissionRush = 0;
                             }
                             break;
 
                         case 6:
-                            if (StaticInfo.MissionJump >= num)
+                            if (StaticInfo.MissionJump >= target)
                             {
-                                flag = true;
+                                complete = true;
                                 StaticInfo.MissionJump = 0;
                             }
                             break;
@@ -338,14 +338,14 @@ public class ScenesControler : MonoBehaviour
                         case 7:
                             if (SelectPlayerInit.curPlayerCar == 0)
                             {
-                                flag = true;
+                                complete = true;
                             }
                             break;
 
                         case 8:
                             if (SelectPlayerInit.curPlayerCar == 2)
                             {
-                                flag = true;
+                                complete = true;
                             }
                             break;
 
@@ -354,13 +354,13 @@ public class ScenesControler : MonoBehaviour
                     }
                     // The flag is written on every check, so a slot that is not yet met is stored
                     // as false and checked again next frame.
-                    if (i == 1)
+                    if (slot == 1)
                     {
-                        StaticInfo.Mission1Complete = flag;
+                        StaticInfo.Mission1Complete = complete;
                     }
                     else
                     {
-                        StaticInfo.Mission2Complete = flag;
+                        StaticInfo.Mission2Complete = complete;
                     }
                 }
                 else
@@ -368,7 +368,7 @@ public class ScenesControler : MonoBehaviour
 				
                     // Reward coin amounts are per mission: for example 30 coins give 60, 4 rushes
                     // give 800, and mission 7 or 8 always gives 300.
-                    int tenGold = 0;
+                    int rewardCoins = 0;
 
                     if (!this.RandomMissionCompleteLock)
                     {
@@ -377,8 +377,8 @@ public class ScenesControler : MonoBehaviour
                             case 1:
                                 if (StaticInfo.MissionCoins >= RM_Coin)
                                 {
-                                    flag = true;
-                                    tenGold = RM_Coin * 2;
+                                    complete = true;
+                                    rewardCoins = RM_Coin * 2;
                                     StaticInfo.MissionCoins = 0;
                                 }
                                 break;
@@ -386,60 +386,60 @@ public class ScenesControler : MonoBehaviour
                             case 2:
                                 if (StaticInfo.MissionBigCoins >= RM_BigCoin)
                                 {
-                                    flag = true;
+                                    complete = true;
                                     StaticInfo.MissionBigCoins = 0;
-                                    tenGold = RM_BigCoin * 5;
+                                    rewardCoins = RM_BigCoin * 5;
                                 }
                                 break;
 
                             case 3:
                                 if (this.car.speed_Num >= RM_N2O)
                                 {
-                                    flag = true;
-                                    tenGold = RM_N2O * 5;
+                                    complete = true;
+                                    rewardCoins = RM_N2O * 5;
                                 }
                                 break;
 
                             case 4:
                                 if (StaticInfo.MissionFly >= RM_Fly)
                                 {
-                                    flag = true;
+                                    complete = true;
                                     StaticInfo.MissionFly = 0;
-                                    tenGold = RM_Fly * 10;
+                                    rewardCoins = RM_Fly * 10;
                                 }
                                 break;
 
                             case 5:
                                 if (StaticInfo.MissionRush >= RM_Rush)
                                 {
-                                    flag = true;
+                                    complete = true;
                                     StaticInfo.MissionRush = 0;
-                                    tenGold = RM_Rush * 200;
+                                    rewardCoins = RM_Rush * 200;
                                 }
                                 break;
 
                             case 6:
                                 if (StaticInfo.MissionJump >= RM_Jump)
                                 {
-                                    flag = true;
+                                    complete = true;
                                     StaticInfo.MissionJump = 0;
-                                    tenGold = RM_Jump * 3;
+                                    rewardCoins = RM_Jump * 3;
                                 }
                                 break;
 
                             case 7:
                                 if (SelectPlayerInit.curPlayerCar == 0)
                                 {
-                                    flag = true;
-                                    tenGold = 300;
+                                    complete = true;
+                                    rewardCoins = 300;
                                 }
                                 break;
 
                             case 8:
                                 if (SelectPlayerInit.curPlayerCar == 2)
                                 {
-                                    flag = true;
-                                    tenGold = 300;
+                                    complete = true;
+                                    rewardCoins = 300;
                                 }
                                 break;
 
@@ -448,10 +448,10 @@ public class ScenesControler : MonoBehaviour
                         }
                         // Only a completed mission sets the lock; while it is false this switch
                         // runs again every frame.
-                        this.RandomMissionCompleteLock = flag;
-                        if (flag)
+                        this.RandomMissionCompleteLock = complete;
+                        if (complete)
                         {
-                            this.car.CreateTenGold(tenGold);
+                            this.car.CreateTenGold(rewardCoins);
                             this.GameData.missionInit.EndlessFinishMission();
                         }
                     }
@@ -543,10 +543,10 @@ public class ScenesControler : MonoBehaviour
         else if (GameData.sureRevive == 2)//不续命
         {
             StaticInfo.IsGamePause = false;
-            CarControl control2 = StaticInfo.Player.GetComponentInChildren<CarControl>();
-            if (control2.rigidbody.isKinematic)
+            CarControl carControler = StaticInfo.Player.GetComponentInChildren<CarControl>();
+            if (carControler.rigidbody.isKinematic)
             {
-                control2.rigidbody.isKinematic = false;
+                carControler.rigidbody.isKinematic = false;
             }
             if (StaticInfo.Player.GetComponent<CarControl>().Long && (builder.feng != null))
             {
@@ -610,8 +610,7 @@ public class ScenesControler : MonoBehaviour
 
     private void ShowLostTip()
     {
-        GameUIData data = GameObject.Find("GameUIData").GetComponent<GameUIData>();
-        data.CreateLoseTip();
+        GameObject.Find("GameUIData").GetComponent<GameUIData>().CreateLoseTip();
     }
 
     private void ShowWinTip()
@@ -631,8 +630,7 @@ public class ScenesControler : MonoBehaviour
         // The win tip plays in slow motion. IShowEvaluate sets the time scale back to 1 after 1.5
         // seconds, which is 3 seconds of game time.
         Time.timeScale = 0.5f;
-        GameUIData data = GameObject.Find("GameUIData").GetComponent<GameUIData>();
-        data.CreateWinTip();
+        GameObject.Find("GameUIData").GetComponent<GameUIData>().CreateWinTip();
     }
 
     private void End(float sec)
@@ -679,8 +677,7 @@ public class ScenesControler : MonoBehaviour
 
         StaticInfo.IsGamePause = true;
         Time.timeScale = 1f;
-        GameUIData data = GameObject.Find("GameUIData").GetComponent<GameUIData>();
-        data.CreateEvaluateFrame();
+        GameObject.Find("GameUIData").GetComponent<GameUIData>().CreateEvaluateFrame();
     }
  
 }

@@ -30,7 +30,7 @@ public class UIBar : MonoBehaviour
     //道具除的值
     public int uibarNum;
     int MaxUibar;
-    bool UIbar5_true;
+    bool isDrainFromBar5;
     public bool N2oAdd = true;
 
     //控制按下时加多少
@@ -115,7 +115,7 @@ public class UIBar : MonoBehaviour
             {
                 UIBar_Value5.Value -= 0.05f;
                 uibarNum = uibarNum + 5;
-                UIbar5_true = true;
+                isDrainFromBar5 = true;
             }
 
         }
@@ -148,7 +148,7 @@ public class UIBar : MonoBehaviour
         else if (UIBar_Value1.Value != 0)
         {
             // Remembers that draining began at bar 5.
-            if (UIbar5_true)
+            if (isDrainFromBar5)
             {
                 if (UIBar_Value2.Value == 0 && UIBar_Value1.Value >= 0 && uibarNum / 100 < MaxUibar)
                 {
@@ -156,7 +156,7 @@ public class UIBar : MonoBehaviour
                     uibarNum = uibarNum + 5;
                     if (UIBar_Value1.Value == 0)
                     {
-                        UIbar5_true = false;
+                        isDrainFromBar5 = false;
                     }
                 }
             }
@@ -168,7 +168,7 @@ public class UIBar : MonoBehaviour
                     uibarNum = uibarNum + 5;
                     if (UIBar_Value1.Value == 0)
                     {
-                        UIbar5_true = false;
+                        isDrainFromBar5 = false;
                     }
                 }
                 // A single full first bar with the second empty is drained even when the bar count
