@@ -57,13 +57,13 @@ public class CarGarageEvent : MonoBehaviour
 		// above and 1 in front of it.
 		if(StaticInfo.isGuideReward)
 		{
-			GameObject a=(GameObject)Instantiate(guideTip);
-			a.transform.localEulerAngles=new Vector3(0,180,0);
-			a.transform.position=new Vector3(5,1,-5);
+			GameObject tip=(GameObject)Instantiate(guideTip);
+			tip.transform.localEulerAngles=new Vector3(0,180,0);
+			tip.transform.position=new Vector3(5,1,-5);
 						
-			GameObject b=a.transform.GetChild(0).gameObject;
-			b.transform.localEulerAngles=new Vector3(0,180,0);
-			b.transform.position=new Vector3(a.transform.position.x,a.transform.position.y+0.2f,a.transform.position.z-1);
+			GameObject tipChild=tip.transform.GetChild(0).gameObject;
+			tipChild.transform.localEulerAngles=new Vector3(0,180,0);
+			tipChild.transform.position=new Vector3(tip.transform.position.x,tip.transform.position.y+0.2f,tip.transform.position.z-1);
 		}
 
         foreach (GameObject f in fonts)
@@ -93,16 +93,16 @@ public class CarGarageEvent : MonoBehaviour
 		}
 		// Recorded so the opened screen can return to the garage.
 		UISkip.lastScene="CarGarage";
-		LeavePrefabs a=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		LeavePrefabs lp=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
 		// Only one menu screen exists at a time: the current one is destroyed before the new one
 		// is stored in curPrefabs.
-		Destroy(a.curPrefabs);
+		Destroy(lp.curPrefabs);
 		
-		GameObject b=(GameObject)Instantiate(a.strengthenPrefabs);
-		b.name="StrengthenPrefabs";
-		a.curPrefabs=b;
+		GameObject obj=(GameObject)Instantiate(lp.strengthenPrefabs);
+		obj.name="StrengthenPrefabs";
+		lp.curPrefabs=obj;
 		
-		a.UIFixer(b);
+		lp.UIFixer(obj);
 		
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 	}
@@ -113,27 +113,27 @@ public class CarGarageEvent : MonoBehaviour
 			return;
 		}
 		UISkip.lastScene="CarGarage";
-		LeavePrefabs a=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(a.curPrefabs);
+		LeavePrefabs lp=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
 		
-		GameObject b=(GameObject)Instantiate(a.shopPrefabs);
-		b.name="ShopPrefabs";
-		a.curPrefabs=b;
+		GameObject obj=(GameObject)Instantiate(lp.shopPrefabs);
+		obj.name="ShopPrefabs";
+		lp.curPrefabs=obj;
 		
-		a.UIFixer(b);
+		lp.UIFixer(obj);
 		
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 	}
 	private void EZExit()
 	{
-		LeavePrefabs a=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(a.curPrefabs);
+		LeavePrefabs lp=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
 		
-		GameObject b=(GameObject)Instantiate(a.coverPrefabs);
-		b.name="CoverPrefabs";
-		a.curPrefabs=b;
+		GameObject obj=(GameObject)Instantiate(lp.coverPrefabs);
+		obj.name="CoverPrefabs";
+		lp.curPrefabs=obj;
 		
-		a.UIFixer(b);
+		lp.UIFixer(obj);
 		
 		// Stops all music before going to the cover screen.
 		ac.StopAll();
@@ -145,14 +145,14 @@ public class CarGarageEvent : MonoBehaviour
 	/// </summary>
 	private void EZReward()
 	{
-		LeavePrefabs a=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(a.curPrefabs);
+		LeavePrefabs lp=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
 		
-		GameObject b=(GameObject)Instantiate(a.rewardPrefabs);
-		b.name="RewardPrefabs";
-		a.curPrefabs=b;
+		GameObject obj=(GameObject)Instantiate(lp.rewardPrefabs);
+		obj.name="RewardPrefabs";
+		lp.curPrefabs=obj;
 		
-		a.UIFixer(b);
+		lp.UIFixer(obj);
 		
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 	}
@@ -163,14 +163,14 @@ public class CarGarageEvent : MonoBehaviour
 			return;
 		}
 		UISkip.lastScene="CarGarage";
-		LeavePrefabs a=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(a.curPrefabs);
+		LeavePrefabs lp=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
 		
-		GameObject b=(GameObject)Instantiate(a.selectPlayerPrefabs);
-		b.name="SelectPlayerPrefabs";
-		a.curPrefabs=b;
+		GameObject obj=(GameObject)Instantiate(lp.selectPlayerPrefabs);
+		obj.name="SelectPlayerPrefabs";
+		lp.curPrefabs=obj;
 		
-		a.UIFixer(b);
+		lp.UIFixer(obj);
 		
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 	}
@@ -181,14 +181,14 @@ public class CarGarageEvent : MonoBehaviour
 			return;
 		}
 		UISkip.lastScene="CarGarage";
-		LeavePrefabs a=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(a.curPrefabs);
+		LeavePrefabs lp=GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
 		
-		GameObject b=(GameObject)Instantiate(a.RMBPrefabs);
-		b.name="RMBPrefabs";
-		a.curPrefabs=b;
+		GameObject obj=(GameObject)Instantiate(lp.RMBPrefabs);
+		obj.name="RMBPrefabs";
+		lp.curPrefabs=obj;
 		
-		a.UIFixer(b);
+		lp.UIFixer(obj);
 		
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 	}
@@ -200,14 +200,14 @@ public class CarGarageEvent : MonoBehaviour
             return;
         }
         UISkip.lastScene = "CarGarage";
-        LeavePrefabs a = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
-        Destroy(a.curPrefabs);
+        LeavePrefabs lp = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
+        Destroy(lp.curPrefabs);
 
-        GameObject b = (GameObject)Instantiate(a.rankingPrefabs);
-        b.name = "RankingPrefabs";
-        a.curPrefabs = b;
+        GameObject obj = (GameObject)Instantiate(lp.rankingPrefabs);
+        obj.name = "RankingPrefabs";
+        lp.curPrefabs = obj;
 
-        a.UIFixer(b);
+        lp.UIFixer(obj);
 
         ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
     }

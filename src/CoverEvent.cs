@@ -158,8 +158,7 @@ public class CoverEvent : MonoBehaviour {
 					GameObject InGameGuide = (GameObject)Instantiate(guideTip);
 					InGameGuide.transform.position = new Vector3(16, -15, 10);	
 					InGameGuide.transform.parent = parent.transform;
-					SpriteText str = InGameGuide.transform.GetChild(0).GetComponent<SpriteText>();
-					str.Text = "点击进入";
+					InGameGuide.transform.GetChild(0).GetComponent<SpriteText>().Text = "点击进入";
 				}
 			
 				//开启背景音乐循环
@@ -204,10 +203,10 @@ public class CoverEvent : MonoBehaviour {
 				
 				LeavePrefabs lp = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
 				Destroy(lp.curPrefabs);
-				GameObject gameOverMapPrefabs = (GameObject)Instantiate(lp.selectMapPrefabs);
-				gameOverMapPrefabs.name = "SelectMapPrefabs";
-				lp.curPrefabs = gameOverMapPrefabs;
-				lp.UIFixer(gameOverMapPrefabs);
+				GameObject selectMapPrefabs = (GameObject)Instantiate(lp.selectMapPrefabs);
+				selectMapPrefabs.name = "SelectMapPrefabs";
+				lp.curPrefabs = selectMapPrefabs;
+				lp.UIFixer(selectMapPrefabs);
 			}
 			
 			else if(modelType == 3)//加载车库
@@ -305,17 +304,17 @@ public class CoverEvent : MonoBehaviour {
 			curCoverSetup = (GameObject)Instantiate(coverSetup);
 			curCoverSetup.transform.parent = parent.transform;
 			
-			UIButton scri = null;
+			UIButton button = null;
 			
-			scri = curCoverSetup.transform.FindChild("Return").GetComponent<UIButton>();
-			scri.scriptWithMethodToInvoke = this;
-			scri.methodToInvoke = "EZSetupReturn";
+			button = curCoverSetup.transform.FindChild("Return").GetComponent<UIButton>();
+			button.scriptWithMethodToInvoke = this;
+			button.methodToInvoke = "EZSetupReturn";
 			
-			GameObject param = curCoverSetup.transform.FindChild("Music").gameObject;
-			scri = param.GetComponent<UIButton>();
-			scri.scriptWithMethodToInvoke = this;
-			scri.methodToInvoke = "EZSetupMusic";
-			curMucisSureObj = param.transform.GetChild(0).gameObject;
+			GameObject option = curCoverSetup.transform.FindChild("Music").gameObject;
+			button = option.GetComponent<UIButton>();
+			button.scriptWithMethodToInvoke = this;
+			button.methodToInvoke = "EZSetupMusic";
+			curMucisSureObj = option.transform.GetChild(0).gameObject;
 			if(isPlayMusic)
 			{
 				// Alpha 1 shows the check mark and alpha 0 hides it. The other toggles use the
@@ -328,11 +327,11 @@ public class CoverEvent : MonoBehaviour {
 			}
 			
 			
-			param = curCoverSetup.transform.FindChild("Sound").gameObject;
-			scri = param.GetComponent<UIButton>();
-			scri.scriptWithMethodToInvoke = this;
-			scri.methodToInvoke = "EZSetupSound";
-			curSoundSureObj = param.transform.GetChild(0).gameObject;
+			option = curCoverSetup.transform.FindChild("Sound").gameObject;
+			button = option.GetComponent<UIButton>();
+			button.scriptWithMethodToInvoke = this;
+			button.methodToInvoke = "EZSetupSound";
+			curSoundSureObj = option.transform.GetChild(0).gameObject;
 			if(isPlaySound)
 			{
 				curSoundSureObj.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
@@ -342,11 +341,11 @@ public class CoverEvent : MonoBehaviour {
 				curSoundSureObj.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 0f);
 			}
 			
-			param = curCoverSetup.transform.FindChild("Effect").gameObject;
-			scri = param.GetComponent<UIButton>();
-			scri.scriptWithMethodToInvoke = this;
-			scri.methodToInvoke = "EZSetupEffect";
-			curEffectSureObj = param.transform.GetChild(0).gameObject;
+			option = curCoverSetup.transform.FindChild("Effect").gameObject;
+			button = option.GetComponent<UIButton>();
+			button.scriptWithMethodToInvoke = this;
+			button.methodToInvoke = "EZSetupEffect";
+			curEffectSureObj = option.transform.GetChild(0).gameObject;
 			if(isOpenEffect)
 			{
 				curEffectSureObj.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
@@ -500,16 +499,15 @@ public class CoverEvent : MonoBehaviour {
 			curExitGame = (GameObject)Instantiate(exitGame);
 			curExitGame.transform.position = new Vector3(0, 0, -10);
 			
-			SpriteText exitStr = curExitGame.transform.FindChild("ExitFont").GetComponent<SpriteText>();
-			exitStr.Text = "是否退出游戏？";
+			curExitGame.transform.FindChild("ExitFont").GetComponent<SpriteText>().Text = "是否退出游戏？";
 			
-			UIButton scriptIvList = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
-			scriptIvList.scriptWithMethodToInvoke = this;
-			scriptIvList.methodToInvoke = "EZExitYes";
+			UIButton exitYesButton = curExitGame.transform.FindChild("ExitYes").GetComponent<UIButton>();
+			exitYesButton.scriptWithMethodToInvoke = this;
+			exitYesButton.methodToInvoke = "EZExitYes";
 			
-			UIButton scriptSb = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
-			scriptSb.scriptWithMethodToInvoke = this;
-			scriptSb.methodToInvoke = "EZExitNo";
+			UIButton exitNoButton = curExitGame.transform.FindChild("ExitNo").GetComponent<UIButton>();
+			exitNoButton.scriptWithMethodToInvoke = this;
+			exitNoButton.methodToInvoke = "EZExitNo";
 		}
 	}
 	

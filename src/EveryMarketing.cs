@@ -156,13 +156,13 @@ public class EveryMarketing : MonoBehaviour {
 			uiButton.methodToInvoke = "EZMarketingNo";
 			
 			// The child named "MarketingNo" is wired to the Yes handler.
-			UIButton yesTip = mf.transform.FindChild ("MarketingNo").GetComponent<UIButton>();
-			yesTip.scriptWithMethodToInvoke = this;
-			yesTip.methodToInvoke = "EZMarketingYes";
+			UIButton yesButton = mf.transform.FindChild ("MarketingNo").GetComponent<UIButton>();
+			yesButton.scriptWithMethodToInvoke = this;
+			yesButton.methodToInvoke = "EZMarketingYes";
 			
-			UIButton noTip = mf.transform.FindChild ("MarketingExit").GetComponent<UIButton>();
-			noTip.scriptWithMethodToInvoke = this;
-			noTip.methodToInvoke = "EZMarketingNo";
+			UIButton noButton = mf.transform.FindChild ("MarketingExit").GetComponent<UIButton>();
+			noButton.scriptWithMethodToInvoke = this;
+			noButton.methodToInvoke = "EZMarketingNo";
 			
 			GameObject clockObj = curMarketingTip.transform.GetChild(0).gameObject;
 			SpriteText clockTip = clockObj.transform.FindChild("MarketingFont").GetComponent<SpriteText>();
@@ -212,12 +212,12 @@ public class EveryMarketing : MonoBehaviour {
 		// Switches to the RMB screen by swapping the single current prefab and setting CarGarage
 		// as the screen to return to.
 		UISkip.lastScene = "CarGarage";
-		LeavePrefabs curScene = GameObject.Find ("LeavePrefabs").GetComponent<LeavePrefabs>();
-		Destroy(curScene.curPrefabs);
-		GameObject newScene = (GameObject)GameObject.Instantiate(curScene.RMBPrefabs);
-		newScene.name = "RMBPrefabs";
-		curScene.curPrefabs = newScene;
-		curScene.UIFixer(newScene);
+		LeavePrefabs lp = GameObject.Find ("LeavePrefabs").GetComponent<LeavePrefabs>();
+		Destroy(lp.curPrefabs);
+		GameObject obj = (GameObject)GameObject.Instantiate(lp.RMBPrefabs);
+		obj.name = "RMBPrefabs";
+		lp.curPrefabs = obj;
+		lp.UIFixer(obj);
 
 
 

@@ -6,7 +6,7 @@ public class LogoInit : MonoBehaviour
 	public GameObject logo2;
 	public GameObject logoFennonix;
 	private float time = 0;
-	private TDGAAccount accountId;
+	private TDGAAccount account;
 
 	private bool isPlayAni = true;
 
@@ -27,8 +27,8 @@ public class LogoInit : MonoBehaviour
 		//talkingdata
 		if (Application.platform == RuntimePlatform.Android) {
 			TalkingDataGA.OnStart( "YOUR_TALKINGDATA_APP_ID", string.Empty );
-			accountId = TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
-			accountId.SetAccountType( AccountType.REGISTERED );
+			account = TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
+			account.SetAccountType( AccountType.REGISTERED );
 		}
 	}
 

@@ -18,8 +18,8 @@ public class PauseMenu : MonoBehaviour {
 	
 	private bool pauseFlag;
 	
-	private float LogClip;
-	private float LogTimescale;
+	private float savedFarClip;
+	private float savedTimeScale;
 
 	public GameObject tempBack;
 
@@ -123,7 +123,7 @@ public class PauseMenu : MonoBehaviour {
 							Camera cam = transform.GetComponent<Camera>();
 							// Restores the values stored at pause time, so resume must only follow
 							// a pause.
-							cam.farClipPlane = LogClip;
+							cam.farClipPlane = savedFarClip;
 							cam.transform.localEulerAngles = new Vector3(0,0,0);
 							if(handlePauseBrain)
 							{
@@ -132,7 +132,7 @@ public class PauseMenu : MonoBehaviour {
 									tempBack.SetActiveRecursively(false);
 								}
 
-								Time.timeScale = LogTimescale;
+								Time.timeScale = savedTimeScale;
 							}
 							if(handlePauseScreen)
 							{
@@ -154,7 +154,7 @@ public class PauseMenu : MonoBehaviour {
 				if(Input.GetButtonUp("Fire1"))
 				{
 					Camera cam = transform.GetComponent<Camera>();
-					cam.farClipPlane = LogClip;
+					cam.farClipPlane = savedFarClip;
 					cam.transform.localEulerAngles = new Vector3(0,0,0);
 					if(handlePauseBrain)
 					{
@@ -164,7 +164,7 @@ public class PauseMenu : MonoBehaviour {
 							tempBack.SetActiveRecursively(false);
 						}
 
-						Time.timeScale = LogTimescale;
+						Time.timeScale = savedTimeScale;
 					}
 					if(handlePauseScreen)
 					{
@@ -202,7 +202,7 @@ public class PauseMenu : MonoBehaviour {
 			pauseFlag = true;
 			
 			Camera cam = transform.GetComponent<Camera>();
-			LogClip = cam.farClipPlane;
+			savedFarClip = cam.farClipPlane;
 			// The camera is turned 180 degrees and its far clip cut so the scene disappears behind
 			// the pause text.
 			cam.farClipPlane = farClip;
@@ -222,7 +222,7 @@ public class PauseMenu : MonoBehaviour {
 			
 			if(handlePauseBrain)
 			{
-				LogTimescale = Time.timeScale;
+				savedTimeScale = Time.timeScale;
 				Time.timeScale = 0f;
 
 				if(tempBack != null)

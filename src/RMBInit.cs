@@ -53,7 +53,7 @@ public class RMBInit : MonoBehaviour {
     private bool isGift;
 
     /// <summary>
-    /// Star count shown on the success frame for each shop id, indexed the same as tempBuyMoney,
+    /// Star count shown on the success frame for each shop id, indexed the same as buyPrices,
     /// buyTip and buyTwoTip. Every value must stay within 1..5 so levelPos[buyLevel[id]] stays in
     /// range.
     /// </summary>
@@ -83,7 +83,7 @@ public class RMBInit : MonoBehaviour {
     /// Coin price per shop id. BuySucceed deducts these and the list shows them, so prices and item
     /// order must stay aligned with the prefab names RMB_Frame0..12.
     /// </summary>
-    int[] tempBuyMoney = new int[] { 1500, 5000, 9999, 99998, 1200, 50000, 40000, 50000, 150000, 9999, 9999, 9999, 100000 };
+    int[] buyPrices = new int[] { 1500, 5000, 9999, 99998, 1200, 50000, 40000, 50000, 150000, 9999, 9999, 9999, 100000 };
 
     /// <summary>
     /// Reset to -1 once a success frame is built.
@@ -109,8 +109,7 @@ public class RMBInit : MonoBehaviour {
         if (StaticInfo.isGuideBuyJump)
         {
             curFinger = (GameObject)GameObject.Instantiate(finger);
-            BoxCollider fingerBox = curFinger.GetComponent<BoxCollider>();
-            fingerBox.size = new Vector3(250f, 100f, 0f);
+            curFinger.GetComponent<BoxCollider>().size = new Vector3(250f, 100f, 0f);
             curFinger.transform.position = new Vector3(-14f, 14f, 17f);
             curFinger.transform.parent = parent.transform;
         }
@@ -125,34 +124,34 @@ public class RMBInit : MonoBehaviour {
             {
                 temp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order1[i].ToString()));
                 tempMoney = temp.transform.FindChild("Money").GetComponent<SpriteText>();
-                tempMoney.Text = "$" + tempBuyMoney[Order1[i]].ToString();
+                tempMoney.Text = "$" + buyPrices[Order1[i]].ToString();
             }
             else if (typeOrder == 2)
             {
                 temp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order2[i].ToString()));
                 isGril = true;
                 tempMoney = temp.transform.FindChild("Money").GetComponent<SpriteText>();
-                tempMoney.Text = "$" + tempBuyMoney[Order2[i]].ToString();
+                tempMoney.Text = "$" + buyPrices[Order2[i]].ToString();
             }
             else if (typeOrder == 3)
             {
                 temp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order3[i].ToString()));
                 isBoss = true;
                 tempMoney = temp.transform.FindChild("Money").GetComponent<SpriteText>();
-                tempMoney.Text = "$" + tempBuyMoney[Order3[i]].ToString();
+                tempMoney.Text = "$" + buyPrices[Order3[i]].ToString();
             }
             else if (typeOrder == 4)
             {
                 temp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + Order4[i].ToString()));
                 isGift = true;
                 tempMoney = temp.transform.FindChild("Money").GetComponent<SpriteText>();
-                tempMoney.Text = "$" + tempBuyMoney[Order4[i]].ToString();
+                tempMoney.Text = "$" + buyPrices[Order4[i]].ToString();
             }
             else
             {
                 temp = list.CreateItem((GameObject)Resources.Load("UI/RMB/RMB_Frame" + i.ToString()));
                 tempMoney = temp.transform.FindChild("Money").GetComponent<SpriteText>();
-                tempMoney.Text = "$" + tempBuyMoney[i].ToString();
+                tempMoney.Text = "$" + buyPrices[i].ToString();
             }
             
             // Points at whichever frame lands in row 0, then clears the flag so the guide appears
@@ -172,11 +171,11 @@ public class RMBInit : MonoBehaviour {
             // Each frame prefab must contain an RMB_Buy child, or FindChild returns null and this
             // throws.
             curBuyBtn[i] = temp.gameObject.transform.FindChild("RMB_Buy").gameObject;
-            UIButton tempMethod = curBuyBtn[i].GetComponent<UIButton>();
-            tempMethod.scriptWithMethodToInvoke = rmbEvent;
+            UIButton buyButton = curBuyBtn[i].GetComponent<UIButton>();
+            buyButton.scriptWithMethodToInvoke = rmbEvent;
 
-            UIButton itemMethod = temp.GetComponent<UIButton>();
-            itemMethod.scriptWithMethodToInvoke = rmbEvent;
+            UIButton itemButton = temp.GetComponent<UIButton>();
+            itemButton.scriptWithMethodToInvoke = rmbEvent;
         }
 
         // Applies once; reset so the next instance uses the default order unless a caller sets it
@@ -345,12 +344,12 @@ public class RMBInit : MonoBehaviour {
         curBuyTipFrame.transform.parent = parent.transform;
         SpriteText tip = curBuyTipFrame.transform.GetChild(0).FindChild("BuyTipLanguage").GetComponent<SpriteText>();
         tip.Text = buyTwoTip[id];
-        UIButton yesTemp = curBuyTipFrame.transform.GetChild(0).FindChild("BuyYes").GetComponent<UIButton>();
-        yesTemp.scriptWithMethodToInvoke = rmbEvent;
-        yesTemp.methodToInvoke = "EZBuyYes";
-        UIButton noTemp = curBuyTipFrame.transform.GetChild(0).FindChild("BuyNo").GetComponent<UIButton>();
-        noTemp.scriptWithMethodToInvoke = rmbEvent;
-        noTemp.methodToInvoke = "EZBuyNo";
+        UIButton yesButton = curBuyTipFrame.transform.GetChild(0).FindChild("BuyYes").GetComponent<UIButton>();
+        yesButton.scriptWithMethodToInvoke = rmbEvent;
+        yesButton.methodToInvoke = "EZBuyYes";
+        UIButton noButton = curBuyTipFrame.transform.GetChild(0).FindChild("BuyNo").GetComponent<UIButton>();
+        noButton.scriptWithMethodToInvoke = rmbEvent;
+        noButton.methodToInvoke = "EZBuyNo";
         selectBuyId = id;
     }
 
@@ -372,9 +371,9 @@ public class RMBInit : MonoBehaviour {
             curBuySucceedFrame.transform.position = new Vector3(0f, 0f, 5f);
             curBuySucceedFrame.transform.parent = parent.transform;
             GameObject temp = curBuySucceedFrame.transform.FindChild("BuySucceedFrame").gameObject;
-            UIButton tempMethod1 = temp.GetComponent<UIButton>();
-            tempMethod1.scriptWithMethodToInvoke = rmbEvent;
-            tempMethod1.methodToInvoke = "EZBuySucceedFrame";
+            UIButton frameButton = temp.GetComponent<UIButton>();
+            frameButton.scriptWithMethodToInvoke = rmbEvent;
+            frameButton.methodToInvoke = "EZBuySucceedFrame";
 
             GameObject prop = (GameObject)GameObject.Instantiate(props[id]);
             prop.transform.position = temp.transform.position + new Vector3(0f, 6f, -1f);
@@ -387,8 +386,7 @@ public class RMBInit : MonoBehaviour {
                 star1.transform.parent = temp.transform;
             }
 
-            SpriteText tip = temp.transform.FindChild("BuySucceedFont").GetComponent<SpriteText>();
-            tip.Text = buyTip[id];
+            temp.transform.FindChild("BuySucceedFont").GetComponent<SpriteText>().Text = buyTip[id];
             sureBuyId = -1;
         }
     }
@@ -417,52 +415,52 @@ public class RMBInit : MonoBehaviour {
         switch (selectBuyId)
         {
             case 0:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.RocketEjectorCount += 3;
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 1:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.RocketEjectorCount += 10;
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 2:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     // Net change is -9999 + 10000 = +1 coin.
                     StaticInfo.Profile.Coins += 10000;
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 3:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     // Net change is -99998 + 99999 = +1 coin.
                     StaticInfo.Profile.Coins += 99999;
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 4:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     // Gives each of the six stone kinds 2.
                     AddGem(2);
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 5:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.Coins += 30000;
                     AddGem(10);
                     StaticInfo.Profile.RocketEjectorCount += 20;
@@ -470,9 +468,9 @@ public class RMBInit : MonoBehaviour {
                 }
                 break;
             case 6:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     // This purchase sets HasBossCar to false, and Start treats false as owned when
                     // it greys the button. The greyed row depends on the list order, because
                     // BuyFinish takes a row index.
@@ -498,9 +496,9 @@ public class RMBInit : MonoBehaviour {
                 }
                 break;
             case 7:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     // Same inverted flag as case 6: false marks the car as owned.
                     StaticInfo.Profile.HasLadyCar = false;
                     StaticInfo.Profile.Coins += 50000;
@@ -524,9 +522,9 @@ public class RMBInit : MonoBehaviour {
                 }
                 break;
             case 8:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.Coins += 99999;
                     AddGem(20);
                     StaticInfo.Profile.RocketEjectorCount += 99;
@@ -534,9 +532,9 @@ public class RMBInit : MonoBehaviour {
                 }
                 break;
             case 9:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.isOpenMagnet = true;
                     // Ids 9 to 12 pass the shop id to BuyFinish, which expects a row index. This
                     // matches only in the default order, where row equals id.
@@ -545,27 +543,27 @@ public class RMBInit : MonoBehaviour {
                 }
                 break;
             case 10:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.isOpenThroughwall = true;
                     BuyFinish(selectBuyId);
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 11:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     StaticInfo.Profile.isOpenImmuneSubSpeep = true;
                     BuyFinish(selectBuyId);
                     CreateBuySucceedFrame(selectBuyId);
                 }
                 break;
             case 12:
-                if (StaticInfo.Profile.Coins >= tempBuyMoney[selectBuyId])
+                if (StaticInfo.Profile.Coins >= buyPrices[selectBuyId])
                 {
-                    StaticInfo.Profile.Coins -= tempBuyMoney[selectBuyId];
+                    StaticInfo.Profile.Coins -= buyPrices[selectBuyId];
                     // Four upgrade slots per car. The stat values below are the maxed values for
                     // each car index.
                     for (int i = 0; i < 4; i++)

@@ -40,10 +40,10 @@ public class RankEvent : MonoBehaviour {
     {
         LeavePrefabs lp = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
         Destroy(lp.curPrefabs);
-        GameObject tempShop = (GameObject)GameObject.Instantiate(lp.carGaragePrefabs);
-        tempShop.name = "CarGaragePrefabs";
-        lp.curPrefabs = tempShop;
-        lp.UIFixer(tempShop);
+        GameObject garage = (GameObject)GameObject.Instantiate(lp.carGaragePrefabs);
+        garage.name = "CarGaragePrefabs";
+        lp.curPrefabs = garage;
+        lp.UIFixer(garage);
         ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
     }
 
@@ -64,10 +64,10 @@ public class RankEvent : MonoBehaviour {
         CoverEvent.modelType = ModelType.SelectMapModel;
         LeavePrefabs lp = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();
         Destroy(lp.curPrefabs);
-        GameObject tempShop = (GameObject)GameObject.Instantiate(lp.selectMapPrefabs);
-        tempShop.name = "SelectMapPrefabs";
-        lp.curPrefabs = tempShop;
-        lp.UIFixer(tempShop);
+        GameObject selectMap = (GameObject)GameObject.Instantiate(lp.selectMapPrefabs);
+        selectMap.name = "SelectMapPrefabs";
+        lp.curPrefabs = selectMap;
+        lp.UIFixer(selectMap);
         ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
     }
 

@@ -39,7 +39,7 @@ public class RewardEvent : MonoBehaviour {
 	private GameObject acObj;
 	public AudioControlUI ac;
 
-	private float TTtime = 0;
+	private float rollTickTime = 0;
 	private float accelerationTime = 0;
 	private bool isKeepTime = false;
 
@@ -72,7 +72,7 @@ public class RewardEvent : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.A))
 		{
 			BeginSlotMachineRoll();
-			TTtime=0.5f;
+			rollTickTime=0.5f;
 		}
 		
 		if(Application.platform == RuntimePlatform.Android)
@@ -101,7 +101,7 @@ public class RewardEvent : MonoBehaviour {
             accelerationTime+=Time.deltaTime;
             if(acceleration.x>=0.1f){
                 BeginSlotMachineRoll();
-                TTtime=0.5f;
+                rollTickTime=0.5f;
             }
             if(accelerationTime>0.5f){
                 accelerationTime = 0;
@@ -116,23 +116,23 @@ public class RewardEvent : MonoBehaviour {
         // fails.
         if(isDetectionReward)
         {
-			// This ticks a sound every 0.5 s while reel 3 spins. A spin sets TTtime to 0.5, so the
+			// This ticks a sound every 0.5 s while reel 3 spins. A spin sets rollTickTime to 0.5, so the
 			// first tick plays on the first pass.
 			if(slotMachineAni3.isBeginRoll)
 			{
-				TTtime+=Time.deltaTime;
-				if(TTtime>=0.5f)
+				rollTickTime+=Time.deltaTime;
+				if(rollTickTime>=0.5f)
 				{
 					ac.GetSource("Eff3").PlayOneShot(init.audioClips[0]);
-					TTtime=0;
+					rollTickTime=0;
 				}
 			}
             
             if(slotMachineAni1.isBeginRoll == false && slotMachineAni2.isBeginRoll == false && slotMachineAni3.isBeginRoll == false && !isGemMove)
             {
-                // TakeInReward gives -1 for an unknown name, and that value is used as an index
+                // GetDetectionGemIndex gives -1 for an unknown name, and that value is used as an index
                 // into gemsCount.
-                detectionGem1Id = TakeInReward(changeNameCollide1);
+                detectionGem1Id = GetDetectionGemIndex(changeNameCollide1);
                 if(RewardInit.gemsCount [detectionGem1Id] >0)
                 {
                     isGem1Sure = true;
@@ -149,7 +149,7 @@ public class RewardEvent : MonoBehaviour {
                     init.CreateBuyTip(RewardInit.rewardUseMoney [RewardInit.curRewardCount],false);
 					init.ResetRewardFont();
                 }
-                detectionGem2Id = TakeInReward(changeNameCollide2);
+                detectionGem2Id = GetDetectionGemIndex(changeNameCollide2);
                 if(RewardInit.gemsCount [detectionGem2Id] >0)
                 {
                     isGem2Sure = true;
@@ -164,7 +164,7 @@ public class RewardEvent : MonoBehaviour {
                     init.CreateBuyTip(RewardInit.rewardUseMoney [RewardInit.curRewardCount],false);
 					init.ResetRewardFont();
                 }
-                detectionGem3Id = TakeInReward(changeNameCollide3);
+                detectionGem3Id = GetDetectionGemIndex(changeNameCollide3);
                 if(RewardInit.gemsCount [detectionGem3Id] >0)
                 {
                     isGem3Sure = true;
@@ -329,10 +329,8 @@ public class RewardEvent : MonoBehaviour {
         curJFDTip = (GameObject)Instantiate(Resources.Load("UI/SelectPlayer/Select_BuyTip"));
         curJFDTip.transform.position = new Vector3(0,0,-15);
 		GameObject curObj = curJFDTip.transform.GetChild(0).gameObject;
-		SpriteText buyLanguageText = curObj.transform.FindChild("Select_BuyLanguageGuide").GetComponent<SpriteText>();
-		buyLanguageText.Text = "不错！不过这只是开始！20多种各式天灾机关在等着您的挑战！你敢接受挑战吗？";
-		SpriteText buyLanguageText1 = curObj.transform.FindChild("Select_BuyLanguage").GetComponent<SpriteText>();
-		buyLanguageText1.Text = string.Empty;
+		curObj.transform.FindChild("Select_BuyLanguageGuide").GetComponent<SpriteText>().Text = "不错！不过这只是开始！20多种各式天灾机关在等着您的挑战！你敢接受挑战吗？";
+		curObj.transform.FindChild("Select_BuyLanguage").GetComponent<SpriteText>().Text = string.Empty;
 		
 		UIButton yes = curObj.transform.FindChild("Select_Yes").GetComponent<UIButton>();
 		yes.scriptWithMethodToInvoke = this;
@@ -487,7 +485,7 @@ public class RewardEvent : MonoBehaviour {
 		
 		return -1;
 	}
-	private int TakeInReward(GameObject gem)
+	private int GetDetectionGemIndex(GameObject gem)
 	{
 		if(gem.name.Equals("Detection_Reward_Green"))
 			return 0;

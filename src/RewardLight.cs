@@ -10,8 +10,7 @@ public class RewardLight : MonoBehaviour
 
 	void Start()
 	{
-		GameObject rewardTemp = GameObject.Find("RewardEvent");
-		rewardEvent = rewardTemp.GetComponent<RewardEvent>();
+		rewardEvent = GameObject.Find("RewardEvent").GetComponent<RewardEvent>();
 	}
 
 	void Update()

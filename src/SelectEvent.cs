@@ -167,12 +167,10 @@ public class SelectEvent : MonoBehaviour
 		{		
 			curSelectBuyTip = (GameObject)Instantiate(selectBuyTip);
 			curSelectBuyTip.transform.parent = init.selectPlayerParent.transform;
-			GameObject eze = curSelectBuyTip.transform.FindChild("Select_BuyTip").gameObject;
-			GameObject meg = eze.transform.FindChild("Select_BuyLanguage").gameObject;
-			SpriteText st = meg.GetComponent<SpriteText>();
-			GameObject temp = eze.transform.FindChild("Select_Yes").gameObject;
-			UIButton button = temp.GetComponent<UIButton>();
-			button.scriptWithMethodToInvoke = this;
+			GameObject tipWindow = curSelectBuyTip.transform.FindChild("Select_BuyTip").gameObject;
+			SpriteText st = tipWindow.transform.FindChild("Select_BuyLanguage").gameObject.GetComponent<SpriteText>();
+			UIButton yesButton = tipWindow.transform.FindChild("Select_Yes").gameObject.GetComponent<UIButton>();
+			yesButton.scriptWithMethodToInvoke = this;
 			if (isOpen)
 			{
 				// Strict comparison: coins equal to the price count as not enough, matching
@@ -190,18 +188,17 @@ public class SelectEvent : MonoBehaviour
 					isEnoughMoney = false;
 				}
 				inRMBBuyPlayerId = playerId;
-				button.methodToInvoke = "EZBuyYes";
+				yesButton.methodToInvoke = "EZBuyYes";
 			}
 			else
 			{
 				// "Coming soon"; Yes just closes the tip.
 				st.Text = "敬请期待";
-				button.methodToInvoke = "EZBuyNo";
+				yesButton.methodToInvoke = "EZBuyNo";
 			}
-			GameObject temp1 = eze.transform.FindChild("Select_No").gameObject;
-			UIButton button1 = temp1.GetComponent<UIButton>();
-			button1.scriptWithMethodToInvoke = this;
-			button1.methodToInvoke = "EZBuyNo";
+			UIButton noButton = tipWindow.transform.FindChild("Select_No").gameObject.GetComponent<UIButton>();
+			noButton.scriptWithMethodToInvoke = this;
+			noButton.methodToInvoke = "EZBuyNo";
 			ac.GetSource("Eff2").PlayOneShot(ac.clips[ac.GetAudioClip("Eff2")]);
 		}
 	}

@@ -79,52 +79,52 @@ public class SelectItemAni : MonoBehaviour
 			CarArmor1PB.Value = maxCarArmor1Value;
 			CarArmor2PB.Value += 0.2f;
 		}
-		float temp = 0.3f;
+		float xOffset = 0.3f;
 		if (maxMaxSpeed1Value == 0.5f)
 		{
-			maxSpeed2Obj.transform.localPosition = new Vector3(-temp, ms2Pos.y, ms2Pos.z);
+			maxSpeed2Obj.transform.localPosition = new Vector3(-xOffset, ms2Pos.y, ms2Pos.z);
 		}
 		else if (maxMaxSpeed1Value < 0.5f)
 		{
 			// Below half the offset moves left. Example: ratio 0.25 gives 7.239 - 0.25*2*7.239 =
 			// 3.62, so x = -3.62 - 0.3.
 			ms2X = itemLoseW - maxMaxSpeed1Value * 2f * itemLoseW;
-			maxSpeed2Obj.transform.localPosition = new Vector3(-ms2X-temp, ms2Pos.y, ms2Pos.z);
+			maxSpeed2Obj.transform.localPosition = new Vector3(-ms2X-xOffset, ms2Pos.y, ms2Pos.z);
 		}
 		else
 		{
 			// Above half it moves right: ratio 0.75 gives 0.75*2*7.239 - 7.239 = 3.62, x = 3.32;
 			// both cases give x = (2r-1)*7.239 - 0.3.
 			ms2X = maxMaxSpeed1Value * 2f * itemJustW - itemJustW;
-			maxSpeed2Obj.transform.localPosition = new Vector3(ms2X-temp, ms2Pos.y, ms2Pos.z);
+			maxSpeed2Obj.transform.localPosition = new Vector3(ms2X-xOffset, ms2Pos.y, ms2Pos.z);
 		}
 		if (maxAcceleration1Value == 0.5f)
 		{
-			acceleration2Obj.transform.localPosition = new Vector3(-temp, at2Pos.y, at2Pos.z);
+			acceleration2Obj.transform.localPosition = new Vector3(-xOffset, at2Pos.y, at2Pos.z);
 		}
 		else if (maxAcceleration1Value < 0.5f)
 		{
 			at2X = itemLoseW - maxAcceleration1Value * 2f * itemLoseW;
-			acceleration2Obj.transform.localPosition = new Vector3(-at2X-temp, at2Pos.y, at2Pos.z);
+			acceleration2Obj.transform.localPosition = new Vector3(-at2X-xOffset, at2Pos.y, at2Pos.z);
 		}
 		else
 		{
 			at2X = maxAcceleration1Value * 2f * itemJustW - itemJustW;
-			acceleration2Obj.transform.localPosition = new Vector3(at2X-temp, at2Pos.y, at2Pos.z);
+			acceleration2Obj.transform.localPosition = new Vector3(at2X-xOffset, at2Pos.y, at2Pos.z);
 		}
 		if (maxCarArmor1Value == 0.5f)
 		{
-			carArmor2Obj.transform.localPosition = new Vector3(-temp, ca2Pos.y, ca2Pos.z);
+			carArmor2Obj.transform.localPosition = new Vector3(-xOffset, ca2Pos.y, ca2Pos.z);
 		}
 		else if (maxCarArmor1Value < 0.5f)
 		{
 			ca2X = itemLoseW - maxCarArmor1Value * 2f * itemLoseW;
-			carArmor2Obj.transform.localPosition = new Vector3(-ca2X-temp, ca2Pos.y, ca2Pos.z);
+			carArmor2Obj.transform.localPosition = new Vector3(-ca2X-xOffset, ca2Pos.y, ca2Pos.z);
 		}
 		else
 		{
 			ca2X = maxCarArmor1Value * 2f * itemJustW - itemJustW;
-			carArmor2Obj.transform.localPosition = new Vector3(ca2X-temp, ca2Pos.y, ca2Pos.z);
+			carArmor2Obj.transform.localPosition = new Vector3(ca2X-xOffset, ca2Pos.y, ca2Pos.z);
 		}		
 	}
 	

@@ -60,7 +60,7 @@ public class SelectMapInit : MonoBehaviour {
 		}
 
 		SelectLevelInit.ResetLevelStarVelue();
-		Animation ve = null;
+		Animation anim = null;
 		for(int i=0;i<themeCount;i++){
 			listItems[i] = (UIListItem)sl.CreateItem(theme[i]);
 			listItems[i].gameObject.name = "theme"+i;
@@ -95,9 +95,9 @@ public class SelectMapInit : MonoBehaviour {
 					starText[i].Text = SelectLevelInit.curLevelStarCount[i].ToString() + "/" + 16*3;
 				}
 			}
-			ve = listItems[i].gameObject.AddComponent<Animation>();
-			ve.AddClip(clip,"frameScale");
-			ve.playAutomatically = false;
+			anim = listItems[i].gameObject.AddComponent<Animation>();
+			anim.AddClip(clip,"frameScale");
+			anim.playAutomatically = false;
 		}
 		lastMapId = mapTypeId;
 		// The saved mapTypeId is highlighted on entry, so returning to this screen keeps the last
@@ -108,9 +108,9 @@ public class SelectMapInit : MonoBehaviour {
 		curClickEffect.transform.position = listItems[mapTypeId].gameObject.transform.position + new Vector3(0f,0.5f,-2f);
 		curClickEffect.transform.parent = parent.transform;
 
-		ve = curClickEffect.AddComponent<Animation>();
-		ve.AddClip(clip,"frameScale");
-		ve.playAutomatically = false;
+		anim = curClickEffect.AddComponent<Animation>();
+		anim.AddClip(clip,"frameScale");
+		anim.playAutomatically = false;
 		curClickEffect.animation.Play("frameScale");
 
 		StaticInfo.SelectSC = scene[mapTypeId];

@@ -184,9 +184,7 @@ public class SelectPlayerFrame : MonoBehaviour
 							GameObject go = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 							go.name = "LoadingPrefabs";
 							curPf.curPrefabs = go;
-							GameObject acObj = GameObject.Find("AudioControlUI");
-							Destroy(acObj);
-							acObj = null;
+							Destroy(GameObject.Find("AudioControlUI"));
 						}
 						else
 						{
@@ -195,9 +193,7 @@ public class SelectPlayerFrame : MonoBehaviour
 							GameObject go = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 							go.name = "LoadingPrefabs";
 							curPf.curPrefabs = go;
-							GameObject acObj = GameObject.Find("AudioControlUI");
-							Destroy(acObj);
-							acObj = null;
+							Destroy(GameObject.Find("AudioControlUI"));
 						}
 					}
 					else
@@ -207,9 +203,7 @@ public class SelectPlayerFrame : MonoBehaviour
 						GameObject go = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 						go.name = "LoadingPrefabs";
 						curPf.curPrefabs = go;
-						GameObject acObj = GameObject.Find("AudioControlUI");
-						Destroy(acObj);
-						acObj = null;
+						Destroy(GameObject.Find("AudioControlUI"));
 					}
 				}
 				CarCorrectDir();

@@ -119,9 +119,9 @@ public class SelectPlayerInit : MonoBehaviour {
 			characterModel.transform.parent = selectDepositModel.transform;
 			GameObject characterFoot = GetCharacterFoot(characterModel, i);
 			GameObject characterShadowObj = GetCharacterShadow(characterModel);
-			GameObject characterShadow = (GameObject)Object.Instantiate(this.characterShadow);
-			characterShadow.transform.position = characterShadowObj.transform.position;
-			characterShadow.transform.parent = characterShadowObj.transform;
+			GameObject shadow = (GameObject)Object.Instantiate(this.characterShadow);
+			shadow.transform.position = characterShadowObj.transform.position;
+			shadow.transform.parent = characterShadowObj.transform;
 			
 			
 			GameObject carModel = (GameObject)Object.Instantiate(cars[i]);
@@ -149,7 +149,7 @@ public class SelectPlayerInit : MonoBehaviour {
 			selectPlayerFrame[i].playerName = selectPlayerName;
 			selectPlayerFrame[i].init = this;
 			selectPlayerFrame[i].playerId = i;
-			selectPlayerFrame[i].characterShadow = characterShadow;
+			selectPlayerFrame[i].characterShadow = shadow;
 			selectPlayerFrame[i].shadowY = characterShadowObj.transform.position.y;
 			selectPlayerFrame[i].characterFoot  = characterFoot;
 			selectPlayerFrame[i].isLock = isLock[i];
@@ -234,8 +234,7 @@ public class SelectPlayerInit : MonoBehaviour {
 	}
 	
 	GameObject GetCharacterShadow(GameObject characterObj){
-		GameObject characterShadow = characterObj.transform.FindChild("Shadow").gameObject;
-		return characterShadow;
+		return characterObj.transform.FindChild("Shadow").gameObject;
 	}
 	
 	/// <summary>

@@ -16,7 +16,7 @@ public class SlotMachineAni : MonoBehaviour
 	public bool oneselfStop = false;
 	public SlotMachineAni sma;
 
-	private float tempValuo = 0;
+	private float wrapOverflow = 0;
 	void Start()
 	{
 		moveGems = new GameObject[gems.Length];
@@ -74,8 +74,8 @@ public class SlotMachineAni : MonoBehaviour
 				{
 					// Wrap below -50 to the top at 250, keeping the overshoot. This matches a loop
 					// of 300 units, which fits six 50-unit slots.
-					tempValuo = moveGems[i].transform.position.y % 50;
-					moveGems[i].transform.position = new Vector3(moveGems[i].transform.position.x,250 + tempValuo,moveGems[i].transform.position.z);
+					wrapOverflow = moveGems[i].transform.position.y % 50;
+					moveGems[i].transform.position = new Vector3(moveGems[i].transform.position.x,250 + wrapOverflow,moveGems[i].transform.position.z);
 				}
 			}
 		}
@@ -87,8 +87,8 @@ public class SlotMachineAni : MonoBehaviour
 				moveGems[i].transform.Translate(-Vector3.up * speed);	
 				if(moveGems[i].transform.position.y <= -50)
 				{
-					tempValuo = moveGems[i].transform.position.y % 50;
-					moveGems[i].transform.position = new Vector3(moveGems[i].transform.position.x,250 + tempValuo,moveGems[i].transform.position.z);
+					wrapOverflow = moveGems[i].transform.position.y % 50;
+					moveGems[i].transform.position = new Vector3(moveGems[i].transform.position.x,250 + wrapOverflow,moveGems[i].transform.position.z);
 				}
 			}
 			if(oneselfId == 1)

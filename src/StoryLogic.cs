@@ -12,20 +12,20 @@ public class StoryLogic : MonoBehaviour
 	public GameObject story2;
 	public GameObject story3;
 	private GameObject curStory;
-	private GameObject tempStory1;
-	private GameObject tempStory2;
-	private GameObject tempStory3;
-	private GameObject tempStory4;
-	private GameObject tempFont1;
-	private GameObject tempFont2;
-	private GameObject tempFont3;
-	private GameObject tempFont4;
+	private GameObject picture1;
+	private GameObject picture2;
+	private GameObject picture3;
+	private GameObject picture4;
+	private GameObject caption1;
+	private GameObject caption2;
+	private GameObject caption3;
+	private GameObject caption4;
 	private int orderID;
 	private float curOrderTime;
-	private bool isTemp1 = true;
-	private bool isTemp2 = true;
-	private bool isTemp3 = true;
-	private bool isTemp4 = true;
+	private bool step1Pending = true;
+	private bool step2Pending = true;
+	private bool step3Pending = true;
+	private bool step4Pending = true;
 	private float changeTime = 3f;
 
 	void Start ()
@@ -37,52 +37,52 @@ public class StoryLogic : MonoBehaviour
 						curStory = (GameObject)Instantiate (story1);
 						// The child indices depend on the prefab hierarchy. Reordering children in
 						// story1, story2 or story3 breaks these lookups.
-						tempStory1 = curStory.transform.GetChild (3).gameObject;
-						tempStory2 = curStory.transform.GetChild (4).gameObject;
-						tempStory2.SetActiveRecursively (false);
-						tempStory3 = curStory.transform.GetChild (5).gameObject;
-						tempStory3.SetActiveRecursively (false);
-						tempFont1 = curStory.transform.GetChild (0).gameObject;
-						tempFont2 = curStory.transform.GetChild (1).gameObject;
-						tempFont2.SetActiveRecursively (false);
+						picture1 = curStory.transform.GetChild (3).gameObject;
+						picture2 = curStory.transform.GetChild (4).gameObject;
+						picture2.SetActiveRecursively (false);
+						picture3 = curStory.transform.GetChild (5).gameObject;
+						picture3.SetActiveRecursively (false);
+						caption1 = curStory.transform.GetChild (0).gameObject;
+						caption2 = curStory.transform.GetChild (1).gameObject;
+						caption2.SetActiveRecursively (false);
 						
-						tempFont3 = curStory.transform.GetChild (2).gameObject;
-						tempFont3.SetActiveRecursively (false);
+						caption3 = curStory.transform.GetChild (2).gameObject;
+						caption3.SetActiveRecursively (false);
 
 						uiButton = curStory.transform.GetChild (6).GetComponent<UIButton> ();
 		} else if (StaticInfo.isGuideStory2) {
 						curStory = (GameObject)Instantiate (story2);
-						tempStory1 = curStory.transform.GetChild (3).gameObject;
-						tempStory2 = curStory.transform.GetChild (4).gameObject;
-						tempStory2.SetActiveRecursively (false);
-						tempStory3 = curStory.transform.GetChild (5).gameObject;
-						tempStory3.SetActiveRecursively (false);
+						picture1 = curStory.transform.GetChild (3).gameObject;
+						picture2 = curStory.transform.GetChild (4).gameObject;
+						picture2.SetActiveRecursively (false);
+						picture3 = curStory.transform.GetChild (5).gameObject;
+						picture3.SetActiveRecursively (false);
 						// In story2 the first caption is child 1 and the second is child 0, the
 						// reverse of story1.
-						tempFont1 = curStory.transform.GetChild (1).gameObject;
-						tempFont2 = curStory.transform.GetChild (0).gameObject;
-						tempFont2.SetActiveRecursively (false);
+						caption1 = curStory.transform.GetChild (1).gameObject;
+						caption2 = curStory.transform.GetChild (0).gameObject;
+						caption2.SetActiveRecursively (false);
 
-						tempFont3 = curStory.transform.GetChild (2).gameObject;
-						tempFont3.SetActiveRecursively (false);
+						caption3 = curStory.transform.GetChild (2).gameObject;
+						caption3.SetActiveRecursively (false);
 
 						uiButton = curStory.transform.GetChild (6).GetComponent<UIButton> ();
 		} else if (StaticInfo.isGuideStory3) {
 						curStory = (GameObject)Instantiate (story3);
-						tempStory1 = curStory.transform.GetChild (4).gameObject;
-						tempStory2 = curStory.transform.GetChild (5).gameObject;
-						tempStory2.SetActiveRecursively (false);
-						tempStory3 = curStory.transform.GetChild (6).gameObject;
-						tempStory3.SetActiveRecursively (false);
-						tempStory4 = curStory.transform.GetChild (7).gameObject;
-						tempStory4.SetActiveRecursively (false);
-						tempFont1 = curStory.transform.GetChild (0).gameObject;
-						tempFont2 = curStory.transform.GetChild (1).gameObject;
-						tempFont2.SetActiveRecursively (false);
-						tempFont3 = curStory.transform.GetChild (2).gameObject;
-						tempFont3.SetActiveRecursively (false);
-						tempFont4 = curStory.transform.GetChild (3).gameObject;
-						tempFont4.SetActiveRecursively (false);
+						picture1 = curStory.transform.GetChild (4).gameObject;
+						picture2 = curStory.transform.GetChild (5).gameObject;
+						picture2.SetActiveRecursively (false);
+						picture3 = curStory.transform.GetChild (6).gameObject;
+						picture3.SetActiveRecursively (false);
+						picture4 = curStory.transform.GetChild (7).gameObject;
+						picture4.SetActiveRecursively (false);
+						caption1 = curStory.transform.GetChild (0).gameObject;
+						caption2 = curStory.transform.GetChild (1).gameObject;
+						caption2.SetActiveRecursively (false);
+						caption3 = curStory.transform.GetChild (2).gameObject;
+						caption3.SetActiveRecursively (false);
+						caption4 = curStory.transform.GetChild (3).gameObject;
+						caption4.SetActiveRecursively (false);
 
 						uiButton = curStory.transform.GetChild (8).GetComponent<UIButton> ();
 		}
@@ -100,7 +100,7 @@ public class StoryLogic : MonoBehaviour
 
 	/// <summary>
 	/// The orderID steps run in sequence. Step 0 waits while the first panel shows. Each later step
-	/// reveals the next caption and picture once, guarded by its isTemp flag, then waits. The last
+	/// reveals the next caption and picture once, guarded by its stepNPending flag, then waits. The last
 	/// step tears the story down.
 	/// </summary>
 	void Update ()
@@ -117,13 +117,13 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 1) {
-								if (isTemp1) {
-										isTemp1 = false;
+								if (step1Pending) {
+										step1Pending = false;
 										// The current caption plays its "StoryFont2" animation
 										// when the next one appears.
-										tempFont1.animation.Play ("StoryFont2");
-										tempFont2.SetActiveRecursively (true);
-										tempStory2.SetActiveRecursively (true);
+										caption1.animation.Play ("StoryFont2");
+										caption2.SetActiveRecursively (true);
+										picture2.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -131,11 +131,11 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 2) {
-								if (isTemp2) {
-										isTemp2 = false;
-										tempFont2.animation.Play ("StoryFont2");
-										tempFont3.SetActiveRecursively (true);
-										tempStory3.SetActiveRecursively (true);
+								if (step2Pending) {
+										step2Pending = false;
+										caption2.animation.Play ("StoryFont2");
+										caption3.SetActiveRecursively (true);
+										picture3.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -159,11 +159,11 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 1) {
-								if (isTemp1) {
-										isTemp1 = false;
-										tempFont1.animation.Play ("StoryFont2");
-										tempFont2.SetActiveRecursively (true);
-										tempStory2.SetActiveRecursively (true);
+								if (step1Pending) {
+										step1Pending = false;
+										caption1.animation.Play ("StoryFont2");
+										caption2.SetActiveRecursively (true);
+										picture2.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -171,11 +171,11 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 2) {
-								if (isTemp2) {
-										isTemp2 = false;
-										tempFont2.animation.Play ("StoryFont2");
-										tempFont3.SetActiveRecursively (true);
-										tempStory3.SetActiveRecursively (true);
+								if (step2Pending) {
+										step2Pending = false;
+										caption2.animation.Play ("StoryFont2");
+										caption3.SetActiveRecursively (true);
+										picture3.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -196,11 +196,11 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 1) {
-								if (isTemp1) {
-										isTemp1 = false;
-										tempFont1.animation.Play ("StoryFont2");
-										tempFont2.SetActiveRecursively (true);
-										tempStory2.SetActiveRecursively (true);
+								if (step1Pending) {
+										step1Pending = false;
+										caption1.animation.Play ("StoryFont2");
+										caption2.SetActiveRecursively (true);
+										picture2.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -208,11 +208,11 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 2) {
-								if (isTemp2) {
-										isTemp2 = false;
-										tempFont2.animation.Play ("StoryFont2");
-										tempFont3.SetActiveRecursively (true);
-										tempStory3.SetActiveRecursively (true);
+								if (step2Pending) {
+										step2Pending = false;
+										caption2.animation.Play ("StoryFont2");
+										caption3.SetActiveRecursively (true);
+										picture3.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -220,11 +220,11 @@ public class StoryLogic : MonoBehaviour
 								}
 								curOrderTime += Time.deltaTime;
 						} else if (orderID == 3) {
-								if (isTemp3) {
-										isTemp3 = false;
-										tempFont3.animation.Play ("StoryFont2");
-										tempFont4.SetActiveRecursively (true);
-										tempStory4.SetActiveRecursively (true);
+								if (step3Pending) {
+										step3Pending = false;
+										caption3.animation.Play ("StoryFont2");
+										caption4.SetActiveRecursively (true);
+										picture4.SetActiveRecursively (true);
 								}
 								if (curOrderTime >= changeTime) {
 										curOrderTime = 0f;
@@ -245,9 +245,7 @@ public class StoryLogic : MonoBehaviour
 								cover.name = "CoverPrefabs";
 								leavePrefabs.curPrefabs = cover;
 								leavePrefabs.UIFixer (cover);
-								GameObject audioObject = GameObject.Find ("AudioControlUI");
-								AudioControlUI audioControl = audioObject.GetComponent<AudioControlUI> ();
-								audioControl.StopAll ();
+								GameObject.Find ("AudioControlUI").GetComponent<AudioControlUI> ().StopAll ();
 						}
 		} else if (StaticInfo.isGuideStory12) {
 						// Story 12 has no panels. It waits a fixed 3 seconds and then loads the
@@ -296,7 +294,7 @@ public class StoryLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The state fields are not reset here, so orderID, curOrderTime and the isTemp flags keep any
+	/// The state fields are not reset here, so orderID, curOrderTime and the stepNPending flags keep any
 	/// earlier values. On a fresh component the story starts at step 0.
 	/// </summary>
 	public void CreateStory3 ()
@@ -305,20 +303,20 @@ public class StoryLogic : MonoBehaviour
 		UIButton uiButton = null;
 		if (StaticInfo.isGuideStory3) {
 						curStory = (GameObject)Instantiate (story3);
-						tempStory1 = curStory.transform.GetChild (4).gameObject;
-						tempStory2 = curStory.transform.GetChild (5).gameObject;
-						tempStory2.SetActiveRecursively (false);
-						tempStory3 = curStory.transform.GetChild (6).gameObject;
-						tempStory3.SetActiveRecursively (false);
-						tempStory4 = curStory.transform.GetChild (7).gameObject;
-						tempStory4.SetActiveRecursively (false);
-						tempFont1 = curStory.transform.GetChild (0).gameObject;
-						tempFont2 = curStory.transform.GetChild (1).gameObject;
-						tempFont2.SetActiveRecursively (false);
-						tempFont3 = curStory.transform.GetChild (2).gameObject;
-						tempFont3.SetActiveRecursively (false);
-						tempFont4 = curStory.transform.GetChild (3).gameObject;
-						tempFont4.SetActiveRecursively (false);
+						picture1 = curStory.transform.GetChild (4).gameObject;
+						picture2 = curStory.transform.GetChild (5).gameObject;
+						picture2.SetActiveRecursively (false);
+						picture3 = curStory.transform.GetChild (6).gameObject;
+						picture3.SetActiveRecursively (false);
+						picture4 = curStory.transform.GetChild (7).gameObject;
+						picture4.SetActiveRecursively (false);
+						caption1 = curStory.transform.GetChild (0).gameObject;
+						caption2 = curStory.transform.GetChild (1).gameObject;
+						caption2.SetActiveRecursively (false);
+						caption3 = curStory.transform.GetChild (2).gameObject;
+						caption3.SetActiveRecursively (false);
+						caption4 = curStory.transform.GetChild (3).gameObject;
+						caption4.SetActiveRecursively (false);
 
 						uiButton = curStory.transform.GetChild (8).GetComponent<UIButton> ();
 		}
