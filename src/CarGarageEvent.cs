@@ -298,7 +298,7 @@ public class CarGarageEvent : MonoBehaviour
     {
         // The audio object is destroyed so the next scene makes a fresh one; the click sound uses
         // ac, which is a component of that same object.
-        UISkip.curScene = 4; //cover
+        UISkip.curScene = (int)UISkip.UIScene.Cover;
         Application.LoadLevel("Cover");
         Destroy(acObj);
         ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

@@ -196,7 +196,7 @@ public class CoverEvent : MonoBehaviour {
 				lp.UIFixer(selectMapPrefabs);
 			}
 			
-			else if(modelType == 2)
+			else if(modelType == ModelType.SelectMapModel)
 			{
 				
 				ac.StopAll();
@@ -262,7 +262,7 @@ public class CoverEvent : MonoBehaviour {
 			}
 		}
 		isPlayBtnOut = true;
-		modelType = 2;
+		modelType = ModelType.SelectMapModel;
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);
 	}
 	

@@ -29,9 +29,9 @@ public class EndEvent : MonoBehaviour {
 			return;
 		
 		init.ac.GetSource("Eff1").PlayOneShot(init.ac.clips[init.ac.GetAudioClip("Eff1")]);
-		if(CoverEvent.modelType == 2) {
+		if(CoverEvent.modelType == ModelType.SelectMapModel) {
 			LoadingInit.loadType = 3;
-			UISkip.curScene =	4;
+			UISkip.curScene =	(int)UISkip.UIScene.Cover;
 			// The end camera is switched off before the loading prefab is created, so the two
 			// views never render together.
 			init.endCamera.SetActiveRecursively(false);
@@ -46,7 +46,7 @@ public class EndEvent : MonoBehaviour {
 			if(init.isWin)
 				init.NextLevelValuo();
 			LoadingInit.loadType = 3;
-			UISkip.curScene =	1;
+			UISkip.curScene =	(int)UISkip.UIScene.SelectLevel;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -72,9 +72,9 @@ public class EndEvent : MonoBehaviour {
 		LoadingInit.loadType = 0;
 		
 		init.ac.GetSource("Eff1").PlayOneShot(init.ac.clips[init.ac.GetAudioClip("Eff1")]);
-		if(CoverEvent.modelType == 2) {
+		if(CoverEvent.modelType == ModelType.SelectMapModel) {
 			LoadingInit.loadType = 3;
-			UISkip.curScene = 6;
+			UISkip.curScene = (int)UISkip.UIScene.CarGarage;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -83,7 +83,7 @@ public class EndEvent : MonoBehaviour {
 			if(init.isWin)
 				init.NextLevelValuo();
 			LoadingInit.loadType = 3;
-			UISkip.curScene = 6;
+			UISkip.curScene = (int)UISkip.UIScene.CarGarage;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -119,7 +119,7 @@ public class EndEvent : MonoBehaviour {
 		if(eGuide.GetCurFinger() != null) {
 			StaticInfo.isGuideBuyJump = true;
 			LoadingInit.loadType = 3;
-			UISkip.curScene = 3;
+			UISkip.curScene = (int)UISkip.UIScene.RMB;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -132,9 +132,9 @@ public class EndEvent : MonoBehaviour {
 			return;
 		
 		init.ac.GetSource("Eff1").PlayOneShot(init.ac.clips[init.ac.GetAudioClip("Eff1")]);
-		if(CoverEvent.modelType == 2) {
+		if(CoverEvent.modelType == ModelType.SelectMapModel) {
 			LoadingInit.loadType = 3;
-			UISkip.curScene =	6;
+			UISkip.curScene =	(int)UISkip.UIScene.CarGarage;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -143,7 +143,7 @@ public class EndEvent : MonoBehaviour {
 			if(init.isWin)
 				init.NextLevelValuo();
 			LoadingInit.loadType = 3;
-			UISkip.curScene =	6;
+			UISkip.curScene =	(int)UISkip.UIScene.CarGarage;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -168,9 +168,9 @@ public class EndEvent : MonoBehaviour {
 	}
 	
 	void NextLevel() {
-		if(CoverEvent.modelType == 2) {
+		if(CoverEvent.modelType == ModelType.SelectMapModel) {
 			LoadingInit.loadType = 3;
-			UISkip.curScene =	8;
+			UISkip.curScene =	(int)UISkip.UIScene.Ranking;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -187,7 +187,7 @@ public class EndEvent : MonoBehaviour {
 			if(!init.isEnoughStarOpenLevel) {
 				#region	jiazistart
 				LoadingInit.loadType = 3;
-				UISkip.curScene =	1;
+				UISkip.curScene =	(int)UISkip.UIScene.SelectLevel;
 				init.endCamera.SetActiveRecursively(false);
 				GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 				obj.transform.position = new Vector3(1000, 0, 0);
@@ -235,7 +235,7 @@ public class EndEvent : MonoBehaviour {
 	
 	private void EZGuideTip1() {
 		LoadingInit.loadType = 3;
-		UISkip.curScene = 5;
+		UISkip.curScene = (int)UISkip.UIScene.Strengthen;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);
@@ -249,7 +249,7 @@ public class EndEvent : MonoBehaviour {
 		StaticInfo.isGuideReward = true;
 		
 		LoadingInit.loadType = 3;
-		UISkip.curScene = 4;
+		UISkip.curScene = (int)UISkip.UIScene.Cover;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);
@@ -276,7 +276,7 @@ public class EndEvent : MonoBehaviour {
 		UISkip.lastScene = "SelectLevel";
 		
 		LoadingInit.loadType = 3;
-		UISkip.curScene =	5;
+		UISkip.curScene =	(int)UISkip.UIScene.Strengthen;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);
@@ -292,7 +292,7 @@ public class EndEvent : MonoBehaviour {
 		UISkip.lastScene = "SelectLevel";
 		
 		LoadingInit.loadType = 3;
-		UISkip.curScene =	2;
+		UISkip.curScene =	(int)UISkip.UIScene.Shop;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);
@@ -311,7 +311,7 @@ public class EndEvent : MonoBehaviour {
 		UISkip.lastScene = "SelectLevel";
 		
 		LoadingInit.loadType = 3;
-		UISkip.curScene = 3;
+		UISkip.curScene = (int)UISkip.UIScene.RMB;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);
@@ -330,7 +330,7 @@ public class EndEvent : MonoBehaviour {
 		UISkip.lastScene = "SelectLevel";
 		
 		LoadingInit.loadType = 3;
-		UISkip.curScene = 3;
+		UISkip.curScene = (int)UISkip.UIScene.RMB;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);
@@ -346,7 +346,7 @@ public class EndEvent : MonoBehaviour {
 			StaticInfo.isGuideBuyJump = true;
 			
 			LoadingInit.loadType = 3;
-			UISkip.curScene = 3;
+			UISkip.curScene = (int)UISkip.UIScene.RMB;
 			init.endCamera.SetActiveRecursively(false);
 			GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 			obj.transform.position = new Vector3(1000, 0, 0);
@@ -361,7 +361,7 @@ public class EndEvent : MonoBehaviour {
 		StaticInfo.isGuideReward = true;
 		
 		LoadingInit.loadType = 3;
-		UISkip.curScene = 7;
+		UISkip.curScene = (int)UISkip.UIScene.Reward;
 		init.endCamera.SetActiveRecursively(false);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
 		obj.transform.position = new Vector3(1000, 0, 0);

@@ -189,7 +189,7 @@ public class EndInit : MonoBehaviour
 		/// 是否赢
 		/// </summary>
 		
-		if (CoverEvent.modelType==2) {
+		if (CoverEvent.modelType==ModelType.SelectMapModel) {
 			starCount=0;
 			if (StaticInfo.CurrentRank!=null) {
 				if ((int)StaticInfo.CurrentDistance>StaticInfo.CurrentRank.Journey) {
@@ -255,7 +255,7 @@ public class EndInit : MonoBehaviour
 		/// 生成结束画面
 		/// 保存保存游戏
 		/// </summary>
-		if (CoverEvent.modelType==2) {
+		if (CoverEvent.modelType==ModelType.SelectMapModel) {
 			CreateDistanceNum();
 			// Without a profile there is no record to beat.
 			if (StaticInfo.Profile!=null && StaticInfo.CurrentDistance>StaticInfo.Profile.playerDistance) {
@@ -333,7 +333,7 @@ public class EndInit : MonoBehaviour
 		}
 		curCharacter.animation.Play(curAni[0]);
 		
-		if (CoverEvent.modelType==2) {
+		if (CoverEvent.modelType==ModelType.SelectMapModel) {
 			
 		}else {
 			if(StaticInfo.Profile!=null){
@@ -365,7 +365,7 @@ public class EndInit : MonoBehaviour
 			// Coins and gems from the run are credited only for a bought game: always in endless
 			// mode, otherwise only on a win.
 			if (StaticInfo.Profile.isBuyGame) {
-				if (CoverEvent.modelType==2) {
+				if (CoverEvent.modelType==ModelType.SelectMapModel) {
 					StaticInfo.Profile.Coins+=StaticInfo.CurrentCoins;
 					StaticInfo.Profile.BlackStone+=StaticInfo.CurrentBlack;
 					StaticInfo.Profile.BlueStone+=StaticInfo.CurrentBlue;
@@ -542,7 +542,7 @@ public class EndInit : MonoBehaviour
 			if (!endPanel.animation.IsPlaying("EndPanel")) {
 				
 				//创建评价物体播放动画
-				if (CoverEvent.modelType==2) {
+				if (CoverEvent.modelType==ModelType.SelectMapModel) {
 					if (StaticInfo.CurrentRank!=null) {
 						CreateChallengeTipFrame();
 					}

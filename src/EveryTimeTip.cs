@@ -208,7 +208,7 @@ public class EveryTimeTip : MonoBehaviour {
 		
 		StaticInfo.SelectedLevelIndex = endlessIndex[SelectMapInit.mapTypeId];
 		// Mode 2 pairs with the endless level indices above.
-		CoverEvent.modelType = 2;
+		CoverEvent.modelType = ModelType.SelectMapModel;
 		
 		//直接跳到选择车辆界面
 		UISkip.lastScene = "Cover";

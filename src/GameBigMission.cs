@@ -26,7 +26,7 @@ public class GameBigMission : MonoBehaviour
 		font = transform.FindChild("Font").GetComponent<SpriteText>();
 		// Endless mode (modelType 2) shows one fixed title; otherwise the title depends on map and
 		// level, and unlisted levels fall through to ShowLevelMission.
-		if(CoverEvent.modelType == 2)
+		if(CoverEvent.modelType == ModelType.SelectMapModel)
 		{
 			font.Text = "无尽模式";
 		}

@@ -40,7 +40,7 @@ public class GameMissionInit : MonoBehaviour
 	
 	void Start () 
 	{
-		if(CoverEvent.modelType == 2)
+		if(CoverEvent.modelType == ModelType.SelectMapModel)
 		{
 			// Endless mode hides rows 2 and 3 and keeps only the first frame.
 			curMissionFrame1 = missionObj1.transform.FindChild("MissionFrame1").gameObject;
@@ -118,7 +118,7 @@ public class GameMissionInit : MonoBehaviour
 			EndlessFinishMission();
 			OpenNextMission(0, 0);
 		}
-		if(CoverEvent.modelType ==2)
+		if(CoverEvent.modelType ==ModelType.SelectMapModel)
 		{
 			// A new endless mission waits 3 s after OpenNextMission before the row resets and
 			// slides back in.

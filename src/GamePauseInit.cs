@@ -11,7 +11,7 @@ public class GamePauseInit : MonoBehaviour
 	
 	void Start () 
 	{
-		if(CoverEvent.modelType == 2)
+		if(CoverEvent.modelType == ModelType.SelectMapModel)
 		{
 			missionFont1.Text = "无尽模式";
 			missionFont2.Text = "无尽模式";

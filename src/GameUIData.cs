@@ -171,7 +171,7 @@ public class GameUIData : MonoBehaviour{
 		// New-ability hints appear only outside all guide stages, with modelType not 2 and map
 		// type 0. Each hint is saved to the profile before it is shown, so it appears at most once
 		// per profile.
-		if(StaticInfo.Profile != null && !StaticInfo.Profile.isGudie1 && !StaticInfo.Profile.isGudie2 && !StaticInfo.Profile.isGudie3 && CoverEvent.modelType != 2 && SelectMapInit.mapTypeId == 0){
+		if(StaticInfo.Profile != null && !StaticInfo.Profile.isGudie1 && !StaticInfo.Profile.isGudie2 && !StaticInfo.Profile.isGudie3 && CoverEvent.modelType != ModelType.SelectMapModel && SelectMapInit.mapTypeId == 0){
 			// The fly hint unlocks from level 4 and the rocket hint from level 7. If both qualify
 			// on one load, the second overwrites curNewShowTip and the first is not tracked for
 			// removal.

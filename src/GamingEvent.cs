@@ -116,7 +116,7 @@ public class GamingEvent : MonoBehaviour {
         if (Application.platform == RuntimePlatform.Android) {
 
             // Click counts are only recorded on Android and outside modelType 2.
-            if (CoverEvent.modelType != 2) {
+            if (CoverEvent.modelType != ModelType.SelectMapModel) {
                 int curIndex = StaticInfo.SelectedLevelIndex;
 
                 // Level indices 97 and 98 are folded into slots 0 and 1, so they share counters
@@ -168,7 +168,7 @@ public class GamingEvent : MonoBehaviour {
 
         if (Application.platform == RuntimePlatform.Android) {
 
-            if (CoverEvent.modelType != 2) {
+            if (CoverEvent.modelType != ModelType.SelectMapModel) {
                 int curIndex = StaticInfo.SelectedLevelIndex;
 
                 if (curIndex == 97) {
@@ -288,13 +288,13 @@ public class GamingEvent : MonoBehaviour {
 
         Time.timeScale = 1;
 
-        // The destination depends on the mode. In modelType 2 with a rank set, it goes to scene 4
-        // and clears the rank; without a rank, to scene 0. In other modes it goes to scene 1.
-        if (CoverEvent.modelType == 2) {
+        // The destination depends on the mode. In the endless mode with a rank set, it goes to the
+        // cover and clears the rank; without a rank, to map select. In other modes, to level select.
+        if (CoverEvent.modelType == ModelType.SelectMapModel) {
             if (StaticInfo.CurrentRank != null) {
                 StaticInfo.CurrentRank = null;
                 LoadingInit.loadType = 3;
-                UISkip.curScene = 4;
+                UISkip.curScene = (int)UISkip.UIScene.Cover;
                 GameObject load = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
                 load.transform.position = uiData.UIParent.transform.position;
                 load.name = "LoadingPrefabs";
@@ -305,7 +305,7 @@ public class GamingEvent : MonoBehaviour {
                 StaticInfo.IsGamePause = true;
             } else {
                 LoadingInit.loadType = 3;
-                UISkip.curScene = 0;
+                UISkip.curScene = (int)UISkip.UIScene.SelectMap;
                 GameObject load = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
                 load.transform.position = uiData.UIParent.transform.position;
                 load.name = "LoadingPrefabs";
@@ -315,7 +315,7 @@ public class GamingEvent : MonoBehaviour {
             }
         } else {
             LoadingInit.loadType = 3;
-            UISkip.curScene = 1;
+            UISkip.curScene = (int)UISkip.UIScene.SelectLevel;
             GameObject load = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
             load.transform.position = uiData.UIParent.transform.position;
             load.name = "LoadingPrefabs";
@@ -343,7 +343,7 @@ public class GamingEvent : MonoBehaviour {
         Time.timeScale = 1;
 
         LoadingInit.loadType = 3;
-        UISkip.curScene = 4;
+        UISkip.curScene = (int)UISkip.UIScene.Cover;
         GameObject load = (GameObject)Instantiate(Resources.Load("UI/Prefabs/LoadingPrefabs"));
         load.transform.position = uiData.UIParent.transform.position;
         load.name = "LoadingPrefabs";
@@ -649,7 +649,7 @@ public class GamingEvent : MonoBehaviour {
 
     public void EZExitYes() {
         Time.timeScale = 1;
-        UISkip.curScene = 4; //cover
+        UISkip.curScene = (int)UISkip.UIScene.Cover;
         Application.LoadLevel("Cover");
         Resources.UnloadUnusedAssets();
         System.GC.Collect();

@@ -49,7 +49,7 @@ public class GuideGame : MonoBehaviour {
 	private int magnetTipState = 1;
 	void Start () {
 		if (StaticInfo.Profile != null) {
-            if (CoverEvent.modelType == 2)
+            if (CoverEvent.modelType == ModelType.SelectMapModel)
             {
 
             }

@@ -339,7 +339,7 @@ public class LevelEvent : MonoBehaviour {
 	public void EZExitYes()
 	{
 		// The shared audio object is destroyed so that it does not carry over to the cover scene.
-		UISkip.curScene = 4; //cover
+		UISkip.curScene = (int)UISkip.UIScene.Cover;
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 	}

@@ -44,7 +44,7 @@ public class LoadingInit : MonoBehaviour
 			
 						//jump to cover
 						loadType = 3;
-						UISkip.curScene = 4; //cover
+						UISkip.curScene = (int)UISkip.UIScene.Cover;
 						StaticInfo.isChannel = false;
 				}
 		dian1 = loading.transform.GetChild (0).gameObject;

@@ -51,7 +51,7 @@ public class LogoInit : MonoBehaviour
 			time += Time.deltaTime;
 			if(time>=0.1f){
 			isPlayAni = true;
-						UISkip.curScene = 4; //cover
+						UISkip.curScene = (int)UISkip.UIScene.Cover;
 						Application.LoadLevel ("Cover");
 				}
 		}

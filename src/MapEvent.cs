@@ -129,7 +129,7 @@ public class MapEvent : MonoBehaviour {
 	/// Only endless mode (modelType 2) writes the level index.
 	/// </summary>
 	void InEndlessModel(int id){
-		if(CoverEvent.modelType == 2){
+		if(CoverEvent.modelType == ModelType.SelectMapModel){
 			StaticInfo.SelectedLevelIndex = id;
 		}
 	}
@@ -140,7 +140,7 @@ public class MapEvent : MonoBehaviour {
 	/// </summary>
 	void EZSure(){
 		if(!SelectMapInit.isLock[SelectMapInit.mapTypeId]){
-			if(CoverEvent.modelType == 2){
+			if(CoverEvent.modelType == ModelType.SelectMapModel){
 				LeavePrefabs leavePrefabs = GameObject.Find("LeavePrefabs").GetComponent<LeavePrefabs>();//获取LeavePrefabs
 
 				// The previous screen prefab is destroyed before the next one is made, so only one
@@ -221,7 +221,7 @@ public class MapEvent : MonoBehaviour {
 	public void EZExitYes(){
 		// LoadLevel takes effect after this frame, so the audio object and this component are
 		// still usable for the rest of this method.
-		UISkip.curScene = 4; //cover
+		UISkip.curScene = (int)UISkip.UIScene.Cover;
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

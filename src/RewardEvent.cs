@@ -632,7 +632,7 @@ public class RewardEvent : MonoBehaviour {
 	public void EZExitYes()
 	{
 		
-		UISkip.curScene = 4; //cover
+		UISkip.curScene = (int)UISkip.UIScene.Cover;
 		Application.LoadLevel ("Cover");
 		Destroy (acObj);
 		ac.GetSource ("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

@@ -148,9 +148,9 @@ public class ScenesControler : MonoBehaviour
                     MissionID1 = r.Next(1, 9);
                     if (MissionID1 != MissionID2)
                     {
-                        if (8 - MissionID1 <= 1)
+                        if (UseHonor - MissionID1 <= 1)
                         {
-                            if (8 - MissionID1 == 1)
+                            if (UseHonor - MissionID1 == 1)
                             {
                                 if (SelectPlayerInit.curPlayerCar == 0)
                                 {
@@ -158,7 +158,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 continue;
                             }
-                            if ((8 - MissionID1 == 0) && (SelectPlayerInit.curPlayerCar == 2))
+                            if ((UseHonor - MissionID1 == 0) && (SelectPlayerInit.curPlayerCar == 2))
                             {
                                 break;
                             }
@@ -191,27 +191,27 @@ public class ScenesControler : MonoBehaviour
         int value = 0;
         switch (missionID)
         {
-            case 1:
+            case GetCoin:
                 value = RM_Coin;
                 break;
 
-            case 2:
+            case GetBigCoin:
                 value = RM_BigCoin;
                 break;
 
-            case 3:
+            case SpeedUp5:
                 value = RM_N2O;
                 break;
 
-            case 4:
+            case Fly:
                 value = RM_Fly;
                 break;
 
-            case 5:
+            case Rush:
                 value = RM_Rush;
                 break;
 
-            case 6:
+            case Jump:
                 value = RM_Jump;
                 break;
 
@@ -285,7 +285,7 @@ public class ScenesControler : MonoBehaviour
                     }
                     switch (missionID)
                     {
-                        case 1:
+                        case GetCoin:
                             // Unlike the other counted missions, this uses the level's running
                             // coin total and does not reset it.
                             if (StaticInfo.CurrentCoins >= target)
@@ -294,7 +294,7 @@ public class ScenesControler : MonoBehaviour
                             }
                             break;
 
-                        case 2:
+                        case GetBigCoin:
                             if (StaticInfo.MissionBigCoins >= target)
                             {
                                 complete = true;
@@ -302,7 +302,7 @@ public class ScenesControler : MonoBehaviour
                             }
                             break;
 
-                        case 3:
+                        case SpeedUp5:
                             // Mission 3 on a fixed level needs an exact match, whereas the random
                             // version below passes with any value at or above the target.
                             if (this.car.speed_Num == target)
@@ -311,7 +311,7 @@ public class ScenesControler : MonoBehaviour
                             }
                             break;
 
-                        case 4:
+                        case Fly:
                             if (StaticInfo.MissionFly >= target)
                             {
                                 complete = true;
@@ -319,7 +319,7 @@ public class ScenesControler : MonoBehaviour
                             }
                             break;
 
-                        case 5:
+                        case Rush:
                             if (StaticInfo.MissionRush >= target)
                             {
                                 complete = true;
@@ -327,7 +327,7 @@ public class ScenesControler : MonoBehaviour
                             }
                             break;
 
-                        case 6:
+                        case Jump:
                             if (StaticInfo.MissionJump >= target)
                             {
                                 complete = true;
@@ -335,14 +335,14 @@ public class ScenesControler : MonoBehaviour
                             }
                             break;
 
-                        case 7:
+                        case UseEmily:
                             if (SelectPlayerInit.curPlayerCar == 0)
                             {
                                 complete = true;
                             }
                             break;
 
-                        case 8:
+                        case UseHonor:
                             if (SelectPlayerInit.curPlayerCar == 2)
                             {
                                 complete = true;
@@ -374,7 +374,7 @@ public class ScenesControler : MonoBehaviour
                     {
                         switch (missionID)
                         {
-                            case 1:
+                            case GetCoin:
                                 if (StaticInfo.MissionCoins >= RM_Coin)
                                 {
                                     complete = true;
@@ -383,7 +383,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 2:
+                            case GetBigCoin:
                                 if (StaticInfo.MissionBigCoins >= RM_BigCoin)
                                 {
                                     complete = true;
@@ -392,7 +392,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 3:
+                            case SpeedUp5:
                                 if (this.car.speed_Num >= RM_N2O)
                                 {
                                     complete = true;
@@ -400,7 +400,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 4:
+                            case Fly:
                                 if (StaticInfo.MissionFly >= RM_Fly)
                                 {
                                     complete = true;
@@ -409,7 +409,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 5:
+                            case Rush:
                                 if (StaticInfo.MissionRush >= RM_Rush)
                                 {
                                     complete = true;
@@ -418,7 +418,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 6:
+                            case Jump:
                                 if (StaticInfo.MissionJump >= RM_Jump)
                                 {
                                     complete = true;
@@ -427,7 +427,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 7:
+                            case UseEmily:
                                 if (SelectPlayerInit.curPlayerCar == 0)
                                 {
                                     complete = true;
@@ -435,7 +435,7 @@ public class ScenesControler : MonoBehaviour
                                 }
                                 break;
 
-                            case 8:
+                            case UseHonor:
                                 if (SelectPlayerInit.curPlayerCar == 2)
                                 {
                                     complete = true;
@@ -618,11 +618,11 @@ public class ScenesControler : MonoBehaviour
         if (!StaticInfo.CurrentLevel.IsRandom)
         {
             // A mission index of 0 on a fixed level means the level must be finished at full HP.
-            if (StaticInfo.CurrentLevel.Mission1Index == 0 && StaticInfo.HP == StaticInfo.MaxHP)
+            if (StaticInfo.CurrentLevel.Mission1Index == FullHealth && StaticInfo.HP == StaticInfo.MaxHP)
             {
                 StaticInfo.Mission1Complete = true;
             }
-            if (StaticInfo.CurrentLevel.Mission2Index == 0 && StaticInfo.HP == StaticInfo.MaxHP)
+            if (StaticInfo.CurrentLevel.Mission2Index == FullHealth && StaticInfo.HP == StaticInfo.MaxHP)
             {
                 StaticInfo.Mission2Complete = true;
             }

@@ -273,7 +273,7 @@ public class SelectEvent : MonoBehaviour
 	{
 		// Loads the title scene and destroys the persistent audio object so the next scene's Start
 		// creates a fresh one.
-		UISkip.curScene = 4; //cover
+		UISkip.curScene = (int)UISkip.UIScene.Cover;
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

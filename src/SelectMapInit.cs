@@ -53,7 +53,7 @@ public class SelectMapInit : MonoBehaviour {
 		listItems = new UIListItem[themeCount];
 		starText = new SpriteText[themeCount];
 
-		if(CoverEvent.modelType == 2){
+		if(CoverEvent.modelType == ModelType.SelectMapModel){
 			rankingBtn.SetActiveRecursively(true);
 		}else{
 			rankingBtn.SetActiveRecursively(false);
@@ -76,7 +76,7 @@ public class SelectMapInit : MonoBehaviour {
 				lockObjs[i].transform.position = listItems[i].gameObject.transform.position + new Vector3(0f,0f,-2f);
 				lockObjs[i].transform.localScale = new Vector3(0.7f,0.7f,0.7f);
 				lockObjs[i].transform.parent = listItems[i].gameObject.transform;
-				if(CoverEvent.modelType != 2){
+				if(CoverEvent.modelType != ModelType.SelectMapModel){
 					GameObject tempTextObj = (GameObject)Instantiate(starTextObj);
 					tempTextObj.transform.position = listItems[i].transform.position + new Vector3(0f,0f,-1f);
 					tempTextObj.transform.parent = listItems[i].transform;
@@ -84,7 +84,7 @@ public class SelectMapInit : MonoBehaviour {
 					starText[i].Text = SelectLevelInit.levelNeedStar[i].ToString();
 				}
 			}else{
-				if(CoverEvent.modelType != 2){
+				if(CoverEvent.modelType != ModelType.SelectMapModel){
 					GameObject tempTextObj = (GameObject)Instantiate(starTextObj);
 					tempTextObj.transform.position = listItems[i].transform.position + new Vector3(4.1f,-6.1f,-0.5f);
 					tempTextObj.transform.parent = listItems[i].transform;
@@ -114,7 +114,7 @@ public class SelectMapInit : MonoBehaviour {
 		curClickEffect.animation.Play("frameScale");
 
 		StaticInfo.SelectSC = scene[mapTypeId];
-		if(CoverEvent.modelType == 2){
+		if(CoverEvent.modelType == ModelType.SelectMapModel){
 			if(mapTypeId == 0){
 				StaticInfo.SelectedLevelIndex = 100;
 			}else if(mapTypeId == 1){

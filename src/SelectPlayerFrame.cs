@@ -129,7 +129,7 @@ public class SelectPlayerFrame : MonoBehaviour
 						se.isInGame = false;
 						isInGaming = false;
 					}
-					else if (CoverEvent.modelType == 2)
+					else if (CoverEvent.modelType == ModelType.SelectMapModel)
 					{
 						characterModel.animation.Play(characterAni[3]);
 						randPlayAniId = 2;

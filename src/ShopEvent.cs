@@ -450,7 +450,7 @@ public class ShopEvent : MonoBehaviour {
 	/// the end of the frame.
 	/// </summary>
 	public void EZExitYes(){
-		UISkip.curScene = 4; //cover
+		UISkip.curScene = (int)UISkip.UIScene.Cover;
 		Application.LoadLevel("Cover");
 		Destroy(acObj);
 		ac.GetSource("Eff1").PlayOneShot(ac.clips[ac.GetAudioClip("Eff1")]);

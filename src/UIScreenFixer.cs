@@ -28,7 +28,7 @@ public class UIScreenFixer : MonoBehaviour {
 
 		// Only screens wider than 5:3 are touched. For example, 1920x1080 gives 1.78 > 1.67, and
 		// 1920/800 = 2.4 is capped to 1.08.
-		if (ratio > 800f / 480f ) {
+		if (ratio > BaseWidth / BaseHeight ) {
 			ratio = Screen.width / BaseWidth;
 			for (int i = 0; i < UIItems.Length; i++) {
 
@@ -49,7 +49,7 @@ public class UIScreenFixer : MonoBehaviour {
 	public void Fixer(GameObject UIItem)
     {
 		float ratio = (float)Screen.width / (float)Screen.height;
-		if (ratio > 800f / 480f ) {
+		if (ratio > BaseWidth / BaseHeight ) {
 			ratio = Screen.width / BaseWidth;
 	
 			if(ratio > 1.08f ) ratio = 1.08f;
