@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J5–J10: the Cover scene's menus — title, settings, quit, screen switching, map select, level select.
+// The Cover scene's menus — title, settings, quit, screen switching, map select, level select.
 public class CoverMenuTests : GameTest
 {
 	LeavePrefabs lp;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J30–J33: the EndCount scene after a level or an endless run.
+// The EndCount scene after a level or an endless run.
 public class EndTests : GameTest
 {
 	static EndInit end;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J19–J23: the level scenes — start, road, car, pickups and the chaser.
+// The level scenes — start, road, car, pickups and the chaser.
 public class LevelTests : GameTest
 {
 	static readonly Vector2 Centre = new Vector2 (400, 240);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J11–J18: player select, garage, shop, RMB shop, reward, ranking, timed pop-ups, story panels.
+// Player select, garage, shop, RMB shop, reward, ranking, timed pop-ups, story panels.
 public class ShopMenuTests : GameTest
 {
 	LeavePrefabs lp;

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J34: the debug and small parts, each on its message, button or gesture.
+// The debug and small parts, each on its message, button or gesture.
 public class SmallPartsTests : GameTest
 {
 	static T Part<T> (string name) where T : Component { return new GameObject (name).AddComponent<T> (); }

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// J1–J4: the boot, the logo intro, the loading screen, the profile, and the config and level parser.
+// The boot, the logo intro, the loading screen, the profile, and the config and level parser.
 public class StartTests : GameTest
 {
 	static string ProfileFile { get { return Path.Combine (Application.persistentDataPath, "Profile.save"); } }

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J24–J29: missions, pause, in-level shop, revive, win and the tutorial hints.
-public class LevelJobsTests : GameTest
+// Missions, pause, in-level shop, revive, win and the tutorial hints.
+public class LevelFlowTests : GameTest
 {
 	static LevelScene Start (int index, bool guide = false)
 	{
