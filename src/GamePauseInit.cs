@@ -34,47 +34,47 @@ public class GamePauseInit : MonoBehaviour
 	/// </summary>
 	string InitFont(int index, int value)
 	{
-		if(index == 0)
+		if(index == ScenesControler.FullHealth)
 		{
 			return MissionShow.FullHpFinish();
 		}
 		
-		if(index == 1)
+		if(index == ScenesControler.GetCoin)
 		{
 			return MissionShow.CollectMoney(value);
 		}
 		
-		if(index == 2)
+		if(index == ScenesControler.GetBigCoin)
 		{
 			return MissionShow.CollectBigMoney(value);
 		}
 		
-		if(index == 3)
+		if(index == ScenesControler.SpeedUp5)
 		{
 			return MissionShow.NitrogenSpeed(value);
 		}
 		
-		if(index == 4)
+		if(index == ScenesControler.Fly)
 		{
 			return MissionShow.UseFlyCount(value);
 		}
 		
-		if(index == 5)
+		if(index == ScenesControler.Rush)
 		{
 			return MissionShow.UseRocketCount(value);
 		}
 		
-		if(index == 6)
+		if(index == ScenesControler.Jump)
 		{
 			return MissionShow.DoubleJumpCount(value);
 		}
 		
-		if(index == 7)
+		if(index == ScenesControler.UseEmily)
 		{
 			return MissionShow.UseEmilyPass();
 		}
 		
-		if(index == 8)
+		if(index == ScenesControler.UseHonor)
 		{
 			return MissionShow.UseHonorPass();
 		}
